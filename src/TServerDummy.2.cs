@@ -1,0 +1,322 @@
+using System;
+using System.Net.Sockets;
+using System.Resources;
+using System.ServiceModel;
+using System.Threading;
+using AXS_INPROCLib;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.Remoting;
+using System.Runtime.Serialization.Json;
+using System.Timers;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+using Timer = System.Timers.Timer;
+
+namespace VoiceLibrary
+{
+    public partial class TServerDummy : TServer
+    {
+        public int TransferCancel(string ConnectionHandle, string DestConnectionHandle)
+        {
+            // noneed to do anything
+            return 0;
+        }
+
+        public int TransferComplete(string ConnectionHandle, string DestConnectionHandle, out string NewConnectionHandle)
+        {
+            // Always stays empty: no new connection handle is produced here, so callers get ""
+            // even when the disconnect event is raised.
+            NewConnectionHandle = "";
+
+            try
+            {
+                // Looks the device up by its current connection handle, not by device name, so
+                // only a handle produced by an earlier TransferInit or call setup matches. If none
+                // matches, First throws and the exception is swallowed, so no Disconnected event
+                // is raised.
+                MonitoredDevice md = deviceList.Values.First(m => m.ConnectionHanlde == ConnectionHandle);
+                // The disconnect is raised through invokeEvent with the value 1000 rather than
+                // directly, the same way TransferInit raises its event.
+                invokeEvent(EventType.Disconnected, md, 1000);
+
+                
+            }
+            catch (Exception ex)
+            {
+            }
+            
+
+            return 0;
+        }
+
+        public int TransferInit(string ConnectionHandle, string Dest, out string DestConnectionHandle, string UserUserInfo = "")
+        {
+            DestConnectionHandle = "";
+
+            try
+            {
+                // One call ID feeds both connection handles and the UCID, so the consultation
+                // leg's handles and UCID all refer to the same simulated call.
+                string callID = getCallID().ToString();
+                // The ConnectionHandle argument is matched against DeviceName here, unlike
+                // TransferComplete, which matches on ConnectionHanlde. A handle that is not a
+                // monitored device name makes First throw, and DestConnectionHandle stays "".
+                MonitoredDevice md = deviceList.Values.First(d => d.DeviceName == ConnectionHandle);
+                DestConnectionHandle = getConnectionHanlde(callID, md.DeviceName);
+                // A new MonitoredDevice describes the consultation leg. It is only passed to the
+                // event and never added to deviceList, so the stored entry for the device keeps
+                // its old fields.
+                MonitoredDevice m = new MonitoredDevice();
+
+                m.CalledDevice = Dest;
+                m.CalledDeviceConHandle = getConnectionHanlde(callID, Dest);
+                m.CallID = callID;
+                m.ConnectionHanlde = DestConnectionHandle;
+                m.DeviceName = md.DeviceName;
+                // Copies the monitor handle so the raised event is tied to the original monitor of
+                // the transferring device.
+                m.Handle = md.Handle;
+                m.UCID = getUCID(callID);
+                m.UUI = UserUserInfo;
+                
+                invokeEvent(EventType.TransferInit, m, 1000);
+
+            }
+            catch (Exception ex)
+            {
+            }
+
+            // Always returns 0, whether the lookup succeeded or the exception was swallowed, so
+            // callers cannot tell success from failure.
+            return 0;
+        }
+
+        public int UnMonitorDevice(int MonitorHandle)
+        {
+            try
+            {
+                // First throws when no device has this monitor handle, and the catch ignores it.
+                // Unmonitoring an unknown or already removed handle is therefore a no-op that
+                // still returns 0.
+                MonitoredDevice mDevice = deviceList.First(v=>v.Value.Handle == MonitorHandle).Value;
+                // Removes by DeviceName, which assumes deviceList is keyed by device name.
+                deviceList.Remove(mDevice.DeviceName);
+
+            }
+            catch (Exception ex)
+            {
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Each event accessor only adds or removes the handler on its backing delegate field.
+        /// Raising the events is left to code that reads those fields.
+        /// </summary>
+        public event _ITServerEvents_OnAgentLoginEventHandler OnAgentLogin
+        {
+            add
+            {
+                gs += value;
+            }
+            remove
+            {
+                gs -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAgentLoginConfEventHandler OnAgentLoginConf
+        {
+            add
+            {
+                gt += value;
+            }
+            remove
+            {
+                gt -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAgentLogoutEventHandler OnAgentLogout
+        {
+            add
+            {
+                gu += value;
+            }
+            remove
+            {
+                gu -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAgentLogoutConfEventHandler OnAgentLogoutConf
+        {
+            add
+            {
+                gv += value;
+            }
+            remove
+            {
+                gv -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAgentStateChangeEventHandler OnAgentStateChange
+        {
+            add
+            {
+                gw += value;
+            }
+            remove
+            {
+                gw -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAlternateCallConfEventHandler OnAlternateCallConf
+        {
+            add
+            {
+                gx += value;
+            }
+            remove
+            {
+                gx -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnAnswerConfEventHandler OnAnswerConf
+        {
+            add
+            {
+                gy += value;
+            }
+            remove
+            {
+                gy -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnCallEndedEventHandler OnCallEnded
+        {
+            add
+            {
+                gz += value;
+            }
+            remove
+            {
+                gz -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnCallInitiatedEventHandler OnCallInitiated
+        {
+            add
+            {
+                ha += value;
+            }
+            remove
+            {
+                ha -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnChargeAdviceEventHandler OnChargeAdvice
+        {
+            add
+            {
+                hb += value;
+            }
+            remove
+            {
+                hb -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnCompleteCallConfEventHandler OnCompleteCallConf
+        {
+            add
+            {
+                hc += value;
+            }
+            remove
+            {
+                hc -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConferenceEventHandler OnConference
+        {
+            add
+            {
+                hd += value;
+            }
+            remove
+            {
+                hd -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConferenceBlindConfEventHandler OnConferenceBlindConf
+        {
+            add
+            {
+                he += value;
+            }
+            remove
+            {
+                he -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConferenceCancelConfEventHandler OnConferenceCancelConf
+        {
+            add
+            {
+                hf += value;
+            }
+            remove
+            {
+                hf -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConferenceCompleteConfEventHandler OnConferenceCompleteConf
+        {
+            add
+            {
+                hg += value;
+            }
+            remove
+            {
+                hg -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConferenceInitConfEventHandler OnConferenceInitConf
+        {
+            add
+            {
+                hh += value;
+            }
+            remove
+            {
+                hh -= value;
+            }
+        }
+
+        public event _ITServerEvents_OnConnectEventHandler OnConnect
+        {
+            add
+            {
+                hi += value;
+            }
+            remove
+            {
+                hi -= value;
+            }
+        }
+    }
+}

@@ -1,0 +1,629 @@
+using System;
+using System.Collections.Generic;
+using AXS_INPROCLib;
+
+namespace VoiceLibrary
+{
+    public partial class TServerDummy : TServer, ITServer, _ITServerEvents_Event
+    {
+        /// <summary>
+        /// Each add and remove below uses a lock-free compare-and-swap loop instead of a lock, so
+        /// subscribers on different threads never block each other. Delegates are immutable, so
+        /// every change builds a new invocation list and then publishes it in one atomic step.
+        /// </summary>
+        public event _ITServerEvents_OnMonitorDeviceConfEventHandler OnMonitorDeviceConf
+        {
+            add
+            {
+                // Take a snapshot of ja once. Later passes through the loop reuse what
+                // CompareExchange returned, so there is no second read.
+                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = ja;
+                _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
+                // The loop repeats when another thread changed ja between the read and the swap.
+                // The next pass rebuilds newValue from that newer list, so no concurrent
+                // subscription is lost. With no contention it runs once.
+                do
+                {
+                    testValue = handler;
+                    // Delegate.Combine returns a new delegate and never changes testValue. If the
+                    // list is empty (null), the result is just value. If value is null, the result
+                    // is the list unchanged.
+                    _ITServerEvents_OnMonitorDeviceConfEventHandler newValue = (_ITServerEvents_OnMonitorDeviceConfEventHandler)Delegate.Combine(testValue, value);
+                    // The swap succeeds only if ja still holds the snapshot. It always returns
+                    // what ja held just before the call, so a result equal to testValue means
+                    // newValue was stored.
+                    handler = System.Threading.Interlocked.CompareExchange(ref ja, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // Removal uses the same snapshot-and-swap pattern as add, so an add and a remove
+                // racing on ja cannot overwrite each other.
+                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = ja;
+                _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    // Delegate.Remove drops the last occurrence of value from the list. A handler
+                    // added twice therefore needs two removals. Removing a handler that is not
+                    // subscribed returns the list unchanged. Removing the only handler returns
+                    // null, which the raising code must allow for.
+                    _ITServerEvents_OnMonitorDeviceConfEventHandler newValue = (_ITServerEvents_OnMonitorDeviceConfEventHandler)Delegate.Remove(testValue, value);
+                    // If the swap fails, the remove is recomputed against the current list rather
+                    // than the stale snapshot. Otherwise a handler added meanwhile by another
+                    // thread would be dropped.
+                    handler = System.Threading.Interlocked.CompareExchange(ref ja, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Same atomic pattern as OnMonitorDeviceConf, applied to jb. Any change to the loop must
+        /// be mirrored in every accessor pair in this file.
+        /// </summary>
+        public event _ITServerEvents_OnNetworkReachedEventHandler OnNetworkReached
+        {
+            add
+            {
+                // Snapshot of jb. The loop below retries until jb is replaced without
+                // interference.
+                _ITServerEvents_OnNetworkReachedEventHandler handler = jb;
+                _ITServerEvents_OnNetworkReachedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnNetworkReachedEventHandler newValue = (_ITServerEvents_OnNetworkReachedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jb, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // Removal counterpart for jb. An unknown handler leaves jb unchanged.
+                _ITServerEvents_OnNetworkReachedEventHandler handler = jb;
+                _ITServerEvents_OnNetworkReachedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnNetworkReachedEventHandler newValue = (_ITServerEvents_OnNetworkReachedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jb, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnOriginated, backed by jc.
+        /// </summary>
+        public event _ITServerEvents_OnOriginatedEventHandler OnOriginated
+        {
+            add
+            {
+                _ITServerEvents_OnOriginatedEventHandler handler = jc;
+                _ITServerEvents_OnOriginatedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jc, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // Delegate.Remove leaves jc null once the last handler is gone.
+                _ITServerEvents_OnOriginatedEventHandler handler = jc;
+                _ITServerEvents_OnOriginatedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jc, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnPickupCallConf, backed by jd.
+        /// </summary>
+        public event _ITServerEvents_OnPickupCallConfEventHandler OnPickupCallConf
+        {
+            add
+            {
+                _ITServerEvents_OnPickupCallConfEventHandler handler = jd;
+                _ITServerEvents_OnPickupCallConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnPickupCallConfEventHandler newValue = (_ITServerEvents_OnPickupCallConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jd, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // Same retry rule as above. A concurrent add to jd forces a rebuild from the newer
+                // list.
+                _ITServerEvents_OnPickupCallConfEventHandler handler = jd;
+                _ITServerEvents_OnPickupCallConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnPickupCallConfEventHandler newValue = (_ITServerEvents_OnPickupCallConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jd, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnQueue, backed by je.
+        /// </summary>
+        public event _ITServerEvents_OnQueueEventHandler OnQueue
+        {
+            add
+            {
+                _ITServerEvents_OnQueueEventHandler handler = je;
+                _ITServerEvents_OnQueueEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref je, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // Removing a handler twice when it was added once is harmless. The second removal
+                // changes nothing.
+                _ITServerEvents_OnQueueEventHandler handler = je;
+                _ITServerEvents_OnQueueEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref je, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRegisterRouteConf, backed by jf.
+        /// </summary>
+        public event _ITServerEvents_OnRegisterRouteConfEventHandler OnRegisterRouteConf
+        {
+            add
+            {
+                _ITServerEvents_OnRegisterRouteConfEventHandler handler = jf;
+                _ITServerEvents_OnRegisterRouteConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRegisterRouteConfEventHandler newValue = (_ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jf, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnRegisterRouteConfEventHandler handler = jf;
+                _ITServerEvents_OnRegisterRouteConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRegisterRouteConfEventHandler newValue = (_ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jf, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRinging, backed by jg.
+        /// </summary>
+        public event _ITServerEvents_OnRingingEventHandler OnRinging
+        {
+            add
+            {
+                _ITServerEvents_OnRingingEventHandler handler = jg;
+                _ITServerEvents_OnRingingEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jg, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                // The stored list order follows the order of successful adds. Each swap publishes
+                // exactly one change.
+                _ITServerEvents_OnRingingEventHandler handler = jg;
+                _ITServerEvents_OnRingingEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jg, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRouteAbort, backed by jh.
+        /// </summary>
+        public event _ITServerEvents_OnRouteAbortEventHandler OnRouteAbort
+        {
+            add
+            {
+                _ITServerEvents_OnRouteAbortEventHandler handler = jh;
+                _ITServerEvents_OnRouteAbortEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteAbortEventHandler newValue = (_ITServerEvents_OnRouteAbortEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jh, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnRouteAbortEventHandler handler = jh;
+                _ITServerEvents_OnRouteAbortEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteAbortEventHandler newValue = (_ITServerEvents_OnRouteAbortEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jh, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRouteEnd, backed by ji. This is distinct from
+        /// OnRouteEndConf, which uses jj, so the two lists never mix.
+        /// </summary>
+        public event _ITServerEvents_OnRouteEndEventHandler OnRouteEnd
+        {
+            add
+            {
+                _ITServerEvents_OnRouteEndEventHandler handler = ji;
+                _ITServerEvents_OnRouteEndEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteEndEventHandler newValue = (_ITServerEvents_OnRouteEndEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ji, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnRouteEndEventHandler handler = ji;
+                _ITServerEvents_OnRouteEndEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteEndEventHandler newValue = (_ITServerEvents_OnRouteEndEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ji, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRouteEndConf, backed by jj.
+        /// </summary>
+        public event _ITServerEvents_OnRouteEndConfEventHandler OnRouteEndConf
+        {
+            add
+            {
+                _ITServerEvents_OnRouteEndConfEventHandler handler = jj;
+                _ITServerEvents_OnRouteEndConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteEndConfEventHandler newValue = (_ITServerEvents_OnRouteEndConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jj, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnRouteEndConfEventHandler handler = jj;
+                _ITServerEvents_OnRouteEndConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteEndConfEventHandler newValue = (_ITServerEvents_OnRouteEndConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jj, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnRouteRequest, backed by jk.
+        /// </summary>
+        public event _ITServerEvents_OnRouteRequestEventHandler OnRouteRequest
+        {
+            add
+            {
+                _ITServerEvents_OnRouteRequestEventHandler handler = jk;
+                _ITServerEvents_OnRouteRequestEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteRequestEventHandler newValue = (_ITServerEvents_OnRouteRequestEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jk, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnRouteRequestEventHandler handler = jk;
+                _ITServerEvents_OnRouteRequestEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnRouteRequestEventHandler newValue = (_ITServerEvents_OnRouteRequestEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jk, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSecurityLoginConf, backed by jl.
+        /// </summary>
+        public event _ITServerEvents_OnSecurityLoginConfEventHandler OnSecurityLoginConf
+        {
+            add
+            {
+                _ITServerEvents_OnSecurityLoginConfEventHandler handler = jl;
+                _ITServerEvents_OnSecurityLoginConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSecurityLoginConfEventHandler newValue = (_ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jl, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSecurityLoginConfEventHandler handler = jl;
+                _ITServerEvents_OnSecurityLoginConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSecurityLoginConfEventHandler newValue = (_ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jl, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSecurityLogoutConf, backed by jm. It is kept
+        /// separate from the login list in jl.
+        /// </summary>
+        public event _ITServerEvents_OnSecurityLogoutConfEventHandler OnSecurityLogoutConf
+        {
+            add
+            {
+                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = jm;
+                _ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (_ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jm, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = jm;
+                _ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (_ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jm, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSelectiveListeningHoldConf, backed by jn.
+        /// </summary>
+        public event _ITServerEvents_OnSelectiveListeningHoldConfEventHandler OnSelectiveListeningHoldConf
+        {
+            add
+            {
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = jn;
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jn, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = jn;
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jn, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSelectiveListeningReconnectConf, backed by jo.
+        /// </summary>
+        public event _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler OnSelectiveListeningReconnectConf
+        {
+            add
+            {
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = jo;
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jo, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = jo;
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jo, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSendDTMFConf, backed by jp.
+        /// </summary>
+        public event _ITServerEvents_OnSendDTMFConfEventHandler OnSendDTMFConf
+        {
+            add
+            {
+                _ITServerEvents_OnSendDTMFConfEventHandler handler = jp;
+                _ITServerEvents_OnSendDTMFConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSendDTMFConfEventHandler newValue = (_ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jp, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSendDTMFConfEventHandler handler = jp;
+                _ITServerEvents_OnSendDTMFConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSendDTMFConfEventHandler newValue = (_ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jp, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnServerFailed, backed by jq.
+        /// </summary>
+        public event _ITServerEvents_OnServerFailedEventHandler OnServerFailed
+        {
+            add
+            {
+                _ITServerEvents_OnServerFailedEventHandler handler = jq;
+                _ITServerEvents_OnServerFailedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jq, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnServerFailedEventHandler handler = jq;
+                _ITServerEvents_OnServerFailedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jq, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSessionFailed, backed by jr.
+        /// </summary>
+        public event _ITServerEvents_OnSessionFailedEventHandler OnSessionFailed
+        {
+            add
+            {
+                _ITServerEvents_OnSessionFailedEventHandler handler = jr;
+                _ITServerEvents_OnSessionFailedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jr, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSessionFailedEventHandler handler = jr;
+                _ITServerEvents_OnSessionFailedEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jr, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSetActiveServerConf, backed by js.
+        /// </summary>
+        public event _ITServerEvents_OnSetActiveServerConfEventHandler OnSetActiveServerConf
+        {
+            add
+            {
+                _ITServerEvents_OnSetActiveServerConfEventHandler handler = js;
+                _ITServerEvents_OnSetActiveServerConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSetActiveServerConfEventHandler newValue = (_ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref js, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSetActiveServerConfEventHandler handler = js;
+                _ITServerEvents_OnSetActiveServerConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    _ITServerEvents_OnSetActiveServerConfEventHandler newValue = (_ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref js, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+
+        /// <summary>
+        /// Atomic subscribe and unsubscribe for OnSetAdviceOfChargeConf, backed by jt. Each event
+        /// owns its own field, so a swap on one never retries because of activity on another.
+        /// </summary>
+        public event _ITServerEvents_OnSetAdviceOfChargeConfEventHandler OnSetAdviceOfChargeConf
+        {
+            add
+            {
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = jt;
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    // Example: with handlers A and B stored in jt, adding C yields a new list A,
+                    // B, C. The old A, B list stays intact for any thread already invoking it.
+                    _ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (_ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jt, newValue, testValue);
+                } while (handler != testValue);
+            }
+            remove
+            {
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = jt;
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
+                do
+                {
+                    testValue = handler;
+                    // Example: removing B from A, B, C yields A, C. Removing B again leaves A, C
+                    // unchanged.
+                    _ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (_ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref jt, newValue, testValue);
+                } while (handler != testValue);
+            }
+        }
+    }
+}

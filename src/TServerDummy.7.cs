@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using AXS_INPROCLib;
+using Logger;
+
+namespace VoiceLibrary
+{
+    public partial class TServerDummy : TServer, ITServer, _ITServerEvents_Event
+    {
+        public TServerDummy()
+        {
+        }
+
+        /*
+         * Helper function for sending Originated event
+         */
+        private void sendOriginatedEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 7, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //CalledDevice
+            EventData.SetValue("CalledDevice", 4, 0);
+            EventData.SetValue(data.Device.CalledDevice, 4, 1);
+            //Cause
+            EventData.SetValue("Cause", 5, 0);
+            EventData.SetValue("22", 5, 1);
+            //AgentID
+            EventData.SetValue("AgentID", 6, 0);
+            EventData.SetValue(data.Device.DeviceName, 6, 1);
+
+            if (jc != null)
+                jc(ref EventData);
+
+            invokeEvent(EventType.Connected, data.Device, 5000);
+        }
+
+        private void sendRemoteConnectedEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 10, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.CalledDeviceConHandle, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //CalledDevice
+            EventData.SetValue("CalledDevice", 4, 0);
+            EventData.SetValue(data.Device.CalledDevice, 4, 1);
+            //Cause
+            EventData.SetValue("Cause", 5, 0);
+            EventData.SetValue("22", 5, 1);
+            //CallType
+            EventData.SetValue("CallType", 6, 0);
+            EventData.SetValue("1", 6, 1);
+            //CallingDevice
+            EventData.SetValue("CallingDevice", 7, 0);
+            EventData.SetValue(data.Device.DeviceName, 7, 1);
+            //UCID
+            EventData.SetValue("UCID", 8, 0);
+            EventData.SetValue(data.Device.UCID, 8, 1);
+            //UUI
+            EventData.SetValue("UUI", 9, 0);
+            EventData.SetValue(data.Device.UUI, 9, 1);
+
+            if (hi != null)
+                hi(ref EventData);
+        }
+
+        private void sendIncomingCallEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 10, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //CalledDevice
+            EventData.SetValue("CalledDevice", 4, 0);
+            EventData.SetValue(data.Device.CalledDevice, 4, 1);
+            //Cause
+            EventData.SetValue("Cause", 5, 0);
+            EventData.SetValue("22", 5, 1);
+            //CallType
+            EventData.SetValue("CallType", 6, 0);
+            EventData.SetValue("1", 6, 1);
+            //CallingDevice
+            EventData.SetValue("CallingDevice", 7, 0);
+            EventData.SetValue(data.Device.CallingDevice, 7, 1);
+            //UCID
+            EventData.SetValue("UCID", 8, 0);
+            EventData.SetValue(data.Device.UCID, 8, 1);
+            //UUI
+            EventData.SetValue("UUI", 9, 0);
+            EventData.SetValue(data.Device.UUI, 9, 1);
+
+            if (it != null)
+                it(ref EventData);
+        }
+
+        private void sendDisconnectedEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 6, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //Cause
+            EventData.SetValue("Cause", 4, 0);
+            EventData.SetValue("-1", 4, 1);
+            //UCID
+            EventData.SetValue("UCID", 5, 0);
+            EventData.SetValue(data.Device.UCID, 5, 1);
+
+            if (hl != null)
+                hl(ref EventData);
+        }
+
+        private void sendHoldEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 6, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //Cause
+            EventData.SetValue("Cause", 4, 0);
+            EventData.SetValue("-1", 4, 1);
+            //UCID
+            EventData.SetValue("UCID", 5, 0);
+            EventData.SetValue(data.Device.UCID, 5, 1);
+            if (im != null)
+                im(ref EventData);
+        }
+
+        private void sendHoldReconnectEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 6, 2);
+            //connection handle
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            //monitor handle
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            //CallID
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            //Device
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            //Cause
+            EventData.SetValue("Cause", 4, 0);
+            EventData.SetValue("-1", 4, 1);            
+            //UCID
+            EventData.SetValue("UCID", 5, 0);
+            EventData.SetValue(data.Device.UCID, 5, 1);
+
+            if (iq != null)
+                iq(ref EventData);
+        }
+
+        private Dictionary<string, MonitoredDevice> deviceList = new Dictionary<string, MonitoredDevice>();
+        private int monitorHandle = 1;
+        private int maxMonHanlde = 1000;
+
+        private int callId = 1000;
+        private int maxCallId = 9999;
+    }
+
+    class MonitoredDevice
+    {
+        public string DeviceName { get; set; }
+        public int Handle { get; set; }
+        public string ConnectionHanlde { get; set; }
+        public string UUI { get; set; }
+        public string UCID { get; set; }
+        public string CallID { get; set; }
+        public string CalledDevice { get; set; }
+        public string CalledDeviceConHandle { get; set; }
+        public string AgentID { get; set; }
+        public string CallingDevice { get; set; }
+    }
+
+    class EventThreadData
+    {
+        public int SleepTime { get; set; }
+        public EventType _EventType { get; set; }
+        public MonitoredDevice Device { get; set; }
+    }
+}
