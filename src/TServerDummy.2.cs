@@ -119,11 +119,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gs += value;
+                onAgentLogin += value;
             }
             remove
             {
-                gs -= value;
+                onAgentLogin -= value;
             }
         }
 
@@ -131,11 +131,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gt += value;
+                onAgentLoginConf += value;
             }
             remove
             {
-                gt -= value;
+                onAgentLoginConf -= value;
             }
         }
 
@@ -143,11 +143,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gu += value;
+                onAgentLogout += value;
             }
             remove
             {
-                gu -= value;
+                onAgentLogout -= value;
             }
         }
 
@@ -155,11 +155,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gv += value;
+                onAgentLogoutConf += value;
             }
             remove
             {
-                gv -= value;
+                onAgentLogoutConf -= value;
             }
         }
 
@@ -167,11 +167,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gw += value;
+                onAgentStateChange += value;
             }
             remove
             {
-                gw -= value;
+                onAgentStateChange -= value;
             }
         }
 
@@ -179,11 +179,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gx += value;
+                onAlternateCallConf += value;
             }
             remove
             {
-                gx -= value;
+                onAlternateCallConf -= value;
             }
         }
 
@@ -191,11 +191,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gy += value;
+                onAnswerConf += value;
             }
             remove
             {
-                gy -= value;
+                onAnswerConf -= value;
             }
         }
 
@@ -203,11 +203,11 @@ namespace VoiceLibrary
         {
             add
             {
-                gz += value;
+                onCallEnded += value;
             }
             remove
             {
-                gz -= value;
+                onCallEnded -= value;
             }
         }
 
@@ -215,11 +215,11 @@ namespace VoiceLibrary
         {
             add
             {
-                ha += value;
+                onCallInitiated += value;
             }
             remove
             {
-                ha -= value;
+                onCallInitiated -= value;
             }
         }
 
@@ -227,11 +227,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hb += value;
+                onChargeAdvice += value;
             }
             remove
             {
-                hb -= value;
+                onChargeAdvice -= value;
             }
         }
 
@@ -239,11 +239,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hc += value;
+                onCompleteCallConf += value;
             }
             remove
             {
-                hc -= value;
+                onCompleteCallConf -= value;
             }
         }
 
@@ -251,11 +251,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hd += value;
+                onConference += value;
             }
             remove
             {
-                hd -= value;
+                onConference -= value;
             }
         }
 
@@ -263,11 +263,11 @@ namespace VoiceLibrary
         {
             add
             {
-                he += value;
+                onConferenceBlindConf += value;
             }
             remove
             {
-                he -= value;
+                onConferenceBlindConf -= value;
             }
         }
 
@@ -275,11 +275,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hf += value;
+                onConferenceCancelConf += value;
             }
             remove
             {
-                hf -= value;
+                onConferenceCancelConf -= value;
             }
         }
 
@@ -287,11 +287,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hg += value;
+                onConferenceCompleteConf += value;
             }
             remove
             {
-                hg -= value;
+                onConferenceCompleteConf -= value;
             }
         }
 
@@ -299,11 +299,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hh += value;
+                onConferenceInitConf += value;
             }
             remove
             {
-                hh -= value;
+                onConferenceInitConf -= value;
             }
         }
 
@@ -311,11 +311,11 @@ namespace VoiceLibrary
         {
             add
             {
-                hi += value;
+                onConnect += value;
             }
             remove
             {
-                hi -= value;
+                onConnect -= value;
             }
         }
     }

@@ -11,10 +11,10 @@ namespace VoiceLibrary {
         public event _ITServerEvents_OnDeflectCallConfEventHandler OnDeflectCallConf {
             // Combining with a null handler leaves the field unchanged, and adding the same
             // handler twice makes it run twice per raise.
-            add { hj += value; }
+            add { onDeflectCallConf += value; }
             // Removing a handler that was never added leaves the field unchanged; if a handler was
             // added twice, one removal detaches only its last copy.
-            remove { hj -= value; }
+            remove { onDeflectCallConf -= value; }
         }
 
         /// <summary>
@@ -22,103 +22,103 @@ namespace VoiceLibrary {
         /// each event to the other's subscribers.
         /// </summary>
         public event _ITServerEvents_OnDeliveredEventHandler OnDelivered {
-            add { hk += value; }
+            add { onDelivered += value; }
             // Once the last handler is removed the field becomes null, so code raising through it
             // sees null rather than an empty list.
-            remove { hk -= value; }
+            remove { onDelivered -= value; }
         }
 
         public event _ITServerEvents_OnDisconnectEventHandler OnDisconnect {
-            add { hl += value; }
-            remove { hl -= value; }
+            add { onDisconnect += value; }
+            remove { onDisconnect -= value; }
         }
 
         public event _ITServerEvents_OnDisconnectCallConfEventHandler OnDisconnectCallConf {
-            add { hm += value; }
-            remove { hm -= value; }
+            add { onDisconnectCallConf += value; }
+            remove { onDisconnectCallConf -= value; }
         }
 
         public event _ITServerEvents_OnDisconnectStationConfEventHandler OnDisconnectStationConf {
-            add { hn += value; }
-            remove { hn -= value; }
+            add { onDisconnectStationConf += value; }
+            remove { onDisconnectStationConf -= value; }
         }
 
         public event _ITServerEvents_OnDivertedEventHandler OnDiverted {
-            add { ho += value; }
-            remove { ho -= value; }
+            add { onDiverted += value; }
+            remove { onDiverted -= value; }
         }
 
         public event _ITServerEvents_OnDropEventHandler OnDrop {
-            add { hp += value; }
-            remove { hp -= value; }
+            add { onDrop += value; }
+            remove { onDrop -= value; }
         }
 
         public event _ITServerEvents_OnDropAndConnectConfEventHandler OnDropAndConnectConf {
-            add { hq += value; }
-            remove { hq -= value; }
+            add { onDropAndConnectConf += value; }
+            remove { onDropAndConnectConf -= value; }
         }
 
         public event _ITServerEvents_OnEnteredDigitsEventHandler OnEnteredDigits {
-            add { hr += value; }
-            remove { hr -= value; }
+            add { onEnteredDigits += value; }
+            remove { onEnteredDigits -= value; }
         }
 
         public event _ITServerEvents_OnFailedEventHandler OnFailed {
-            add { hs += value; }
-            remove { hs -= value; }
+            add { onFailed += value; }
+            remove { onFailed -= value; }
         }
 
         public event _ITServerEvents_OnFailureConfEventHandler OnFailureConf {
-            add { ht += value; }
-            remove { ht -= value; }
+            add { onFailureConf += value; }
+            remove { onFailureConf -= value; }
         }
 
         public event _ITServerEvents_OnGetAgentStateConfEventHandler OnGetAgentStateConf {
-            add { hu += value; }
-            remove { hu -= value; }
+            add { onGetAgentStateConf += value; }
+            remove { onGetAgentStateConf -= value; }
         }
 
         public event _ITServerEvents_OnGetAgentStatePendingConfEventHandler OnGetAgentStatePendingConf {
-            add { hv += value; }
-            remove { hv -= value; }
+            add { onGetAgentStatePendingConf += value; }
+            remove { onGetAgentStatePendingConf -= value; }
         }
 
         public event _ITServerEvents_OnGetCallClassifierConfEventHandler OnGetCallClassifierConf {
-            add { hw += value; }
-            remove { hw -= value; }
+            add { onGetCallClassifierConf += value; }
+            remove { onGetCallClassifierConf -= value; }
         }
 
         public event _ITServerEvents_OnGetCallMonitorConfEventHandler OnGetCallMonitorConf {
-            add { hx += value; }
-            remove { hx -= value; }
+            add { onGetCallMonitorConf += value; }
+            remove { onGetCallMonitorConf -= value; }
         }
 
         public event _ITServerEvents_OnGetDeviceInfoConfEventHandler OnGetDeviceInfoConf {
-            add { hy += value; }
-            remove { hy -= value; }
+            add { onGetDeviceInfoConf += value; }
+            remove { onGetDeviceInfoConf -= value; }
         }
 
         public event _ITServerEvents_OnGetDeviceNameConfEventHandler OnGetDeviceNameConf {
-            add { hz += value; }
-            remove { hz -= value; }
+            add { onGetDeviceNameConf += value; }
+            remove { onGetDeviceNameConf -= value; }
         }
 
         public event _ITServerEvents_OnGetDirectoryConfEventHandler OnGetDirectoryConf {
-            add { ia += value; }
-            remove { ia -= value; }
+            add { onGetDirectoryConf += value; }
+            remove { onGetDirectoryConf -= value; }
         }
 
         public event _ITServerEvents_OnGetForwardingConfEventHandler OnGetForwardingConf {
-            add { ib += value; }
-            remove { ib -= value; }
+            add { onGetForwardingConf += value; }
+            remove { onGetForwardingConf -= value; }
         }
 
         /// <summary>
         /// The same add and remove rules hold for every event above.
         /// </summary>
         public event _ITServerEvents_OnGetLastNumberConfEventHandler OnGetLastNumberConf {
-            add { ic += value; }
-            remove { ic -= value; }
+            add { onGetLastNumberConf += value; }
+            remove { onGetLastNumberConf -= value; }
         }
     }
 }

@@ -24,7 +24,7 @@ namespace VoiceLibrary
                 {
                     // Read the field fresh on every pass. A stale read would rebuild the list from
                     // handlers another thread has already changed.
-                    snapshot = id;
+                    snapshot = onGetMessageWaitingLampStatusConf;
                     // Combine returns a new list with value appended, so the same handler added
                     // twice runs twice. If value is null, the result equals snapshot and the swap
                     // leaves the list as it was.
@@ -35,7 +35,7 @@ namespace VoiceLibrary
                     // The new list is stored only if the field still holds comparand. The call
                     // returns whatever the field held, so a mismatch means another thread got in
                     // first and this pass must start again.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref id, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -49,7 +49,7 @@ namespace VoiceLibrary
                 {
                     // Always start from the current list, or a handler added meanwhile by another
                     // thread could be dropped.
-                    snapshot = id;
+                    snapshot = onGetMessageWaitingLampStatusConf;
                     // Remove takes out only the last occurrence of value. If the handler was added
                     // twice, one copy stays subscribed. If value is not in the list, or is null,
                     // the list comes back unchanged. Removing the only handler leaves null, so
@@ -59,7 +59,7 @@ namespace VoiceLibrary
                     // On a failed swap nothing is written, so retrying costs only the rebuilt
                     // list. No lock is held, so a subscriber can never block here, though heavy
                     // contention can make it loop.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref id, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -78,12 +78,12 @@ namespace VoiceLibrary
                 {
                     // Re-read each pass, since the previous pass failed exactly because this field
                     // changed.
-                    snapshot = ie;
+                    snapshot = onGetPBXTimeConf;
                     // A null value leaves the list as it was. A duplicate value is appended again.
                     _ITServerEvents_OnGetPBXTimeConfEventHandler value2 = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Success is when the returned value matches what this pass read.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ie, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -95,12 +95,12 @@ namespace VoiceLibrary
                 {
                     // Start from the latest list, so a handler added concurrently survives this
                     // removal.
-                    snapshot = ie;
+                    snapshot = onGetPBXTimeConf;
                     // A handler that is not subscribed gives back an unchanged list, and
                     // unsubscribing twice is harmless.
                     _ITServerEvents_OnGetPBXTimeConfEventHandler value2 = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ie, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -117,11 +117,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetPBXVersionConfEventHandler comparand;
                 do
                 {
-                    snapshot = ig;
+                    snapshot = onGetPBXVersionConf;
                     _ITServerEvents_OnGetPBXVersionConfEventHandler value2 = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Losing the race simply repeats the loop with the newer list.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ig, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -131,11 +131,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetPBXVersionConfEventHandler comparand;
                 do
                 {
-                    snapshot = ig;
+                    snapshot = onGetPBXVersionConf;
                     // Removing the last handler sets the field to null.
                     _ITServerEvents_OnGetPBXVersionConfEventHandler value2 = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ig, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -151,12 +151,12 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetQueueStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ih;
+                    snapshot = onGetQueueStatusConf;
                     _ITServerEvents_OnGetQueueStatusConfEventHandler value2 = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write happens only if no other thread changed the field since the read
                     // above.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ih, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -166,11 +166,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetQueueStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ih;
+                    snapshot = onGetQueueStatusConf;
                     // Only the last matching entry is removed, so the earlier duplicates remain.
                     _ITServerEvents_OnGetQueueStatusConfEventHandler value2 = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ih, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -187,11 +187,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ii;
+                    snapshot = onGetSendAllCallsStatusConf;
                     _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler value2 = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The returned value decides whether the loop ends or re-reads.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ii, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -201,11 +201,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ii;
+                    snapshot = onGetSendAllCallsStatusConf;
                     // If value is absent, the swap still runs but stores an equal list.
                     _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler value2 = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ii, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -221,11 +221,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetStationStateConfEventHandler comparand;
                 do
                 {
-                    snapshot = ij;
+                    snapshot = onGetStationStateConf;
                     _ITServerEvents_OnGetStationStateConfEventHandler value2 = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The field holds this event's list and no other.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ij, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -235,11 +235,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetStationStateConfEventHandler comparand;
                 do
                 {
-                    snapshot = ij;
+                    snapshot = onGetStationStateConf;
                     // This can leave null when the last handler goes.
                     _ITServerEvents_OnGetStationStateConfEventHandler value2 = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ij, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -255,12 +255,12 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetTrunkStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ik;
+                    snapshot = onGetTrunkStatusConf;
                     _ITServerEvents_OnGetTrunkStatusConfEventHandler value2 = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The compare and the write happen as one step, so no other add or remove can
                     // slip in between them.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ik, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -270,11 +270,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetTrunkStatusConfEventHandler comparand;
                 do
                 {
-                    snapshot = ik;
+                    snapshot = onGetTrunkStatusConf;
                     // Removing a handler that was never added does nothing.
                     _ITServerEvents_OnGetTrunkStatusConfEventHandler value2 = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ik, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -290,11 +290,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetUCIDConfEventHandler comparand;
                 do
                 {
-                    snapshot = il;
+                    snapshot = onGetUCIDConf;
                     _ITServerEvents_OnGetUCIDConfEventHandler value2 = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A mismatch means a concurrent change, so the loop tries again.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref il, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -304,11 +304,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnGetUCIDConfEventHandler comparand;
                 do
                 {
-                    snapshot = il;
+                    snapshot = onGetUCIDConf;
                     // Duplicates are removed one per call, starting from the last one added.
                     _ITServerEvents_OnGetUCIDConfEventHandler value2 = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref il, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -324,11 +324,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldEventHandler comparand;
                 do
                 {
-                    snapshot = im;
+                    snapshot = onHold;
                     _ITServerEvents_OnHoldEventHandler value2 = (_ITServerEvents_OnHoldEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A swap succeeds only against the exact value read this pass.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref im, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -338,11 +338,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldEventHandler comparand;
                 do
                 {
-                    snapshot = im;
+                    snapshot = onHold;
                     // This may produce null, so whatever raises the event must check for it.
                     _ITServerEvents_OnHoldEventHandler value2 = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref im, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -358,11 +358,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldAndConnectConfEventHandler comparand;
                 do
                 {
-                    snapshot = io;
+                    snapshot = onHoldAndConnectConf;
                     _ITServerEvents_OnHoldAndConnectConfEventHandler value2 = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry until no other thread has changed the field in between.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref io, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -372,11 +372,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldAndConnectConfEventHandler comparand;
                 do
                 {
-                    snapshot = io;
+                    snapshot = onHoldAndConnectConf;
                     // The last occurrence only.
                     _ITServerEvents_OnHoldAndConnectConfEventHandler value2 = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref io, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -392,11 +392,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldConfEventHandler comparand;
                 do
                 {
-                    snapshot = ip;
+                    snapshot = onHoldConf;
                     _ITServerEvents_OnHoldConfEventHandler value2 = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is atomic with the compare.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ip, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -406,11 +406,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldConfEventHandler comparand;
                 do
                 {
-                    snapshot = ip;
+                    snapshot = onHoldConf;
                     // An absent handler leaves the list unchanged.
                     _ITServerEvents_OnHoldConfEventHandler value2 = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ip, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -426,11 +426,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldReconnectEventHandler comparand;
                 do
                 {
-                    snapshot = iq;
+                    snapshot = onHoldReconnect;
                     _ITServerEvents_OnHoldReconnectEventHandler value2 = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A failed exchange re-reads and rebuilds the list.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iq, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -440,11 +440,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldReconnectEventHandler comparand;
                 do
                 {
-                    snapshot = iq;
+                    snapshot = onHoldReconnect;
                     // This can leave null.
                     _ITServerEvents_OnHoldReconnectEventHandler value2 = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iq, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -460,11 +460,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldReconnectConfEventHandler comparand;
                 do
                 {
-                    snapshot = ir;
+                    snapshot = onHoldReconnectConf;
                     _ITServerEvents_OnHoldReconnectConfEventHandler value2 = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is conditional on the field still holding comparand.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ir, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -474,11 +474,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnHoldReconnectConfEventHandler comparand;
                 do
                 {
-                    snapshot = ir;
+                    snapshot = onHoldReconnectConf;
                     // Duplicates are removed one at a time.
                     _ITServerEvents_OnHoldReconnectConfEventHandler value2 = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ir, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -494,11 +494,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnIncomingCallEventHandler comparand;
                 do
                 {
-                    snapshot = it;
+                    snapshot = onIncomingCall;
                     _ITServerEvents_OnIncomingCallEventHandler value2 = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry when another thread got in first.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref it, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -508,11 +508,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnIncomingCallEventHandler comparand;
                 do
                 {
-                    snapshot = it;
+                    snapshot = onIncomingCall;
                     // This removes only one copy of value.
                     _ITServerEvents_OnIncomingCallEventHandler value2 = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref it, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -528,11 +528,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeAgentCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iu;
+                    snapshot = onMakeAgentCallConf;
                     _ITServerEvents_OnMakeAgentCallConfEventHandler value2 = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is atomic and conditional.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iu, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -542,11 +542,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeAgentCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iu;
+                    snapshot = onMakeAgentCallConf;
                     // If value is absent, nothing changes.
                     _ITServerEvents_OnMakeAgentCallConfEventHandler value2 = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iu, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -562,11 +562,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iv;
+                    snapshot = onMakeCallConf;
                     _ITServerEvents_OnMakeCallConfEventHandler value2 = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The loop ends only when this thread's list was the one stored.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iv, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -576,11 +576,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iv;
+                    snapshot = onMakeCallConf;
                     // Removing the last handler leaves the field null.
                     _ITServerEvents_OnMakeCallConfEventHandler value2 = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iv, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -596,11 +596,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeCallWithDataConfEventHandler comparand;
                 do
                 {
-                    snapshot = iw;
+                    snapshot = onMakeCallWithDataConf;
                     _ITServerEvents_OnMakeCallWithDataConfEventHandler value2 = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A lost race leads to a re-read.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iw, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -610,11 +610,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeCallWithDataConfEventHandler comparand;
                 do
                 {
-                    snapshot = iw;
+                    snapshot = onMakeCallWithDataConf;
                     // This removes the last match only.
                     _ITServerEvents_OnMakeCallWithDataConfEventHandler value2 = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iw, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -630,11 +630,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakePredictiveCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = ix;
+                    snapshot = onMakePredictiveCallConf;
                     _ITServerEvents_OnMakePredictiveCallConfEventHandler value2 = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is conditional on the field being unchanged.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ix, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -644,11 +644,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakePredictiveCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = ix;
+                    snapshot = onMakePredictiveCallConf;
                     // Removing an absent or null handler changes nothing.
                     _ITServerEvents_OnMakePredictiveCallConfEventHandler value2 = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref ix, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -664,11 +664,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeSupervisorCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iy;
+                    snapshot = onMakeSupervisorCallConf;
                     _ITServerEvents_OnMakeSupervisorCallConfEventHandler value2 = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The compare and the write happen as one step.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iy, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -678,11 +678,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMakeSupervisorCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iy;
+                    snapshot = onMakeSupervisorCallConf;
                     // This can leave null.
                     _ITServerEvents_OnMakeSupervisorCallConfEventHandler value2 = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iy, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -698,11 +698,11 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMonitorCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iz;
+                    snapshot = onMonitorCallConf;
                     _ITServerEvents_OnMonitorCallConfEventHandler value2 = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry until the swap wins.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iz, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -712,12 +712,12 @@ namespace VoiceLibrary
                 _ITServerEvents_OnMonitorCallConfEventHandler comparand;
                 do
                 {
-                    snapshot = iz;
+                    snapshot = onMonitorCallConf;
                     // Only the last occurrence is removed, and if value is absent the list is
                     // unchanged.
                     _ITServerEvents_OnMonitorCallConfEventHandler value2 = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref iz, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, value2, comparand);
                 }
                 while (snapshot != comparand);
             }

@@ -17,7 +17,7 @@ namespace VoiceLibrary
             {
                 // Take a snapshot of ja once. Later passes through the loop reuse what
                 // CompareExchange returned, so there is no second read.
-                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = ja;
+                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = onMonitorDeviceConf;
                 _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
                 // The loop repeats when another thread changed ja between the read and the swap.
                 // The next pass rebuilds newValue from that newer list, so no concurrent
@@ -32,14 +32,14 @@ namespace VoiceLibrary
                     // The swap succeeds only if ja still holds the snapshot. It always returns
                     // what ja held just before the call, so a result equal to testValue means
                     // newValue was stored.
-                    handler = System.Threading.Interlocked.CompareExchange(ref ja, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onMonitorDeviceConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // Removal uses the same snapshot-and-swap pattern as add, so an add and a remove
                 // racing on ja cannot overwrite each other.
-                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = ja;
+                _ITServerEvents_OnMonitorDeviceConfEventHandler handler = onMonitorDeviceConf;
                 _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
                 do
                 {
@@ -52,7 +52,7 @@ namespace VoiceLibrary
                     // If the swap fails, the remove is recomputed against the current list rather
                     // than the stale snapshot. Otherwise a handler added meanwhile by another
                     // thread would be dropped.
-                    handler = System.Threading.Interlocked.CompareExchange(ref ja, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onMonitorDeviceConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -67,25 +67,25 @@ namespace VoiceLibrary
             {
                 // Snapshot of jb. The loop below retries until jb is replaced without
                 // interference.
-                _ITServerEvents_OnNetworkReachedEventHandler handler = jb;
+                _ITServerEvents_OnNetworkReachedEventHandler handler = onNetworkReached;
                 _ITServerEvents_OnNetworkReachedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnNetworkReachedEventHandler newValue = (_ITServerEvents_OnNetworkReachedEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jb, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onNetworkReached, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // Removal counterpart for jb. An unknown handler leaves jb unchanged.
-                _ITServerEvents_OnNetworkReachedEventHandler handler = jb;
+                _ITServerEvents_OnNetworkReachedEventHandler handler = onNetworkReached;
                 _ITServerEvents_OnNetworkReachedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnNetworkReachedEventHandler newValue = (_ITServerEvents_OnNetworkReachedEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jb, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onNetworkReached, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -97,25 +97,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnOriginatedEventHandler handler = jc;
+                _ITServerEvents_OnOriginatedEventHandler handler = onOriginated;
                 _ITServerEvents_OnOriginatedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jc, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onOriginated, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // Delegate.Remove leaves jc null once the last handler is gone.
-                _ITServerEvents_OnOriginatedEventHandler handler = jc;
+                _ITServerEvents_OnOriginatedEventHandler handler = onOriginated;
                 _ITServerEvents_OnOriginatedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jc, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onOriginated, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -127,26 +127,26 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnPickupCallConfEventHandler handler = jd;
+                _ITServerEvents_OnPickupCallConfEventHandler handler = onPickupCallConf;
                 _ITServerEvents_OnPickupCallConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnPickupCallConfEventHandler newValue = (_ITServerEvents_OnPickupCallConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jd, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onPickupCallConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // Same retry rule as above. A concurrent add to jd forces a rebuild from the newer
                 // list.
-                _ITServerEvents_OnPickupCallConfEventHandler handler = jd;
+                _ITServerEvents_OnPickupCallConfEventHandler handler = onPickupCallConf;
                 _ITServerEvents_OnPickupCallConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnPickupCallConfEventHandler newValue = (_ITServerEvents_OnPickupCallConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jd, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onPickupCallConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -158,26 +158,26 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnQueueEventHandler handler = je;
+                _ITServerEvents_OnQueueEventHandler handler = onQueue;
                 _ITServerEvents_OnQueueEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref je, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onQueue, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // Removing a handler twice when it was added once is harmless. The second removal
                 // changes nothing.
-                _ITServerEvents_OnQueueEventHandler handler = je;
+                _ITServerEvents_OnQueueEventHandler handler = onQueue;
                 _ITServerEvents_OnQueueEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref je, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onQueue, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -189,24 +189,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRegisterRouteConfEventHandler handler = jf;
+                _ITServerEvents_OnRegisterRouteConfEventHandler handler = onRegisterRouteConf;
                 _ITServerEvents_OnRegisterRouteConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRegisterRouteConfEventHandler newValue = (_ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jf, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRegisterRouteConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRegisterRouteConfEventHandler handler = jf;
+                _ITServerEvents_OnRegisterRouteConfEventHandler handler = onRegisterRouteConf;
                 _ITServerEvents_OnRegisterRouteConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRegisterRouteConfEventHandler newValue = (_ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jf, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRegisterRouteConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -218,26 +218,26 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRingingEventHandler handler = jg;
+                _ITServerEvents_OnRingingEventHandler handler = onRinging;
                 _ITServerEvents_OnRingingEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jg, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRinging, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
                 // The stored list order follows the order of successful adds. Each swap publishes
                 // exactly one change.
-                _ITServerEvents_OnRingingEventHandler handler = jg;
+                _ITServerEvents_OnRingingEventHandler handler = onRinging;
                 _ITServerEvents_OnRingingEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jg, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRinging, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -249,24 +249,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRouteAbortEventHandler handler = jh;
+                _ITServerEvents_OnRouteAbortEventHandler handler = onRouteAbort;
                 _ITServerEvents_OnRouteAbortEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteAbortEventHandler newValue = (_ITServerEvents_OnRouteAbortEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jh, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteAbort, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRouteAbortEventHandler handler = jh;
+                _ITServerEvents_OnRouteAbortEventHandler handler = onRouteAbort;
                 _ITServerEvents_OnRouteAbortEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteAbortEventHandler newValue = (_ITServerEvents_OnRouteAbortEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jh, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteAbort, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -279,24 +279,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRouteEndEventHandler handler = ji;
+                _ITServerEvents_OnRouteEndEventHandler handler = onRouteEnd;
                 _ITServerEvents_OnRouteEndEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteEndEventHandler newValue = (_ITServerEvents_OnRouteEndEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ji, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteEnd, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRouteEndEventHandler handler = ji;
+                _ITServerEvents_OnRouteEndEventHandler handler = onRouteEnd;
                 _ITServerEvents_OnRouteEndEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteEndEventHandler newValue = (_ITServerEvents_OnRouteEndEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ji, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteEnd, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -308,24 +308,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRouteEndConfEventHandler handler = jj;
+                _ITServerEvents_OnRouteEndConfEventHandler handler = onRouteEndConf;
                 _ITServerEvents_OnRouteEndConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteEndConfEventHandler newValue = (_ITServerEvents_OnRouteEndConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jj, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteEndConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRouteEndConfEventHandler handler = jj;
+                _ITServerEvents_OnRouteEndConfEventHandler handler = onRouteEndConf;
                 _ITServerEvents_OnRouteEndConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteEndConfEventHandler newValue = (_ITServerEvents_OnRouteEndConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jj, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteEndConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -337,24 +337,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRouteRequestEventHandler handler = jk;
+                _ITServerEvents_OnRouteRequestEventHandler handler = onRouteRequest;
                 _ITServerEvents_OnRouteRequestEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteRequestEventHandler newValue = (_ITServerEvents_OnRouteRequestEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jk, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteRequest, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRouteRequestEventHandler handler = jk;
+                _ITServerEvents_OnRouteRequestEventHandler handler = onRouteRequest;
                 _ITServerEvents_OnRouteRequestEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnRouteRequestEventHandler newValue = (_ITServerEvents_OnRouteRequestEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jk, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onRouteRequest, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -366,24 +366,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSecurityLoginConfEventHandler handler = jl;
+                _ITServerEvents_OnSecurityLoginConfEventHandler handler = onSecurityLoginConf;
                 _ITServerEvents_OnSecurityLoginConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSecurityLoginConfEventHandler newValue = (_ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jl, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSecurityLoginConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSecurityLoginConfEventHandler handler = jl;
+                _ITServerEvents_OnSecurityLoginConfEventHandler handler = onSecurityLoginConf;
                 _ITServerEvents_OnSecurityLoginConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSecurityLoginConfEventHandler newValue = (_ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jl, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSecurityLoginConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -396,24 +396,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = jm;
+                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = onSecurityLogoutConf;
                 _ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (_ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jm, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSecurityLogoutConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = jm;
+                _ITServerEvents_OnSecurityLogoutConfEventHandler handler = onSecurityLogoutConf;
                 _ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (_ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jm, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSecurityLogoutConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -425,24 +425,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = jn;
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = onSelectiveListeningHoldConf;
                 _ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jn, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSelectiveListeningHoldConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = jn;
+                _ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = onSelectiveListeningHoldConf;
                 _ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jn, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSelectiveListeningHoldConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -454,24 +454,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = jo;
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = onSelectiveListeningReconnectConf;
                 _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jo, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSelectiveListeningReconnectConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = jo;
+                _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = onSelectiveListeningReconnectConf;
                 _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (_ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jo, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSelectiveListeningReconnectConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -483,24 +483,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSendDTMFConfEventHandler handler = jp;
+                _ITServerEvents_OnSendDTMFConfEventHandler handler = onSendDTMFConf;
                 _ITServerEvents_OnSendDTMFConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSendDTMFConfEventHandler newValue = (_ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jp, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSendDTMFConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSendDTMFConfEventHandler handler = jp;
+                _ITServerEvents_OnSendDTMFConfEventHandler handler = onSendDTMFConf;
                 _ITServerEvents_OnSendDTMFConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSendDTMFConfEventHandler newValue = (_ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jp, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSendDTMFConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -512,24 +512,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnServerFailedEventHandler handler = jq;
+                _ITServerEvents_OnServerFailedEventHandler handler = onServerFailed;
                 _ITServerEvents_OnServerFailedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jq, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onServerFailed, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnServerFailedEventHandler handler = jq;
+                _ITServerEvents_OnServerFailedEventHandler handler = onServerFailed;
                 _ITServerEvents_OnServerFailedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jq, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onServerFailed, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -541,24 +541,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSessionFailedEventHandler handler = jr;
+                _ITServerEvents_OnSessionFailedEventHandler handler = onSessionFailed;
                 _ITServerEvents_OnSessionFailedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jr, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSessionFailed, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSessionFailedEventHandler handler = jr;
+                _ITServerEvents_OnSessionFailedEventHandler handler = onSessionFailed;
                 _ITServerEvents_OnSessionFailedEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jr, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSessionFailed, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -570,24 +570,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSetActiveServerConfEventHandler handler = js;
+                _ITServerEvents_OnSetActiveServerConfEventHandler handler = onSetActiveServerConf;
                 _ITServerEvents_OnSetActiveServerConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSetActiveServerConfEventHandler newValue = (_ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref js, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSetActiveServerConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSetActiveServerConfEventHandler handler = js;
+                _ITServerEvents_OnSetActiveServerConfEventHandler handler = onSetActiveServerConf;
                 _ITServerEvents_OnSetActiveServerConfEventHandler testValue;
                 do
                 {
                     testValue = handler;
                     _ITServerEvents_OnSetActiveServerConfEventHandler newValue = (_ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref js, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSetActiveServerConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }
@@ -600,7 +600,7 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = jt;
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = onSetAdviceOfChargeConf;
                 _ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
                 do
                 {
@@ -608,12 +608,12 @@ namespace VoiceLibrary
                     // Example: with handlers A and B stored in jt, adding C yields a new list A,
                     // B, C. The old A, B list stays intact for any thread already invoking it.
                     _ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (_ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jt, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSetAdviceOfChargeConf, newValue, testValue);
                 } while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = jt;
+                _ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = onSetAdviceOfChargeConf;
                 _ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
                 do
                 {
@@ -621,7 +621,7 @@ namespace VoiceLibrary
                     // Example: removing B from A, B, C yields A, C. Removing B again leaves A, C
                     // unchanged.
                     _ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (_ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Remove(testValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref jt, newValue, testValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onSetAdviceOfChargeConf, newValue, testValue);
                 } while (handler != testValue);
             }
         }

@@ -12,93 +12,93 @@ namespace VoiceLibrary
         /// </summary>
         public event _ITServerEvents_OnSetAgentStateConfEventHandler OnSetAgentStateConf
         {
-            add { ju += value; }
-            remove { ju -= value; }
+            add { onSetAgentStateConf += value; }
+            remove { onSetAgentStateConf -= value; }
         }
         public event _ITServerEvents_OnSetAgentStatePendingConfEventHandler OnSetAgentStatePendingConf
         {
-            add { jv += value; }
-            remove { jv -= value; }
+            add { onSetAgentStatePendingConf += value; }
+            remove { onSetAgentStatePendingConf -= value; }
         }
         public event _ITServerEvents_OnSetBillRateConfEventHandler OnSetBillRateConf
         {
-            add { jw += value; }
-            remove { jw -= value; }
+            add { onSetBillRateConf += value; }
+            remove { onSetBillRateConf -= value; }
         }
         public event _ITServerEvents_OnSetForwardingConfEventHandler OnSetForwardingConf
         {
-            add { jx += value; }
-            remove { jx -= value; }
+            add { onSetForwardingConf += value; }
+            remove { onSetForwardingConf -= value; }
         }
         public event _ITServerEvents_OnSetMessageWaitingLampConfEventHandler OnSetMessageWaitingLampConf
         {
-            add { jy += value; }
-            remove { jy -= value; }
+            add { onSetMessageWaitingLampConf += value; }
+            remove { onSetMessageWaitingLampConf -= value; }
         }
         public event _ITServerEvents_OnSetSendAllCallsConfEventHandler OnSetSendAllCallsConf
         {
-            add { jz += value; }
-            remove { jz -= value; }
+            add { onSetSendAllCallsConf += value; }
+            remove { onSetSendAllCallsConf -= value; }
         }
         public event _ITServerEvents_OnSingleStepConferenceConfEventHandler OnSingleStepConferenceConf
         {
-            add { ka += value; }
-            remove { ka -= value; }
+            add { onSingleStepConferenceConf += value; }
+            remove { onSingleStepConferenceConf -= value; }
         }
         public event _ITServerEvents_OnSnapShotCallConfEventHandler OnSnapShotCallConf
         {
-            add { kb += value; }
-            remove { kb -= value; }
+            add { onSnapShotCallConf += value; }
+            remove { onSnapShotCallConf -= value; }
         }
         public event _ITServerEvents_OnSnapShotDeviceConfEventHandler OnSnapShotDeviceConf
         {
-            add { kc += value; }
-            remove { kc -= value; }
+            add { onSnapShotDeviceConf += value; }
+            remove { onSnapShotDeviceConf -= value; }
         }
         public event _ITServerEvents_OnTransferEventHandler OnTransfer
         {
-            add { kd += value; }
-            remove { kd -= value; }
+            add { onTransfer += value; }
+            remove { onTransfer -= value; }
         }
         public event _ITServerEvents_OnTransferBlindConfEventHandler OnTransferBlindConf
         {
-            add { ke += value; }
-            remove { ke -= value; }
+            add { onTransferBlindConf += value; }
+            remove { onTransferBlindConf -= value; }
         }
         public event _ITServerEvents_OnTransferCancelConfEventHandler OnTransferCancelConf
         {
-            add { kf += value; }
-            remove { kf -= value; }
+            add { onTransferCancelConf += value; }
+            remove { onTransferCancelConf -= value; }
         }
         public event _ITServerEvents_OnTransferCompleteConfEventHandler OnTransferCompleteConf
         {
-            add { kg += value; }
-            remove { kg -= value; }
+            add { onTransferCompleteConf += value; }
+            remove { onTransferCompleteConf -= value; }
         }
         public event _ITServerEvents_OnTransferInitConfEventHandler OnTransferInitConf
         {
-            add { kh += value; }
-            remove { kh -= value; }
+            add { onTransferInitConf += value; }
+            remove { onTransferInitConf -= value; }
         }
         public event _ITServerEvents_OnUnMonitorDeviceConfEventHandler OnUnMonitorDeviceConf
         {
-            add { ki += value; }
-            remove { ki -= value; }
+            add { onUnMonitorDeviceConf += value; }
+            remove { onUnMonitorDeviceConf -= value; }
         }
         public event _ITServerEvents_OnUnMonitorForCallConfEventHandler OnUnMonitorForCallConf
         {
-            add { kj += value; }
-            remove { kj -= value; }
+            add { onUnMonitorForCallConf += value; }
+            remove { onUnMonitorForCallConf -= value; }
         }
         public event _ITServerEvents_OnUnRegisterRouteConfEventHandler OnUnRegisterRouteConf
         {
-            add { kk += value; }
-            remove { kk -= value; }
+            add { onUnRegisterRouteConf += value; }
+            remove { onUnRegisterRouteConf -= value; }
         }
         public event _ITServerEvents_PChallengeEventHandler PChallenge
         {
-            add { kl += value; }
-            remove { kl -= value; }
+            add { pChallenge += value; }
+            remove { pChallenge -= value; }
         }
 
         #region TServer
@@ -253,9 +253,9 @@ namespace VoiceLibrary
 
             // The delegate is skipped when nobody has subscribed. The chained Originated event
             // below still fires either way.
-            if (ha != null)
+            if (onCallInitiated != null)
             {
-                ha(ref arr);
+                onCallInitiated(ref arr);
             }
 
             // Initiated is always followed by Originated 500 ms later on another new thread. This

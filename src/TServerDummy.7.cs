@@ -39,8 +39,8 @@ namespace VoiceLibrary
             EventData.SetValue("AgentID", 6, 0);
             EventData.SetValue(data.Device.DeviceName, 6, 1);
 
-            if (jc != null)
-                jc(ref EventData);
+            if (onOriginated != null)
+                onOriginated(ref EventData);
 
             invokeEvent(EventType.Connected, data.Device, 5000);
         }
@@ -79,8 +79,8 @@ namespace VoiceLibrary
             EventData.SetValue("UUI", 9, 0);
             EventData.SetValue(data.Device.UUI, 9, 1);
 
-            if (hi != null)
-                hi(ref EventData);
+            if (onConnect != null)
+                onConnect(ref EventData);
         }
 
         private void sendIncomingCallEvent(EventThreadData data)
@@ -117,8 +117,8 @@ namespace VoiceLibrary
             EventData.SetValue("UUI", 9, 0);
             EventData.SetValue(data.Device.UUI, 9, 1);
 
-            if (it != null)
-                it(ref EventData);
+            if (onIncomingCall != null)
+                onIncomingCall(ref EventData);
         }
 
         private void sendDisconnectedEvent(EventThreadData data)
@@ -143,8 +143,8 @@ namespace VoiceLibrary
             EventData.SetValue("UCID", 5, 0);
             EventData.SetValue(data.Device.UCID, 5, 1);
 
-            if (hl != null)
-                hl(ref EventData);
+            if (onDisconnect != null)
+                onDisconnect(ref EventData);
         }
 
         private void sendHoldEvent(EventThreadData data)
@@ -168,8 +168,8 @@ namespace VoiceLibrary
             //UCID
             EventData.SetValue("UCID", 5, 0);
             EventData.SetValue(data.Device.UCID, 5, 1);
-            if (im != null)
-                im(ref EventData);
+            if (onHold != null)
+                onHold(ref EventData);
         }
 
         private void sendHoldReconnectEvent(EventThreadData data)
@@ -194,8 +194,8 @@ namespace VoiceLibrary
             EventData.SetValue("UCID", 5, 0);
             EventData.SetValue(data.Device.UCID, 5, 1);
 
-            if (iq != null)
-                iq(ref EventData);
+            if (onHoldReconnect != null)
+                onHoldReconnect(ref EventData);
         }
 
         private Dictionary<string, MonitoredDevice> deviceList = new Dictionary<string, MonitoredDevice>();

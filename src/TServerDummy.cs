@@ -577,5 +577,138 @@ namespace VoiceLibrary
             // idle afterwards.
             return 0;
         }
+
+        public int SecurityLogout(string ServerName = "")
+        {
+            return 0;
+        }
+
+        public int SetAgentStatePending(string AgentID, AXCIS_AGENT_STATE State, string DeviceNum = "", string Queue = "", int ReasonCode = 0)
+        {
+            return 0;
+        }
+
+        public int GetPBXVersion(out string versionString)
+        {
+            versionString = "TServerDummy";
+            return 0;
+        }
+
+        public int GetTServers(out object TServers)
+        {
+            TServers = new string[] { "TServerDummy" };
+            return 0;
+        }
+
+        public int GetDeviceName(string DeviceNum, out AXCIS_DEVICE_TYPE DevType, out string DeviceName)
+        {
+            DevType = AXCIS_DEVICE_TYPE.AXCIS_DEV_EXTENSION;
+            DeviceName = DeviceNum;
+            return 0;
+        }
+
+        public int GetUCID(string ConnectionHandle, out string UCID)
+        {
+            UCID = "";
+            try{
+                UCID = deviceList.Values.First(x => x.ConnectionHanlde == ConnectionHandle).UCID;
+            }
+            catch (Exception e){
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Reports the device's call as [call, field, 0 = name / 1 = value] with the fields
+        /// ConnectionHandle, State and CallID.
+        /// </summary>
+        public int SnapShotDevice(string DeviceNum, out int CallCount, out object DeviceConnections, out object PartyConnectionData)
+        {
+            CallCount = 0;
+            DeviceConnections = null;
+            PartyConnectionData = null;
+            if (deviceList.ContainsKey(DeviceNum) && !string.IsNullOrEmpty(deviceList[DeviceNum].ConnectionHanlde))
+            {
+                MonitoredDevice d = deviceList[DeviceNum];
+                Array arr = Array.CreateInstance(typeof(string), 1, 3, 2);
+                arr.SetValue("ConnectionHandle", 0, 0, 0);
+                arr.SetValue(d.ConnectionHanlde, 0, 0, 1);
+                arr.SetValue("State", 0, 1, 0);
+                arr.SetValue("connected", 0, 1, 1);
+                arr.SetValue("CallID", 0, 2, 0);
+                arr.SetValue(d.CallID, 0, 2, 1);
+                CallCount = 1;
+                DeviceConnections = arr;
+            }
+            return 0;
+        }
+
+        public int DisconnectStation(string ConnectionHandle, string UserUserInfo = "")
+        {
+            return DisconnectCall(ConnectionHandle, UserUserInfo);
+        }
+
+        /// <summary>
+        /// A ringing call deflected elsewhere leaves this device, so it is disconnected here.
+        /// </summary>
+        public int DeflectCall(string ConnectionHandle, string Dest)
+        {
+            return DisconnectCall(ConnectionHandle);
+        }
+
+        public int PickupCall(string ConnectionHandle, string DeviceNum)
+        {
+            return 0;
+        }
+
+        public int SendDTMF(string ConnectionHandle, string Tones)
+        {
+            return 0;
+        }
+
+        public int SelectiveListeningHold(string SubjectConnectionHandle, int AllParties, string SelectedConnectionHandle = "")
+        {
+            return 0;
+        }
+
+        public int SelectiveListeningReconnect(string SubjectConnectionHandle, int AllParties, string SelectedConnectionHandle = "")
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// The consultation leg of a blind transfer or conference is set up as in TransferInit.
+        /// </summary>
+        public int TransferBlind(string ConnectionHandle, string Dest, out string NewConnectionHandle, string UserUserInfo = "")
+        {
+            return TransferInit(ConnectionHandle, Dest, out NewConnectionHandle, UserUserInfo);
+        }
+
+        public int ConferenceInit(string ConnectionHandle, string Dest, out string DestConnectionHandle, string UserUserInfo = "")
+        {
+            return TransferInit(ConnectionHandle, Dest, out DestConnectionHandle, UserUserInfo);
+        }
+
+        public int ConferenceBlind(string ConnectionHandle, string Dest, out string NewConnectionHandle, string UserUserInfo = "")
+        {
+            return TransferInit(ConnectionHandle, Dest, out NewConnectionHandle, UserUserInfo);
+        }
+
+        public int ConferenceCancel(string ConnectionHandle, string DestConnectionHandle)
+        {
+            return DisconnectCall(DestConnectionHandle);
+        }
+
+        public int ConferenceComplete(string ConnectionHandle, string DestConnectionHandle, out string NewConnectionHandle)
+        {
+            NewConnectionHandle = "";
+            return 0;
+        }
+
+        public int SingleStepConference(string ConnectionHandle, string DeviceNum, [Optional] [DefaultParameterValue(default(AXCIS_PARTICIPATION_TYPE))] AXCIS_PARTICIPATION_TYPE ParticipationType, int AlertDest, out string ConnectionDestHandle)
+        {
+            ConnectionDestHandle = getConnectionHanlde(getCallID().ToString(), DeviceNum);
+            return 0;
+        }
     }
 }

@@ -195,6 +195,71 @@ namespace VoiceLibrary
         }
 
         /// <summary>
+        /// The shared instance, on the shared event and line managers.
+        /// </summary>
+        private TServerManager()
+        {
+            voiceEventManager = VoiceEventManager.GetInstance();
+            lineManager = CallLineManager.GetInstance();
+            InitializeServer();
+        }
+
+        /// <summary>
+        /// A separate instance with its own event and line managers.
+        /// </summary>
+        private TServerManager(bool newInstance)
+        {
+            voiceEventManager = VoiceEventManager.CreateInstance();
+            lineManager = CallLineManager.CreateInstance();
+            InitializeServer();
+        }
+
+        /// <summary>
+        /// Creates the queue, the transfer and conference maps and the station list, reads the
+        /// recorder prefix, creates the server named by TServerType (SIP, else the simulated
+        /// switch) and subscribes to its events.
+        /// </summary>
+        private void InitializeServer()
+        {
+            ServerEventQueue = new Queue<EventQueueItem>();
+            TransferDestinationConnectionHandles = new Dictionary<string, string>();
+            ConferenceDestinationConnectionHandles = new Dictionary<string, string>();
+            myStationList = new List<string>();
+            Recorder_Ext_StartsWith = System.Configuration.ConfigurationManager.AppSettings["Recorder_Ext_StartsWith"];
+            if (System.Configuration.ConfigurationManager.AppSettings["TServerType"] == "SIP")
+                server = new TServerSIP();
+            else
+                server = new TServerDummy();
+            server.OnRouteRequest += server_OnRouteRequest;
+            server.OnRouteEnd += server_OnRouteEnd;
+            server.OnRouteAbort += server_OnRouteAbort;
+            server.OnNetworkReached += server_OnNetworkReached;
+            server.OnFailed += server_OnFailed;
+            server.OnEnteredDigits += server_OnEnteredDigits;
+            server.OnDelivered += server_OnDelivered;
+            server.OnCallEnded += server_OnCallEnded;
+            server.OnQueue += server_OnQueue;
+            server.OnAgentStateChange += server_OnAgentStateChange;
+            server.OnAgentLogout += server_OnAgentLogout;
+            server.OnAgentLogin += server_OnAgentLogin;
+            server.OnSessionFailed += server_OnSessionFailed;
+            server.OnServerFailed += server_OnServerFailed;
+            server.OnIncomingCall += server_OnIncomingCallEvent;
+            server.OnTransfer += server_OnTransferEvent;
+            server.OnRinging += server_OnRingingEvent;
+            server.OnOriginated += server_OnOriginatedEvent;
+            server.OnHoldReconnect += server_OnHoldReconnectEvent;
+            server.OnHold += server_OnHoldEvent;
+            server.OnDrop += server_OnDropEvent;
+            server.OnDiverted += server_OnDivertedEvent;
+            server.OnDisconnect += server_OnDisconnectEvent;
+            server.OnConnect += server_OnConnectEvent;
+            server.OnConference += server_OnConferenceEvent;
+            server.OnCallInitiated += server_OnCallInitiatedEvent;
+            server.PChallenge += server_PChallenge;
+        }
+
+        /// <summary>
         /// Returns a new, separate instance outside the singleton, for call monitoring.
         /// </summary>
         public static TServerManager CreateInstance()

@@ -22,9 +22,9 @@ namespace VoiceLibrary
         public int HoldReconnect(string ConnectionHandle) {
             // Only a device whose main connection is currently "Connected" can be taken off hold.
             // Any other state returns -1.
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle && x.CallState == "Connected") > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle && x.CallState == "Connected") > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle && x.CallState == "Connected" select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle && x.CallState == "Connected" select x).First();
 
                 if (dev != null) {
                     if (_voiceWebSockEnabled) {
@@ -308,9 +308,9 @@ namespace VoiceLibrary
 
         public int SendDTMF(string ConnectionHandle, string Tones)
         {
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle) > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
                 string callid = getCallID().ToString();
                 ConnectionHandle = getConnectionHanlde(callid, dev.DeviceName);
 
@@ -361,9 +361,9 @@ namespace VoiceLibrary
         public int TransferBlind(string ConnectionHandle, string Dest, out string NewConnectionHandle, string UserUserInfo = "")
         {
             NewConnectionHandle = "";
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle) > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
                 string callid = getCallID().ToString();
                 NewConnectionHandle = getConnectionHanlde(callid, Dest);
 
@@ -380,9 +380,9 @@ namespace VoiceLibrary
 
         public int TransferCancel(string ConnectionHandle, string DestConnectionHandle)
         {
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle) > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
                 if (dev != null) {
                     int ret = dev.UAC.TransferCancel();
                     return ret;
@@ -394,9 +394,9 @@ namespace VoiceLibrary
         public int TransferComplete(string ConnectionHandle,string DestConnectionHandle, out string NewConnectionHandle)
         {
             NewConnectionHandle = "";
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle) > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
 
                 if (dev != null) {
                     // The transfer is completed toward the device's last CalledDevice.
@@ -411,9 +411,9 @@ namespace VoiceLibrary
         public int TransferInit(string ConnectionHandle, string Dest, out string DestConnectionHandle, string UserUserInfo = "")
         {
             DestConnectionHandle = "";
-            if (deviceList.Values.Count(x => x.MainConnectionHandle == ConnectionHandle) > 0)
+            if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
-                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.MainConnectionHandle == ConnectionHandle select x).First();
+                MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
                 // The transfer target is qualified with the login domain in the same way as in
                 // MakeCall.
                 if(!Dest.Contains("@"))
@@ -488,6 +488,84 @@ namespace VoiceLibrary
             return -1;
         }
 
+        public int ConferenceInit(string ConnectionHandle, string Dest, out string DestConnectionHandle, string UserUserInfo = "")
+        {
+            DestConnectionHandle = "";
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+            {
+                DestConnectionHandle = getConnectionHanlde(getCallID().ToString(), Dest);
+                if (!Dest.Contains("@"))
+                    Dest = Dest + "@" + userDomain;
+                // The consultation leg is a new session on the device's UAC.
+                int res = dev.UAC.TransferCall(Dest);
+                if (res > 0)
+                {
+                    dev.PortSIPSessionID = res;
+                    return 0;
+                }
+            }
+            return -1;
+        }
+
+        public int ConferenceComplete(string ConnectionHandle, string DestConnectionHandle, out string NewConnectionHandle)
+        {
+            NewConnectionHandle = "";
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+                return dev.UAC.CreateConference(dev.CalledDevice, "");
+            return -1;
+        }
+
+        public int ConferenceCancel(string ConnectionHandle, string DestConnectionHandle)
+        {
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+                return dev.UAC.TransferCancel();
+            return -1;
+        }
+
+        public int ConferenceBlind(string ConnectionHandle, string Dest, out string NewConnectionHandle, string UserUserInfo = "")
+        {
+            NewConnectionHandle = "";
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+            {
+                NewConnectionHandle = getConnectionHanlde(getCallID().ToString(), Dest);
+                return dev.UAC.CreateConference(Dest, "");
+            }
+            return -1;
+        }
+
+        public int DeflectCall(string ConnectionHandle, string Dest)
+        {
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+                return dev.UAC.TransferCall(Dest.Contains("@") ? Dest : Dest + "@" + userDomain) > 0 ? 0 : -1;
+            return -1;
+        }
+
+        public int PickupCall(string ConnectionHandle, string DeviceNum)
+        {
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            if (dev != null)
+                return dev.UAC.AnswerCall();
+            return -1;
+        }
+
+        public int GetTServers(out object TServers)
+        {
+            TServers = new string[] { SIPServer };
+            return 0;
+        }
+
+        public int GetUCID(string ConnectionHandle, out string UCID)
+        {
+            MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
+            UCID = dev != null ? dev.UCID : "";
+            return dev != null ? 0 : -1;
+        }
+
         public int UnMonitorDevice(int MonitorHandle)
         {
             // Monitor handles are found by value. When several entries share a handle, the first
@@ -518,26 +596,26 @@ namespace VoiceLibrary
                 // copy, and publish it only if the field still holds the value that was read. If
                 // another thread changed it in between, CompareExchange returns the newer value
                 // and the loop retries, so concurrent subscribers are never lost.
-                _ITServerEvents_OnCallEndedEventHandler val = this.br;
+                _ITServerEvents_OnCallEndedEventHandler val = this.onCallEndedHandler;
                 _ITServerEvents_OnCallEndedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnCallEndedEventHandler value2 = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnCallEndedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.br, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
                 // Removal uses the same compare-and-swap retry loop as add, so a concurrent add or
                 // remove cannot overwrite this change.
-                _ITServerEvents_OnCallEndedEventHandler val = this.br;
+                _ITServerEvents_OnCallEndedEventHandler val = this.onCallEndedHandler;
                 _ITServerEvents_OnCallEndedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnCallEndedEventHandler value2 = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnCallEndedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.br, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -546,24 +624,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnCallInitiatedEventHandler val = this.bs;
+                _ITServerEvents_OnCallInitiatedEventHandler val = this.onCallInitiatedHandler;
                 _ITServerEvents_OnCallInitiatedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnCallInitiatedEventHandler value2 = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnCallInitiatedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.bs, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnCallInitiatedEventHandler val = this.bs;
+                _ITServerEvents_OnCallInitiatedEventHandler val = this.onCallInitiatedHandler;
                 _ITServerEvents_OnCallInitiatedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnCallInitiatedEventHandler value2 = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnCallInitiatedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.bs, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -572,24 +650,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnConferenceEventHandler val = this.bt;
+                _ITServerEvents_OnConferenceEventHandler val = this.onConferenceHandler;
                 _ITServerEvents_OnConferenceEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnConferenceEventHandler value2 = (_ITServerEvents_OnConferenceEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnConferenceEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.bt, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnConferenceEventHandler val = this.bt;
+                _ITServerEvents_OnConferenceEventHandler val = this.onConferenceHandler;
                 _ITServerEvents_OnConferenceEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnConferenceEventHandler value2 = (_ITServerEvents_OnConferenceEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnConferenceEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.bt, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -598,24 +676,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnConnectEventHandler val = this.bu;
+                _ITServerEvents_OnConnectEventHandler val = this.onConnectHandler;
                 _ITServerEvents_OnConnectEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnConnectEventHandler value2 = (_ITServerEvents_OnConnectEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnConnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.bu, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnConnectEventHandler val = this.bu;
+                _ITServerEvents_OnConnectEventHandler val = this.onConnectHandler;
                 _ITServerEvents_OnConnectEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnConnectEventHandler value2 = (_ITServerEvents_OnConnectEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnConnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.bu, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -624,24 +702,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDeliveredEventHandler val = this.bv;
+                _ITServerEvents_OnDeliveredEventHandler val = this.onDeliveredHandler;
                 _ITServerEvents_OnDeliveredEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDeliveredEventHandler value2 = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDeliveredEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.bv, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnDeliveredEventHandler val = this.bv;
+                _ITServerEvents_OnDeliveredEventHandler val = this.onDeliveredHandler;
                 _ITServerEvents_OnDeliveredEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDeliveredEventHandler value2 = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDeliveredEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.bv, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -650,24 +728,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDisconnectEventHandler val = this.bw;
+                _ITServerEvents_OnDisconnectEventHandler val = this.onDisconnectHandler;
                 _ITServerEvents_OnDisconnectEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDisconnectEventHandler value2 = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDisconnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.bw, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnDisconnectEventHandler val = this.bw;
+                _ITServerEvents_OnDisconnectEventHandler val = this.onDisconnectHandler;
                 _ITServerEvents_OnDisconnectEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDisconnectEventHandler value2 = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDisconnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.bw, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -676,24 +754,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDivertedEventHandler val = this.bx;
+                _ITServerEvents_OnDivertedEventHandler val = this.onDivertedHandler;
                 _ITServerEvents_OnDivertedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDivertedEventHandler value2 = (_ITServerEvents_OnDivertedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDivertedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.bx, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnDivertedEventHandler val = this.bx;
+                _ITServerEvents_OnDivertedEventHandler val = this.onDivertedHandler;
                 _ITServerEvents_OnDivertedEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDivertedEventHandler value2 = (_ITServerEvents_OnDivertedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDivertedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.bx, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -702,24 +780,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDropEventHandler val = this.bz;
+                _ITServerEvents_OnDropEventHandler val = this.onDropHandler;
                 _ITServerEvents_OnDropEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDropEventHandler value2 = (_ITServerEvents_OnDropEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDropEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.bz, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnDropEventHandler val = this.bz;
+                _ITServerEvents_OnDropEventHandler val = this.onDropHandler;
                 _ITServerEvents_OnDropEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnDropEventHandler value2 = (_ITServerEvents_OnDropEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDropEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.bz, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, value2, val2);
                 }while(val != val2);
             }
         }
@@ -728,24 +806,24 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnEnteredDigitsEventHandler val = this.ca;
+                _ITServerEvents_OnEnteredDigitsEventHandler val = this.onEnteredDigitsHandler;
                 _ITServerEvents_OnEnteredDigitsEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnEnteredDigitsEventHandler value2 = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnEnteredDigitsEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.ca, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, value2, val2);
                 }while(val != val2);
             }
             remove
             {
-                _ITServerEvents_OnEnteredDigitsEventHandler val = this.ca;
+                _ITServerEvents_OnEnteredDigitsEventHandler val = this.onEnteredDigitsHandler;
                 _ITServerEvents_OnEnteredDigitsEventHandler val2;
                 do
                 {
                     val2 = val;
                     _ITServerEvents_OnEnteredDigitsEventHandler value2 = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnEnteredDigitsEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.ca, value2, val2);
+                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, value2, val2);
                 }while(val != val2);
             }
         }

@@ -19,7 +19,7 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.cb;
+                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.onHoldHandler;
                 _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler2;
                 do
                 {
@@ -28,13 +28,13 @@ namespace VoiceLibrary
                     // CompareExchange returns the value the field held. If that differs from the
                     // snapshot, another thread changed the list in between, and the loop retries
                     // with the fresh value.
-                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.cb, _value, _ITServerEvents_OnHoldEventHandler2);
+                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, _value, _ITServerEvents_OnHoldEventHandler2);
                 }
                 while (_ITServerEvents_OnHoldEventHandler != _ITServerEvents_OnHoldEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.cb;
+                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.onHoldHandler;
                 _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler2;
                 do
                 {
@@ -42,7 +42,7 @@ namespace VoiceLibrary
                     // Delegate.Remove returns the list unchanged when the handler was never added.
                     // The exchange then succeeds with the same value and the loop ends.
                     _ITServerEvents_OnHoldEventHandler _value = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(_ITServerEvents_OnHoldEventHandler2, value);
-                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.cb, _value, _ITServerEvents_OnHoldEventHandler2);
+                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, _value, _ITServerEvents_OnHoldEventHandler2);
                 }
                 while (_ITServerEvents_OnHoldEventHandler != _ITServerEvents_OnHoldEventHandler2);
             }
@@ -51,25 +51,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.cc;
+                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.onHoldReconnectHandler;
                 _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler2;
                 do
                 {
                     _ITServerEvents_OnHoldReconnectEventHandler2 = _ITServerEvents_OnHoldReconnectEventHandler;
                     _ITServerEvents_OnHoldReconnectEventHandler _value = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(_ITServerEvents_OnHoldReconnectEventHandler2, value);
-                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.cc, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
+                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
                 }
                 while (_ITServerEvents_OnHoldReconnectEventHandler != _ITServerEvents_OnHoldReconnectEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.cc;
+                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.onHoldReconnectHandler;
                 _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler2;
                 do
                 {
                     _ITServerEvents_OnHoldReconnectEventHandler2 = _ITServerEvents_OnHoldReconnectEventHandler;
                     _ITServerEvents_OnHoldReconnectEventHandler _value = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(_ITServerEvents_OnHoldReconnectEventHandler2, value);
-                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.cc, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
+                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
                 }
                 while (_ITServerEvents_OnHoldReconnectEventHandler != _ITServerEvents_OnHoldReconnectEventHandler2);
             }
@@ -78,25 +78,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.cd;
+                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.onIncomingCallHandler;
                 _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler2;
                 do
                 {
                     _ITServerEvents_OnIncomingCallEventHandler2 = _ITServerEvents_OnIncomingCallEventHandler;
                     _ITServerEvents_OnIncomingCallEventHandler _value = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(_ITServerEvents_OnIncomingCallEventHandler2, value);
-                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.cd, _value, _ITServerEvents_OnIncomingCallEventHandler2);
+                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, _value, _ITServerEvents_OnIncomingCallEventHandler2);
                 }
                 while (_ITServerEvents_OnIncomingCallEventHandler != _ITServerEvents_OnIncomingCallEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.cd;
+                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.onIncomingCallHandler;
                 _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler2;
                 do
                 {
                     _ITServerEvents_OnIncomingCallEventHandler2 = _ITServerEvents_OnIncomingCallEventHandler;
                     _ITServerEvents_OnIncomingCallEventHandler _value = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(_ITServerEvents_OnIncomingCallEventHandler2, value);
-                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.cd, _value, _ITServerEvents_OnIncomingCallEventHandler2);
+                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, _value, _ITServerEvents_OnIncomingCallEventHandler2);
                 }
                 while (_ITServerEvents_OnIncomingCallEventHandler != _ITServerEvents_OnIncomingCallEventHandler2);
             }
@@ -105,25 +105,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.ce;
+                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.onOriginatedHandler;
                 _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnOriginatedEventHandler2 = _ITServerEvents_OnOriginatedEventHandler;
                     _ITServerEvents_OnOriginatedEventHandler _value = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Combine(_ITServerEvents_OnOriginatedEventHandler2, value);
-                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.ce, _value, _ITServerEvents_OnOriginatedEventHandler2);
+                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, _value, _ITServerEvents_OnOriginatedEventHandler2);
                 }
                 while (_ITServerEvents_OnOriginatedEventHandler != _ITServerEvents_OnOriginatedEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.ce;
+                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.onOriginatedHandler;
                 _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnOriginatedEventHandler2 = _ITServerEvents_OnOriginatedEventHandler;
                     _ITServerEvents_OnOriginatedEventHandler _value = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Remove(_ITServerEvents_OnOriginatedEventHandler2, value);
-                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.ce, _value, _ITServerEvents_OnOriginatedEventHandler2);
+                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, _value, _ITServerEvents_OnOriginatedEventHandler2);
                 }
                 while (_ITServerEvents_OnOriginatedEventHandler != _ITServerEvents_OnOriginatedEventHandler2);
             }
@@ -132,25 +132,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.cf;
+                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.onQueueHandler;
                 _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler2;
                 do
                 {
                     _ITServerEvents_OnQueueEventHandler2 = _ITServerEvents_OnQueueEventHandler;
                     _ITServerEvents_OnQueueEventHandler _value = (_ITServerEvents_OnQueueEventHandler)Delegate.Combine(_ITServerEvents_OnQueueEventHandler2, value);
-                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.cf, _value, _ITServerEvents_OnQueueEventHandler2);
+                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, _value, _ITServerEvents_OnQueueEventHandler2);
                 }
                 while (_ITServerEvents_OnQueueEventHandler != _ITServerEvents_OnQueueEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.cf;
+                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.onQueueHandler;
                 _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler2;
                 do
                 {
                     _ITServerEvents_OnQueueEventHandler2 = _ITServerEvents_OnQueueEventHandler;
                     _ITServerEvents_OnQueueEventHandler _value = (_ITServerEvents_OnQueueEventHandler)Delegate.Remove(_ITServerEvents_OnQueueEventHandler2, value);
-                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.cf, _value, _ITServerEvents_OnQueueEventHandler2);
+                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, _value, _ITServerEvents_OnQueueEventHandler2);
                 }
                 while (_ITServerEvents_OnQueueEventHandler != _ITServerEvents_OnQueueEventHandler2);
             }
@@ -159,25 +159,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.cg;
+                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.onRingingHandler;
                 _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler2;
                 do
                 {
                     _ITServerEvents_OnRingingEventHandler2 = _ITServerEvents_OnRingingEventHandler;
                     _ITServerEvents_OnRingingEventHandler _value = (_ITServerEvents_OnRingingEventHandler)Delegate.Combine(_ITServerEvents_OnRingingEventHandler2, value);
-                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.cg, _value, _ITServerEvents_OnRingingEventHandler2);
+                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, _value, _ITServerEvents_OnRingingEventHandler2);
                 }
                 while (_ITServerEvents_OnRingingEventHandler != _ITServerEvents_OnRingingEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.cg;
+                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.onRingingHandler;
                 _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler2;
                 do
                 {
                     _ITServerEvents_OnRingingEventHandler2 = _ITServerEvents_OnRingingEventHandler;
                     _ITServerEvents_OnRingingEventHandler _value = (_ITServerEvents_OnRingingEventHandler)Delegate.Remove(_ITServerEvents_OnRingingEventHandler2, value);
-                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.cg, _value, _ITServerEvents_OnRingingEventHandler2);
+                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, _value, _ITServerEvents_OnRingingEventHandler2);
                 }
                 while (_ITServerEvents_OnRingingEventHandler != _ITServerEvents_OnRingingEventHandler2);
             }
@@ -186,25 +186,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.ch;
+                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.onServerFailedHandler;
                 _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnServerFailedEventHandler2 = _ITServerEvents_OnServerFailedEventHandler;
                     _ITServerEvents_OnServerFailedEventHandler _value = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Combine(_ITServerEvents_OnServerFailedEventHandler2, value);
-                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.ch, _value, _ITServerEvents_OnServerFailedEventHandler2);
+                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, _value, _ITServerEvents_OnServerFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnServerFailedEventHandler != _ITServerEvents_OnServerFailedEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.ch;
+                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.onServerFailedHandler;
                 _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnServerFailedEventHandler2 = _ITServerEvents_OnServerFailedEventHandler;
                     _ITServerEvents_OnServerFailedEventHandler _value = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Remove(_ITServerEvents_OnServerFailedEventHandler2, value);
-                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.ch, _value, _ITServerEvents_OnServerFailedEventHandler2);
+                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, _value, _ITServerEvents_OnServerFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnServerFailedEventHandler != _ITServerEvents_OnServerFailedEventHandler2);
             }
@@ -213,25 +213,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.ci;
+                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.onSessionFailedHandler;
                 _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnSessionFailedEventHandler2 = _ITServerEvents_OnSessionFailedEventHandler;
                     _ITServerEvents_OnSessionFailedEventHandler _value = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Combine(_ITServerEvents_OnSessionFailedEventHandler2, value);
-                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.ci, _value, _ITServerEvents_OnSessionFailedEventHandler2);
+                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, _value, _ITServerEvents_OnSessionFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnSessionFailedEventHandler != _ITServerEvents_OnSessionFailedEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.ci;
+                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.onSessionFailedHandler;
                 _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnSessionFailedEventHandler2 = _ITServerEvents_OnSessionFailedEventHandler;
                     _ITServerEvents_OnSessionFailedEventHandler _value = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Remove(_ITServerEvents_OnSessionFailedEventHandler2, value);
-                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.ci, _value, _ITServerEvents_OnSessionFailedEventHandler2);
+                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, _value, _ITServerEvents_OnSessionFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnSessionFailedEventHandler != _ITServerEvents_OnSessionFailedEventHandler2);
             }
@@ -240,25 +240,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.cj;
+                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.onTransferHandler;
                 _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler2;
                 do
                 {
                     _ITServerEvents_OnTransferEventHandler2 = _ITServerEvents_OnTransferEventHandler;
                     _ITServerEvents_OnTransferEventHandler _value = (_ITServerEvents_OnTransferEventHandler)Delegate.Combine(_ITServerEvents_OnTransferEventHandler2, value);
-                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.cj, _value, _ITServerEvents_OnTransferEventHandler2);
+                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, _value, _ITServerEvents_OnTransferEventHandler2);
                 }
                 while (_ITServerEvents_OnTransferEventHandler != _ITServerEvents_OnTransferEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.cj;
+                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.onTransferHandler;
                 _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler2;
                 do
                 {
                     _ITServerEvents_OnTransferEventHandler2 = _ITServerEvents_OnTransferEventHandler;
                     _ITServerEvents_OnTransferEventHandler _value = (_ITServerEvents_OnTransferEventHandler)Delegate.Remove(_ITServerEvents_OnTransferEventHandler2, value);
-                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.cj, _value, _ITServerEvents_OnTransferEventHandler2);
+                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, _value, _ITServerEvents_OnTransferEventHandler2);
                 }
                 while (_ITServerEvents_OnTransferEventHandler != _ITServerEvents_OnTransferEventHandler2);
             }
@@ -271,25 +271,25 @@ namespace VoiceLibrary
         {
             add
             {
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.ck;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.onCallFailedHandler;
                 TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnCallFailedEventHandler2 = _ITServerEvents_OnCallFailedEventHandler;
                     TServerSIP._ITServerEvents_OnCallFailedEventHandler _value = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Combine(_ITServerEvents_OnCallFailedEventHandler2, value);
-                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.ck, _value, _ITServerEvents_OnCallFailedEventHandler2);
+                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, _value, _ITServerEvents_OnCallFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnCallFailedEventHandler != _ITServerEvents_OnCallFailedEventHandler2);
             }
             remove
             {
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.ck;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.onCallFailedHandler;
                 TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler2;
                 do
                 {
                     _ITServerEvents_OnCallFailedEventHandler2 = _ITServerEvents_OnCallFailedEventHandler;
                     TServerSIP._ITServerEvents_OnCallFailedEventHandler _value = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Remove(_ITServerEvents_OnCallFailedEventHandler2, value);
-                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.ck, _value, _ITServerEvents_OnCallFailedEventHandler2);
+                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, _value, _ITServerEvents_OnCallFailedEventHandler2);
                 }
                 while (_ITServerEvents_OnCallFailedEventHandler != _ITServerEvents_OnCallFailedEventHandler2);
             }
@@ -360,8 +360,8 @@ namespace VoiceLibrary
             // The null check and the invocation read the field twice, so a handler removed between
             // them on another thread can still leave a null here. The same pattern repeats in
             // every send method.
-            if (this.bs != null)
-                this.bs(ref Data);
+            if (this.onCallInitiatedHandler != null)
+                this.onCallInitiatedHandler(ref Data);
 
 
         }
@@ -398,8 +398,8 @@ namespace VoiceLibrary
             Data.SetValue("UCID", 10, 0);
             Data.SetValue(device.UCID, 10, 1);
 
-            if (this.bu != null)
-                this.bu(ref Data);
+            if (this.onConnectHandler != null)
+                this.onConnectHandler(ref Data);
 
 
         }
@@ -424,8 +424,8 @@ namespace VoiceLibrary
             Data.SetValue("AgentID", 6, 0);
             Data.SetValue(device.DeviceName, 6, 1);
 
-            if (this.ce != null)
-                this.ce(ref Data);
+            if (this.onOriginatedHandler != null)
+                this.onOriginatedHandler(ref Data);
         }
 
         private void sendDisconnectedEvent(MonitoredDeviceSIP device)
@@ -445,8 +445,8 @@ namespace VoiceLibrary
             Data.SetValue("Cause", 4, 0);
             Data.SetValue("-1", 4, 1);
 
-            if (this.bw != null)
-                this.bw(ref Data);
+            if (this.onDisconnectHandler != null)
+                this.onDisconnectHandler(ref Data);
         }
 
         private void sendCallFailedEvent(MonitoredDeviceSIP device, string reason)
@@ -466,8 +466,8 @@ namespace VoiceLibrary
             Data.SetValue("Cause", 4, 0);
             Data.SetValue(reason, 4, 1);
 
-            if (ck != null)
-                ck(ref Data);
+            if (onCallFailedHandler != null)
+                onCallFailedHandler(ref Data);
         }
 
 
@@ -498,8 +498,8 @@ namespace VoiceLibrary
             Data.SetValue("UUI", 9, 0);
             Data.SetValue(device.UUI, 9, 1);
 
-            if (this.cd != null)
-                this.cd(ref Data);
+            if (this.onIncomingCallHandler != null)
+                this.onIncomingCallHandler(ref Data);
         }
 
         private void sendHoldEvent(MonitoredDeviceSIP device)
@@ -519,8 +519,8 @@ namespace VoiceLibrary
             Data.SetValue("UCID", 5, 0);
             Data.SetValue(device.UCID, 5, 1);
 
-            if (this.cb != null)
-                this.cb(ref Data);
+            if (this.onHoldHandler != null)
+                this.onHoldHandler(ref Data);
         }
 
         private void sendHoldReconnectEvent(MonitoredDeviceSIP device)
@@ -540,8 +540,8 @@ namespace VoiceLibrary
             Data.SetValue("UCID", 5, 0);
             Data.SetValue(device.UCID, 5, 1);
 
-            if (this.cc != null)
-                this.cc(ref Data);
+            if (this.onHoldReconnectHandler != null)
+                this.onHoldReconnectHandler(ref Data);
         }
 
         private void UAC_OnInviteSessionProgress(string userName,  int sessionid)

@@ -212,7 +212,7 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.cl;
+                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.onAgentLoginHandler;
                 _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler2;
                 do
                 {
@@ -221,13 +221,13 @@ namespace VoiceLibrary
                     // Lock-free subscribe: the swap only happens if the field still holds the
                     // value read. If another thread changed it meanwhile, the loop retries with
                     // the new value, so no concurrent add or remove is lost.
-                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.cl, value2, onAgentLoginEventHandler2);
+                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, value2, onAgentLoginEventHandler2);
                 }
                 while (onAgentLoginEventHandler != onAgentLoginEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.cl;
+                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.onAgentLoginHandler;
                 _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler2;
                 do
                 {
@@ -235,7 +235,7 @@ namespace VoiceLibrary
                     // Same retry pattern for unsubscribe. Removing a handler that was never added
                     // leaves the list as it was.
                     _ITServerEvents_OnAgentLoginEventHandler value2 = (_ITServerEvents_OnAgentLoginEventHandler)Delegate.Remove(onAgentLoginEventHandler2, value);
-                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.cl, value2, onAgentLoginEventHandler2);
+                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, value2, onAgentLoginEventHandler2);
                 }
                 while (onAgentLoginEventHandler != onAgentLoginEventHandler2);
             }
@@ -245,25 +245,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.cn;
+                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.onAgentLoginConfHandler;
                 _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler2;
                 do
                 {
                     onAgentLoginConfEventHandler2 = onAgentLoginConfEventHandler;
                     _ITServerEvents_OnAgentLoginConfEventHandler value2 = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Combine(onAgentLoginConfEventHandler2, value);
-                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.cn, value2, onAgentLoginConfEventHandler2);
+                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, value2, onAgentLoginConfEventHandler2);
                 }
                 while (onAgentLoginConfEventHandler != onAgentLoginConfEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.cn;
+                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.onAgentLoginConfHandler;
                 _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler2;
                 do
                 {
                     onAgentLoginConfEventHandler2 = onAgentLoginConfEventHandler;
                     _ITServerEvents_OnAgentLoginConfEventHandler value2 = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Remove(onAgentLoginConfEventHandler2, value);
-                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.cn, value2, onAgentLoginConfEventHandler2);
+                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, value2, onAgentLoginConfEventHandler2);
                 }
                 while (onAgentLoginConfEventHandler != onAgentLoginConfEventHandler2);
             }
@@ -273,25 +273,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.co;
+                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.onAgentLogoutHandler;
                 _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler2;
                 do
                 {
                     onAgentLogoutEventHandler2 = onAgentLogoutEventHandler;
                     _ITServerEvents_OnAgentLogoutEventHandler value2 = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Combine(onAgentLogoutEventHandler2, value);
-                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.co, value2, onAgentLogoutEventHandler2);
+                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, value2, onAgentLogoutEventHandler2);
                 }
                 while (onAgentLogoutEventHandler != onAgentLogoutEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.co;
+                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.onAgentLogoutHandler;
                 _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler2;
                 do
                 {
                     onAgentLogoutEventHandler2 = onAgentLogoutEventHandler;
                     _ITServerEvents_OnAgentLogoutEventHandler value2 = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Remove(onAgentLogoutEventHandler2, value);
-                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.co, value2, onAgentLogoutEventHandler2);
+                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, value2, onAgentLogoutEventHandler2);
                 }
                 while (onAgentLogoutEventHandler != onAgentLogoutEventHandler2);
             }
@@ -301,25 +301,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.cp;
+                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.onAgentLogoutConfHandler;
                 _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler2;
                 do
                 {
                     onAgentLogoutConfEventHandler2 = onAgentLogoutConfEventHandler;
                     _ITServerEvents_OnAgentLogoutConfEventHandler value2 = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Combine(onAgentLogoutConfEventHandler2, value);
-                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.cp, value2, onAgentLogoutConfEventHandler2);
+                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, value2, onAgentLogoutConfEventHandler2);
                 }
                 while (onAgentLogoutConfEventHandler != onAgentLogoutConfEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.cp;
+                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.onAgentLogoutConfHandler;
                 _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler2;
                 do
                 {
                     onAgentLogoutConfEventHandler2 = onAgentLogoutConfEventHandler;
                     _ITServerEvents_OnAgentLogoutConfEventHandler value2 = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Remove(onAgentLogoutConfEventHandler2, value);
-                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.cp, value2, onAgentLogoutConfEventHandler2);
+                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, value2, onAgentLogoutConfEventHandler2);
                 }
                 while (onAgentLogoutConfEventHandler != onAgentLogoutConfEventHandler2);
             }
@@ -329,25 +329,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.cq;
+                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.onAgentStateChangeHandler;
                 _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler2;
                 do
                 {
                     onAgentStateChangeEventHandler2 = onAgentStateChangeEventHandler;
                     _ITServerEvents_OnAgentStateChangeEventHandler value2 = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Combine(onAgentStateChangeEventHandler2, value);
-                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.cq, value2, onAgentStateChangeEventHandler2);
+                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, value2, onAgentStateChangeEventHandler2);
                 }
                 while (onAgentStateChangeEventHandler != onAgentStateChangeEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.cq;
+                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.onAgentStateChangeHandler;
                 _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler2;
                 do
                 {
                     onAgentStateChangeEventHandler2 = onAgentStateChangeEventHandler;
                     _ITServerEvents_OnAgentStateChangeEventHandler value2 = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Remove(onAgentStateChangeEventHandler2, value);
-                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.cq, value2, onAgentStateChangeEventHandler2);
+                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, value2, onAgentStateChangeEventHandler2);
                 }
                 while (onAgentStateChangeEventHandler != onAgentStateChangeEventHandler2);
             }
@@ -359,25 +359,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.cr;
+                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.onAlternateCallConfHandler;
                 _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler2;
                 do
                 {
                     onAlternateCallConfEventHandler2 = onAlternateCallConfEventHandler;
                     _ITServerEvents_OnAlternateCallConfEventHandler value2 = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Combine(onAlternateCallConfEventHandler2, value);
-                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.cr, value2, onAlternateCallConfEventHandler2);
+                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, value2, onAlternateCallConfEventHandler2);
                 }
                 while (onAlternateCallConfEventHandler != onAlternateCallConfEventHandler2);
             }
             remove
             {
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.cr;
+                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.onAlternateCallConfHandler;
                 _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler2;
                 do
                 {
                     onAlternateCallConfEventHandler2 = onAlternateCallConfEventHandler;
                     _ITServerEvents_OnAlternateCallConfEventHandler value2 = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Remove(onAlternateCallConfEventHandler2, value);
-                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.cr, value2, onAlternateCallConfEventHandler2);
+                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, value2, onAlternateCallConfEventHandler2);
                 }
                 while (onAlternateCallConfEventHandler != onAlternateCallConfEventHandler2);
             }

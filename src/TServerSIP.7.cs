@@ -21,7 +21,7 @@ namespace VoiceLibrary
             {
                 // This is a snapshot of the current invocation list. It may be null when nobody
                 // has subscribed yet, and Delegate.Combine accepts that.
-                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.ei;
+                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.onNetworkReachedHandler;
                 AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler2;
                 do
                 {
@@ -35,7 +35,7 @@ namespace VoiceLibrary
                     // empty list at once. Both snapshot null, and the first exchange stores A. The
                     // second exchange finds A, not null, so it fails, returns A, and that thread
                     // loops and stores Combine(A, B). Without the loop, B would be silently lost.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ei, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, value2, handler2);
                 } while (handler != handler2);
             }
             // Removal uses the same snapshot, rebuild and exchange sequence. Without it, a
@@ -43,7 +43,7 @@ namespace VoiceLibrary
             // write back a list without the new subscriber.
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.ei;
+                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.onNetworkReachedHandler;
                 AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler2;
                 do
                 {
@@ -56,7 +56,7 @@ namespace VoiceLibrary
                     // If another thread changed the field after the snapshot, the exchange writes
                     // nothing. The returned value becomes the next snapshot, so the removal is
                     // retried against the latest list.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ei, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -70,7 +70,7 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.ej;
+                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.onPickupCallConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler2;
                 do
                 {
@@ -82,18 +82,18 @@ namespace VoiceLibrary
                     // The loop has no upper bound on retries. Under heavy concurrent subscription
                     // a thread may spin several times, but each failed attempt means some other
                     // thread's change was published.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ej, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.ej;
+                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.onPickupCallConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ej, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -107,7 +107,7 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.ek;
+                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.onRegisterRouteConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler2;
                 do
                 {
@@ -115,18 +115,18 @@ namespace VoiceLibrary
                     AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Combine(handler2, value);
                     // The ref argument must be the field itself, not a local copy. Only then does
                     // the exchange act on the shared storage that raisers read.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ek, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.ek;
+                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.onRegisterRouteConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ek, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -140,7 +140,7 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.el;
+                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.onRouteAbortHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler2;
                 do
                 {
@@ -148,18 +148,18 @@ namespace VoiceLibrary
                     // Appending keeps earlier subscribers first. Code that raises this event
                     // through the field therefore sees the older handlers run before newer ones.
                     AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.el, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.el;
+                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.onRouteAbortHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.el, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -173,24 +173,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.em;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.onRouteEndHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.em, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.em;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.onRouteEndHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.em, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -204,18 +204,18 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.en;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.onRouteEndConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.en, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.en;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.onRouteEndConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler2;
                 do
                 {
@@ -224,7 +224,7 @@ namespace VoiceLibrary
                     // returns to the no-subscriber state, and callers must check it for null
                     // before invoking.
                     AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.en, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -237,7 +237,7 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.eo;
+                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.onRouteRequestHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler2;
                 do
                 {
@@ -246,18 +246,18 @@ namespace VoiceLibrary
                     // The exchange result is written back into handler for the while test. If the
                     // swap succeeded, that result equals handler2 and the loop ends after one
                     // pass.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eo, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.eo;
+                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.onRouteRequestHandler;
                 AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eo, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -271,7 +271,7 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.ep;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.onSecurityLoginConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler2;
                 do
                 {
@@ -279,18 +279,18 @@ namespace VoiceLibrary
                     AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Combine(handler2, value);
                     // Only the successful exchange makes value visible to raisers. Every earlier
                     // value2 built in a failed pass is discarded, and nothing is half-published.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ep, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.ep;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.onSecurityLoginConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ep, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -303,18 +303,18 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.eq;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.onSecurityLogoutConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eq, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.eq;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.onSecurityLogoutConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler2;
                 do
                 {
@@ -323,7 +323,7 @@ namespace VoiceLibrary
                     // wrapping the same method on the same object therefore removes the
                     // subscription.
                     AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eq, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -336,24 +336,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.er;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.onSelectiveListeningHoldConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.er, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.er;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.onSelectiveListeningHoldConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.er, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -367,24 +367,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.es;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.onSelectiveListeningReconnectConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.es, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.es;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.onSelectiveListeningReconnectConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.es, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -400,24 +400,24 @@ namespace VoiceLibrary
             {
                 // The initial read may observe a slightly stale value. That is acceptable, because
                 // a stale snapshot only causes one failed exchange and a retry.
-                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.et;
+                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.onSendDTMFConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.et, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.et;
+                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.onSendDTMFConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.et, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -430,24 +430,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.eu;
+                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.onSetActiveServerConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eu, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.eu;
+                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.onSetActiveServerConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.eu, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -460,24 +460,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.ev;
+                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.onSetAdviceOfChargeConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ev, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.ev;
+                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.onSetAdviceOfChargeConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ev, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -490,24 +490,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.ew;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.onSetAgentStateConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ew, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.ew;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.onSetAgentStateConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ew, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -520,24 +520,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.ex;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.onSetAgentStatePendingConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ex, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.ex;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.onSetAgentStatePendingConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ex, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -550,24 +550,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.ey;
+                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.onSetBillRateConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ey, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.ey;
+                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.onSetBillRateConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ey, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -580,24 +580,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.ez;
+                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.onSetForwardingConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ez, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.ez;
+                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.onSetForwardingConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.ez, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -610,24 +610,24 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.fa;
+                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.onSetMessageWaitingLampConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.fa, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.fa;
+                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.onSetMessageWaitingLampConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.fa, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }
@@ -640,18 +640,18 @@ namespace VoiceLibrary
         {
             add
             {
-                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.fb;
+                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.onSetSendAllCallsConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.fb, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
             remove
             {
-                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.fb;
+                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.onSetSendAllCallsConfHandler;
                 AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler2;
                 do
                 {
@@ -660,7 +660,7 @@ namespace VoiceLibrary
                     // After this exchange succeeds, the field holds a list without value. A raise
                     // already in progress on another thread may still call value once, because
                     // that raise holds the older list.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.fb, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, value2, handler2);
                 } while (handler != handler2);
             }
         }

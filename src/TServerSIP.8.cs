@@ -149,5 +149,7 @@ namespace VoiceLibrary
         /// call.
         /// </summary>
         public bool OriginatedEventSent { get; set; }
+        public string CallState { get; set; }
+        public string SourceCti { get; set; }
     }
 }

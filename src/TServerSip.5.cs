@@ -28,7 +28,7 @@ namespace VoiceLibrary
                 {
                     // This snapshot must be taken on every pass. Reusing an earlier one would keep
                     // the exchange failing, or overwrite another thread's change.
-                    oEventHandler = cs;
+                    oEventHandler = onAnswerConfHandler;
                     // Combine returns a new delegate and leaves the snapshot untouched. If the
                     // field is null, the result is the value alone. If the value is null, the
                     // result is the snapshot itself. Adding the same handler twice puts it in the
@@ -39,7 +39,7 @@ namespace VoiceLibrary
                     // operators compare invocation lists by value, so a different but equal list
                     // written by another thread would look like success even though the exchange
                     // did not happen, and this handler would be lost.
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cs, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onAnswerConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -50,7 +50,7 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnAnswerConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cs;
+                    oEventHandler = onAnswerConfHandler;
                     // Remove drops the last occurrence of the value from the list. If the value is
                     // absent or null, the snapshot comes back unchanged and the exchange only
                     // rewrites the same instance. When the last handler goes, the result is null,
@@ -60,7 +60,7 @@ namespace VoiceLibrary
                     // The exchange returns the field as it was before the write. Matching the
                     // snapshot means this thread's delegate is now published. Any other result
                     // means a concurrent accessor won, and the work is rebuilt from the new value.
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cs, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onAnswerConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -76,12 +76,12 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = ct;
+                    oEventHandler = onChargeAdviceHandler;
                     AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler)Delegate.Combine(oEventHandler, value);
                     // Success is again judged by reference against the snapshot read at the start
                     // of this pass.
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref ct, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onChargeAdviceHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -90,10 +90,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = ct;
+                    oEventHandler = onChargeAdviceHandler;
                     AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnChargeAdviceEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref ct, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onChargeAdviceHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -109,10 +109,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cu;
+                    oEventHandler = onCompleteCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cu, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onCompleteCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -121,10 +121,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cu;
+                    oEventHandler = onCompleteCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnCompleteCallConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cu, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onCompleteCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -140,10 +140,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cv;
+                    oEventHandler = onConferenceBlindConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cv, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceBlindConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -152,10 +152,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cv;
+                    oEventHandler = onConferenceBlindConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceBlindConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cv, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceBlindConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -171,10 +171,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cw;
+                    oEventHandler = onConferenceCancelConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cw, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceCancelConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -183,10 +183,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cw;
+                    oEventHandler = onConferenceCancelConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceCancelConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cw, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceCancelConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -202,10 +202,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cx;
+                    oEventHandler = onConferenceCompleteConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cx, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceCompleteConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -214,10 +214,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cx;
+                    oEventHandler = onConferenceCompleteConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceCompleteConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cx, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceCompleteConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -232,10 +232,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cy;
+                    oEventHandler = onConferenceInitConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cy, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceInitConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -244,10 +244,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cy;
+                    oEventHandler = onConferenceInitConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnConferenceInitConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cy, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onConferenceInitConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -263,10 +263,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cz;
+                    oEventHandler = onDeflectCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cz, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDeflectCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -275,10 +275,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = cz;
+                    oEventHandler = onDeflectCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDeflectCallConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref cz, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDeflectCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -293,10 +293,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = da;
+                    oEventHandler = onDisconnectCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref da, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDisconnectCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -305,10 +305,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = da;
+                    oEventHandler = onDisconnectCallConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDisconnectCallConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref da, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDisconnectCallConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -324,10 +324,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = db;
+                    oEventHandler = onDisconnectStationConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref db, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDisconnectStationConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -336,10 +336,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = db;
+                    oEventHandler = onDisconnectStationConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDisconnectStationConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref db, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDisconnectStationConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -354,10 +354,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dc;
+                    oEventHandler = onDropAndConnectConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dc, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDropAndConnectConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -366,10 +366,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dc;
+                    oEventHandler = onDropAndConnectConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnDropAndConnectConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dc, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onDropAndConnectConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -385,10 +385,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnFailedEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dd;
+                    oEventHandler = onFailedHandler;
                     AXS_INPROCLib._ITServerEvents_OnFailedEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnFailedEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dd, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onFailedHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -397,10 +397,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnFailedEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dd;
+                    oEventHandler = onFailedHandler;
                     AXS_INPROCLib._ITServerEvents_OnFailedEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnFailedEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dd, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onFailedHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -415,10 +415,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = de;
+                    oEventHandler = onFailureConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref de, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onFailureConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -427,10 +427,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = de;
+                    oEventHandler = onFailureConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnFailureConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref de, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onFailureConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -446,10 +446,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = df;
+                    oEventHandler = onGetAgentStateConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref df, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetAgentStateConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -458,10 +458,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = df;
+                    oEventHandler = onGetAgentStateConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetAgentStateConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref df, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetAgentStateConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -477,10 +477,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dg;
+                    oEventHandler = onGetAgentStatePendingConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dg, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetAgentStatePendingConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -489,10 +489,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dg;
+                    oEventHandler = onGetAgentStatePendingConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetAgentStatePendingConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dg, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetAgentStatePendingConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -507,10 +507,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dh;
+                    oEventHandler = onGetCallClassifierConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dh, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetCallClassifierConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -519,10 +519,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dh;
+                    oEventHandler = onGetCallClassifierConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetCallClassifierConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dh, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetCallClassifierConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -537,10 +537,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = di;
+                    oEventHandler = onGetCallMonitorConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref di, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetCallMonitorConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -549,10 +549,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = di;
+                    oEventHandler = onGetCallMonitorConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetCallMonitorConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref di, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetCallMonitorConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -567,10 +567,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dj;
+                    oEventHandler = onGetDeviceInfoConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dj, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDeviceInfoConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -579,10 +579,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dj;
+                    oEventHandler = onGetDeviceInfoConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDeviceInfoConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dj, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDeviceInfoConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -597,10 +597,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dk;
+                    oEventHandler = onGetDeviceNameConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dk, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDeviceNameConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -609,10 +609,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dk;
+                    oEventHandler = onGetDeviceNameConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDeviceNameConfEventHandler)Delegate.Remove(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dk, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDeviceNameConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -628,10 +628,10 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dl;
+                    oEventHandler = onGetDirectoryConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler)Delegate.Combine(oEventHandler, value);
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dl, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDirectoryConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
@@ -640,12 +640,12 @@ namespace VoiceLibrary
                 AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler oEventHandler;
                 do
                 {
-                    oEventHandler = dl;
+                    oEventHandler = onGetDirectoryConfHandler;
                     AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler oNewEventHandler =
                         (AXS_INPROCLib._ITServerEvents_OnGetDirectoryConfEventHandler)Delegate.Remove(oEventHandler, value);
                     // If the field changed between the read and this exchange, the loop rereads it
                     // and removes the value from the newer list.
-                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref dl, oNewEventHandler, oEventHandler)) return;
+                    if ((object)oEventHandler == (object)System.Threading.Interlocked.CompareExchange(ref onGetDirectoryConfHandler, oNewEventHandler, oEventHandler)) return;
                 } while (true);
 
             }
