@@ -157,7 +157,7 @@ namespace VoiceLibrary
         /// <returns>valid pseudo connection handle</returns>
         private string getConnectionHanlde(string callid, String deviceId)
         {
-            return callId + "!" + deviceId + "!0";
+            return callid + "!" + deviceId + "!0";
         }
 
         /// <summary>
