@@ -20,13 +20,13 @@ class VoiceHost
 
     static int Main(string[] args)
     {
-        Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        string[] commands = File.ReadAllLines(args[0]);
         if (args.Length > 1)
         {
-            var setup = new AppDomainSetup { ApplicationBase = Environment.CurrentDirectory, ConfigurationFile = Path.GetFullPath(args[1]) };
-            return AppDomain.CreateDomain("host", null, setup).ExecuteAssembly(typeof(VoiceHost).Assembly.Location, new[] { args[0] });
+            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.GetFullPath(args[1]) };
+            return AppDomain.CreateDomain("host", null, setup).ExecuteAssembly(typeof(VoiceHost).Assembly.Location, new[] { Path.GetFullPath(args[0]) });
         }
-        string[] commands = File.ReadAllLines(args[0]);
+        Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
         VoiceClient.GetInstance().Start();
         var cm = new VoiceCommandManager_Remote("agent1", "5001");
