@@ -49,7 +49,12 @@ class VoiceHost
                 Thread.Sleep(int.Parse(words[1]));
                 continue;
             }
-            var method = typeof(VoiceCommandManager_Remote).GetMethods().First(m => m.Name == words[0] && m.GetParameters().Length == words.Length - 1);
+            var method = typeof(VoiceCommandManager_Remote).GetMethods().FirstOrDefault(m => m.Name == words[0] && m.GetParameters().Length == words.Length - 1);
+            if (method == null)
+            {
+                Console.WriteLine("> " + command.Trim() + ": no such command");
+                continue;
+            }
             object[] values = method.GetParameters().Select((p, i) => Parse(words[i + 1], p.ParameterType)).ToArray();
             object result = method.Invoke(cm, values);
             Console.WriteLine("> " + command.Trim() + " = " + Show(result) + " " + string.Join(" ", values.Where((v, i) => method.GetParameters()[i].ParameterType.IsByRef).Select(Show)));

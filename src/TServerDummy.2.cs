@@ -37,6 +37,7 @@ namespace VoiceLibrary
                 // matches, First throws and the exception is swallowed, so no Disconnected event
                 // is raised.
                 MonitoredDevice md = deviceList.Values.First(m => m.ConnectionHanlde == ConnectionHandle);
+                invokeEvent(EventType.TransferCompleted, consultations[DestConnectionHandle], 500);
                 // The disconnect is raised through invokeEvent with the value 1000 rather than
                 // directly, the same way TransferInit raises its event.
                 invokeEvent(EventType.Disconnected, md, 1000);
@@ -60,15 +61,15 @@ namespace VoiceLibrary
                 // One call ID feeds both connection handles and the UCID, so the consultation
                 // leg's handles and UCID all refer to the same simulated call.
                 string callID = getCallID().ToString();
-                // The ConnectionHandle argument is matched against DeviceName here, unlike
-                // TransferComplete, which matches on ConnectionHanlde. A handle that is not a
-                // monitored device name makes First throw, and DestConnectionHandle stays "".
-                MonitoredDevice md = deviceList.Values.First(d => d.DeviceName == ConnectionHandle);
+                // The device is found by the call's connection handle, as in TransferComplete. An
+                // unknown handle makes First throw, and DestConnectionHandle stays "".
+                MonitoredDevice md = deviceList.Values.First(d => d.ConnectionHanlde == ConnectionHandle);
                 DestConnectionHandle = getConnectionHanlde(callID, md.DeviceName);
-                // A new MonitoredDevice describes the consultation leg. It is only passed to the
-                // event and never added to deviceList, so the stored entry for the device keeps
-                // its old fields.
+                // A new MonitoredDevice describes the consultation leg. It is kept in consultations,
+                // not in deviceList, so the stored entry for the device keeps its old fields.
                 MonitoredDevice m = new MonitoredDevice();
+                consultations[DestConnectionHandle] = m;
+                m.SourceConnectionHanlde = ConnectionHandle;
 
                 m.CalledDevice = Dest;
                 m.CalledDeviceConHandle = getConnectionHanlde(callID, Dest);

@@ -222,6 +222,18 @@ namespace VoiceLibrary
                 case EventType.IncomingCall:
                     sendIncomingCallEvent(eventData);
                     break;
+
+                case EventType.TransferCompleted:
+                    sendTransferEvent(eventData);
+                    break;
+
+                case EventType.ConferenceCompleted:
+                    sendConferenceEvent(eventData);
+                    break;
+
+                case EventType.ConferencePartyDropped:
+                    sendDropEvent(eventData);
+                    break;
             }
         }
         #endregion

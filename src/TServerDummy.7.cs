@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AXS_INPROCLib;
 using Logger;
 
@@ -198,7 +199,81 @@ namespace VoiceLibrary
                 onHoldReconnect(ref EventData);
         }
 
+        /*
+         * Helper function for sending Transfer event: the consultation leg and the call it came
+         * from leave this station
+         */
+        private void sendTransferEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 7, 2);
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(data.Device.Handle.ToString(), 1, 1);
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(data.Device.CallID, 2, 1);
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(data.Device.DeviceName, 3, 1);
+            EventData.SetValue("OldConnectionHandle1", 4, 0);
+            EventData.SetValue(data.Device.SourceConnectionHanlde, 4, 1);
+            EventData.SetValue("NewPartyConnectionHandle", 5, 0);
+            EventData.SetValue(data.Device.CalledDeviceConHandle, 5, 1);
+            EventData.SetValue("UCID", 6, 0);
+            EventData.SetValue(data.Device.UCID, 6, 1);
+
+            if (onTransfer != null)
+                onTransfer(ref EventData);
+        }
+
+        /*
+         * Helper function for sending Conference event: the call the consultation leg came from
+         * now holds its own far party and the consultation's party
+         */
+        private void sendConferenceEvent(EventThreadData data)
+        {
+            MonitoredDevice source = deviceList.Values.First(x => x.ConnectionHanlde == data.Device.SourceConnectionHanlde);
+            Array EventData = Array.CreateInstance(typeof(string), 8, 2);
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(source.ConnectionHanlde, 0, 1);
+            EventData.SetValue("MonitorHandle", 1, 0);
+            EventData.SetValue(source.Handle.ToString(), 1, 1);
+            EventData.SetValue("CallID", 2, 0);
+            EventData.SetValue(source.CallID, 2, 1);
+            EventData.SetValue("Device", 3, 0);
+            EventData.SetValue(source.DeviceName, 3, 1);
+            EventData.SetValue("OldConnectionHandle1", 4, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 4, 1);
+            EventData.SetValue("NewPartyConnectionHandle", 5, 0);
+            EventData.SetValue(source.CalledDeviceConHandle, 5, 1);
+            EventData.SetValue("NewPartyConnectionHandle", 6, 0);
+            EventData.SetValue(data.Device.CalledDeviceConHandle, 6, 1);
+            EventData.SetValue("UCID", 7, 0);
+            EventData.SetValue(source.UCID, 7, 1);
+
+            if (onConference != null)
+                onConference(ref EventData);
+        }
+
+        /*
+         * Helper function for sending Drop event: a party leaves a conference
+         */
+        private void sendDropEvent(EventThreadData data)
+        {
+            Array EventData = Array.CreateInstance(typeof(string), 2, 2);
+            EventData.SetValue("ConnectionHandle", 0, 0);
+            EventData.SetValue(data.Device.ConnectionHanlde, 0, 1);
+            EventData.SetValue("Cause", 1, 0);
+            EventData.SetValue("-1", 1, 1);
+
+            if (onDrop != null)
+                onDrop(ref EventData);
+        }
+
         private Dictionary<string, MonitoredDevice> deviceList = new Dictionary<string, MonitoredDevice>();
+        /// <summary>
+        /// Consultation legs made by TransferInit, keyed by their connection handle.
+        /// </summary>
+        private Dictionary<string, MonitoredDevice> consultations = new Dictionary<string, MonitoredDevice>();
         private int monitorHandle = 1;
         private int maxMonHanlde = 1000;
 
@@ -218,6 +293,7 @@ namespace VoiceLibrary
         public string CalledDeviceConHandle { get; set; }
         public string AgentID { get; set; }
         public string CallingDevice { get; set; }
+        public string SourceConnectionHanlde { get; set; }
     }
 
     class EventThreadData

@@ -281,6 +281,12 @@ namespace VoiceLibrary
                 invokeEvent(EventType.Disconnected, d, 1000);
             }
             catch (Exception e){
+                // Not a monitored device's call: a consultation leg is disconnected, and any other
+                // handle is a party that drops out of a conference.
+                if (consultations.ContainsKey(ConnectionHandle))
+                    invokeEvent(EventType.Disconnected, consultations[ConnectionHandle], 1000);
+                else
+                    invokeEvent(EventType.ConferencePartyDropped, new MonitoredDevice() { ConnectionHanlde = ConnectionHandle }, 1000);
             }
             return 0;
         }
@@ -699,9 +705,17 @@ namespace VoiceLibrary
             return DisconnectCall(DestConnectionHandle);
         }
 
+        /// <summary>
+        /// Joins the consultation leg's party to the call: the switch's Conference event.
+        /// </summary>
         public int ConferenceComplete(string ConnectionHandle, string DestConnectionHandle, out string NewConnectionHandle)
         {
-            NewConnectionHandle = "";
+            NewConnectionHandle = ConnectionHandle;
+            try{
+                invokeEvent(EventType.ConferenceCompleted, consultations[DestConnectionHandle], 1000);
+            }
+            catch (Exception e){
+            }
             return 0;
         }
 

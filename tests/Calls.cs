@@ -12,7 +12,7 @@ namespace VoiceLibrary.Tests
     /// The calling application's side: VoiceClient hosts the listener service and each
     /// VoiceCommandManager_Remote starts its own voice process (VoiceLibrary.exe) over http.
     /// </summary>
-    public class Agent : IDisposable
+    public class Agent : LineEvents, IDisposable
     {
         static Agent()
         {
@@ -21,12 +21,28 @@ namespace VoiceLibrary.Tests
         }
 
         public readonly VoiceCommandManager_Remote Manager;
-        public readonly ConcurrentQueue<Tuple<string, EventType, EventData>> Events = new ConcurrentQueue<Tuple<string, EventType, EventData>>();
 
         public Agent(string agent, string station)
         {
             Manager = new VoiceCommandManager_Remote(agent, station);
-            var em = new VoiceEventManager_Remote(Manager.CMID);
+            Listen(new VoiceEventManager_Remote(Manager.CMID));
+        }
+
+        public void Dispose()
+        {
+            Manager.DeleteInstance();
+        }
+    }
+
+    /// <summary>
+    /// The call-line events that reach an event manager.
+    /// </summary>
+    public class LineEvents
+    {
+        public readonly ConcurrentQueue<Tuple<string, EventType, EventData>> Events = new ConcurrentQueue<Tuple<string, EventType, EventData>>();
+
+        public void Listen(VoiceEventManager em)
+        {
             em.OnCallLineEvent += (line, type, data) => Events.Enqueue(Tuple.Create(line, type, data));
         }
 
@@ -43,11 +59,6 @@ namespace VoiceLibrary.Tests
                 Thread.Sleep(100);
             }
             throw new TimeoutException(type + " did not arrive; got " + string.Join(",", Events.Select(x => x.Item2)));
-        }
-
-        public void Dispose()
-        {
-            Manager.DeleteInstance();
         }
     }
 
