@@ -246,6 +246,7 @@ namespace VoiceLibrary
                 // The error stream is read only after the output stream ends, so a large amount of
                 // error output could stall the child before it exits.
                 string strOut = myStreamReaderOut.ReadToEnd() + myStreamReaderErr.ReadToEnd();
+                p.WaitForExit();
 
                 string exitCode = p.ExitCode.ToString(CultureInfo.InvariantCulture);
 
