@@ -123,6 +123,8 @@ namespace VoiceLibrary
             else
             {
                 Log.Debug("VoiceCommandManager_Remote: voice library is in service mode:" + agentid + "," + stationid);
+                // No process to start: the channel goes to the running service.
+                _IsChannelStarted = true;
             }
 
             try

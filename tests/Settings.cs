@@ -15,23 +15,9 @@ namespace VoiceLibrary.Tests
     /// </summary>
     public class Settings
     {
-        /// <summary>
-        /// Runs the action in a domain with these appSettings values; returns what it logged.
-        /// </summary>
         static string RunWith(CrossAppDomainDelegate action, params string[] keysAndValues)
         {
-            var config = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-            for (int i = 0; i < keysAndValues.Length; i += 2)
-                config.Descendants("add").First(e => (string)e.Attribute("key") == keysAndValues[i]).SetAttributeValue("value", keysAndValues[i + 1]);
-            string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log");
-            config.Descendants("file").First().SetAttributeValue("value", log);
-            string configFile = log + ".config";
-            config.Save(configFile);
-
-            var domain = AppDomain.CreateDomain("settings", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile });
-            domain.DoCallBack(action);
-            using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                return reader.ReadToEnd();
+            return Domain.Log(Domain.Run(action, AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, keysAndValues));
         }
 
         static int Count(string text, string part)
@@ -105,6 +91,37 @@ namespace VoiceLibrary.Tests
             string log = RunWith(RecorderEvents, "Recorder_Ext_StartsWith", "9");
             Assert.Contains("Recorder event received():OnCallInitiated", log);
             Assert.Matches(@"\[\]RecorderConferenced,\[[0-9a-f-]+\]Initiated", log);
+        }
+    }
+
+    /// <summary>
+    /// A domain of this process with a configuration of its own.
+    /// </summary>
+    static class Domain
+    {
+        /// <summary>
+        /// Runs the action in a new domain configured as configFile, with these appSettings values
+        /// (and "8102" replaced by listenerPort when it is given) and a log file of its own.
+        /// </summary>
+        public static AppDomain Run(CrossAppDomainDelegate action, string configFile, string[] keysAndValues, string listenerPort = "8102")
+        {
+            var config = XDocument.Parse(File.ReadAllText(configFile).Replace(":8102/", ":" + listenerPort + "/"));
+            for (int i = 0; i < keysAndValues.Length; i += 2)
+                config.Descendants("add").First(e => (string)e.Attribute("key") == keysAndValues[i]).SetAttributeValue("value", keysAndValues[i + 1]);
+            string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log");
+            config.Descendants("file").First().SetAttributeValue("value", log);
+            config.Save(log + ".config");
+
+            var domain = AppDomain.CreateDomain("settings", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = log + ".config" });
+            domain.SetData("log", log);
+            domain.DoCallBack(action);
+            return domain;
+        }
+
+        public static string Log(AppDomain domain)
+        {
+            using (var reader = new StreamReader(new FileStream((string)domain.GetData("log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
     }
 
