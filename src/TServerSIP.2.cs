@@ -80,6 +80,7 @@ namespace VoiceLibrary
                     dev.ConnectionHanlde = ConnectionHandle;
                     dev.CalledDevice = Dest;
                     dev.CallingDevice = userName;
+                    dev.SourceCti = dev.DeviceName;
                     // The call details are stored on the device before dialling, and
                     // OriginatedEventSent is reset so the events for this new call can be raised
                     // again.
@@ -102,10 +103,11 @@ namespace VoiceLibrary
                             }
                         };
 
-                        // In web-socket mode a successful send returns 0 at once. The initiated
-                        // event and session id are not set here.
+                        // In web-socket mode a successful send raises the initiated event, as in SIP
+                        // mode, and returns 0 at once. The session id is not set here.
                         if (SendSockCommand(com))
                         {
+                            sendInitiatedEvent(dev);
                             return 0;
                         }
                         else
@@ -217,6 +219,12 @@ namespace VoiceLibrary
                 _monitorResult = "";
                 _monitorResultReceived = false;
                 Thread t = new Thread(() => {
+                    VoiceWebSockCommand command = new VoiceWebSockCommand()
+                    {
+                        CommandName = "MonitorDevice",
+                        Arguments = new List<string>() { DeviceNum }
+                    };
+                    SendSockCommand(command);
                 });
 
                 t.Start();

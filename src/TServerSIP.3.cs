@@ -368,6 +368,7 @@ namespace VoiceLibrary
 
         private void sendConnectedEvent(MonitoredDeviceSIP device, string remoteDevice)
         {
+            device.CallState = "Connected";
             _talkState = AXCIS_TALK_STATE.AXCIS_TALK_STATE_DIAL_TONE;
             // The connected event carries 11 rows. CallingDevice, CallingLength and CalledDevice
             // all receive the local device name, while Device holds the remote party.

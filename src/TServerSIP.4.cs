@@ -53,6 +53,7 @@ namespace VoiceLibrary
             device.ConnectionHanlde = getConnectionHanlde(callID, device.DeviceName);
             device.CalledDevice = userName;
             device.PortSIPSessionID = sessionId;
+            device.SourceCti = device.DeviceName;
             if (caller.ToLower().Contains("sip:"))
             {
                 caller = caller.Replace("sip:", "");
@@ -150,6 +151,7 @@ namespace VoiceLibrary
             device.ConnectionHanlde = getConnectionHanlde(callID, device.DeviceName);
             device.CalledDevice = userName;
             device.PortSIPSessionID = sessionId;
+            device.SourceCti = device.DeviceName;
             if (caller.ToLower().Contains("sip:"))
             {
                 caller = caller.Replace("sip:", "");

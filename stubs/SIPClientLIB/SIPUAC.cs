@@ -76,7 +76,7 @@ namespace SIPClientLIB
             return sid;
         }
 
-        public int TransferCall(string dest) { return MakeCall(dest, ""); }
+        public int TransferCall(string dest) { return sessionId = Interlocked.Increment(ref lastSessionId); }
         public int AnswerCall() { return 0; }
         public int DropCall() { return 0; }
         public int HoldCall() { return 0; }
