@@ -22,10 +22,26 @@ namespace VoiceLibrary.Tests
 
         public readonly VoiceCommandManager_Remote Manager;
 
+        public readonly string AgentID, Station;
+
         public Agent(string agent, string station)
         {
+            AgentID = agent;
+            Station = station;
             Manager = new VoiceCommandManager_Remote(agent, station);
             Listen(new VoiceEventManager_Remote(Manager.CMID));
+        }
+
+        /// <summary>
+        /// Logs in to the switch and monitors the station, and with agentLogin logs the agent in.
+        /// </summary>
+        public VoiceCommandManager_Remote LogIn(bool agentLogin = false)
+        {
+            Manager.SecurityLogin("user", "pwd", "link");
+            Manager.MonitorStation(Station);
+            if (agentLogin)
+                Manager.AgentLogin(AgentID, "pwd", Station, "q1");
+            return Manager;
         }
 
         public void Dispose()

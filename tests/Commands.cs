@@ -51,9 +51,7 @@ namespace VoiceLibrary.Tests
         {
             using (var a = new Agent("agent3", "5003"))
             {
-                var m = a.Manager;
-                m.SecurityLogin("user", "pwd", "link");
-                m.MonitorStation("5003");
+                var m = a.LogIn();
                 Assert.Equal(0, m.MakeCall("in7001", "5003", ""));
                 var incoming = a.WaitFor(EventType.IncomingCall);
                 Assert.Equal("7001", incoming.Item3.PhoneNumber);
@@ -76,9 +74,7 @@ namespace VoiceLibrary.Tests
         {
             using (var a = new Agent("agent4", "5004"))
             {
-                var m = a.Manager;
-                m.SecurityLogin("user", "pwd", "link");
-                m.MonitorStation("5004");
+                var m = a.LogIn();
                 foreach (Func<string, string, int> drop in new Func<string, string, int>[] {
                     (line, handle) => m.DisconnetStation(line),
                     (line, handle) => m.DisconnetStationWithUUI(line, "uui"),
@@ -100,9 +96,7 @@ namespace VoiceLibrary.Tests
         {
             using (var a = new Agent("agent5", "5005"))
             {
-                var m = a.Manager;
-                m.SecurityLogin("user", "pwd", "link");
-                m.MonitorStation("5005");
+                var m = a.LogIn();
                 Assert.Equal(-1, m.MakeCall("6001", "9999", ""));
                 Assert.Equal(-1, m.Hold("no-such-line"));
 

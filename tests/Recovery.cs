@@ -72,10 +72,7 @@ namespace VoiceLibrary.Tests
         {
             using (var a = new Agent("agent8", "5008"))
             {
-                var m = a.Manager;
-                m.SecurityLogin("user", "pwd", "link");
-                m.MonitorStation("5008");
-                m.AgentLogin("agent8", "pwd", "5008", "q1");
+                var m = a.LogIn(true);
                 Assert.Contains(VoiceClient.GetInstance().GetAgentLogins(), l => l.AgentID == "agent8" && l.CMID == m.CMID);
 
                 string cmid = m.CMID;
@@ -101,8 +98,7 @@ namespace VoiceLibrary.Tests
         public void DeletedInstanceStaysDown()
         {
             var a = new Agent("agent9", "5009");
-            a.Manager.SecurityLogin("user", "pwd", "link");
-            a.Manager.AgentLogin("agent9", "pwd", "5009", "q1");
+            a.LogIn(true);
             int pid = VoiceProcess(a.Manager).Id;
             a.Dispose();
             Assert.True(Exits(pid, 5));
@@ -116,10 +112,7 @@ namespace VoiceLibrary.Tests
         {
             using (var a = new Agent("agent10", "5010"))
             {
-                var m = a.Manager;
-                m.SecurityLogin("user", "pwd", "link");
-                m.MonitorStation("5010");
-                m.AgentLogin("agent10", "pwd", "5010", "q1");
+                var m = a.LogIn(true);
                 string cmid = m.CMID;
                 var em = VoiceClient.GetInstance().GetEventManager(cmid);
 

@@ -50,7 +50,6 @@ namespace SIPClientLIB
 
         private static int lastSessionId = 0;
         private string user;
-        private int sessionId = -1;
 
         public int Create(string userName, string password, string userDomain, string sipServer, int sipServerPort,
             string displayName, string authName, string localIp, int localPort, TRANSPORT_TYPE transport, bool a, bool b)
@@ -64,7 +63,7 @@ namespace SIPClientLIB
         /// </summary>
         public int MakeCall(string dest, string uui)
         {
-            int sid = sessionId = Interlocked.Increment(ref lastSessionId);
+            int sid = Interlocked.Increment(ref lastSessionId);
             new Thread(() =>
             {
                 Thread.Sleep(200);
@@ -76,7 +75,7 @@ namespace SIPClientLIB
             return sid;
         }
 
-        public int TransferCall(string dest) { return sessionId = Interlocked.Increment(ref lastSessionId); }
+        public int TransferCall(string dest) { return Interlocked.Increment(ref lastSessionId); }
         public int AnswerCall() { return 0; }
         public int DropCall() { return 0; }
         public int HoldCall() { return 0; }
