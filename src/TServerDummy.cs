@@ -353,12 +353,12 @@ namespace VoiceLibrary
             try{
                 // For a monitored device number, the associated device is reported as the agent ID
                 // logged in there, or null if no login was made. Otherwise the lookup falls back
-                // to a device whose name matches. The catch leaves the empty string when nothing
-                // matches.
+                // to the device where that agent ID is logged in. The catch leaves the empty string
+                // when nothing matches.
                 if (deviceList.ContainsKey(Device))
                     AssociatedDevice = deviceList[Device].AgentID;
                 else
-                    AssociatedDevice = deviceList.Values.Where(x => x.DeviceName == Device).First().DeviceName;
+                    AssociatedDevice = deviceList.Values.Where(x => x.AgentID == Device).First().DeviceName;
 
             }
             catch (Exception e){

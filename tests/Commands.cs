@@ -29,6 +29,8 @@ namespace VoiceLibrary.Tests
                 Assert.Equal(0, m.AgentLogin("agent2", "pwd", "5002", "q1"));
                 Assert.Equal("agent2", m.GetAgentID("5002"));
                 Assert.Equal("5002", m.GetDeviceName("5002"));
+                Assert.Equal("5002", m.GetDeviceID("agent2"));
+                Assert.Equal("", m.GetDeviceID("nobody"));
                 Assert.Equal(0, m.ChangeStateToAUX("agent2", "5002", "q1", 1));
                 Assert.Equal(0, m.ChangeStateToAutoIn("agent2", "5002", "q1", 0));
                 Assert.Equal(0, m.ChangeStateToManualIn("agent2", "5002", "q1", 0));

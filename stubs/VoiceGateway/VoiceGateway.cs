@@ -3,7 +3,7 @@
 // with the events that TServerSIP reads, in their field order: MonitorDevice and GetStationStatus
 // get "1", MakeCall gets trying, ringing, answered and connected, Answer gets connected. A line
 // "incoming <device> <caller>" on its standard input rings a device, with the ucid and callerid
-// of the JSON that the last SetSipIncomingCallData sent.
+// of the JSON that the last SetSipIncomingCallData sent. It stops when its standard input ends.
 //
 //   VoiceGateway.exe ws://127.0.0.1:8110/voice
 using System;
@@ -91,6 +91,5 @@ class VoiceGateway : WebSocketBehavior
             Console.WriteLine("> " + message);
             server.WebSocketServices[url.AbsolutePath].Sessions.Broadcast(message);
         }
-        Thread.Sleep(Timeout.Infinite);
     }
 }
