@@ -254,10 +254,11 @@ namespace VoiceLibrary
         /// </param>
         public int Answer(string ConnectionHandle)
         {
-            // First() throws InvalidOperationException when no monitored device holds this handle,
-            // and Answer has no try/catch, unlike Hold and DisconnectCall, so an unknown handle
-            // escapes to the caller. Only the first matching device gets the Connected event.
-            MonitoredDevice d = deviceList.Values.Where(x => x.ConnectionHanlde == ConnectionHandle).First();
+            // A handle that no monitored device holds gets -1. Only the first matching device gets
+            // the Connected event.
+            MonitoredDevice d = deviceList.Values.Where(x => x.ConnectionHanlde == ConnectionHandle).FirstOrDefault();
+            if (d == null)
+                return -1;
             invokeEvent(EventType.Connected, d, 1000);
             return 0;
         }
@@ -452,11 +453,9 @@ namespace VoiceLibrary
         {
 			// A destination starting with "in" is treated as an inbound call to Orig. The rest of
 			// Dest becomes the calling number, so "in5551234" rings Orig as a call from "5551234"
-			// and raises IncomingCall instead of Initiated.
-			if (Dest.StartsWith("in")){
-                // Here Orig is read by indexer without a ContainsKey check, so an unmonitored or
-                // empty Orig throws KeyNotFoundException out of MakeCall. The outbound branch
-                // below guards this and returns -1 instead.
+			// and raises IncomingCall instead of Initiated. An unmonitored Orig takes the outbound
+			// branch, which returns -1 for it.
+			if (Dest.StartsWith("in") && deviceList.ContainsKey(Orig)){
                 MonitoredDevice d = deviceList[Orig];
                 var cid = getCallID().ToString();
                 // ConnectionHandle is assigned before the null check because an out parameter must

@@ -28,6 +28,8 @@ namespace VoiceLibrary
         private Dictionary<string, string> TransferDestinationConnectionHandles = null; //handles simulteneous blind transfers by adding both calls to this dictionary
         private Dictionary<string, string> ConferenceDestinationConnectionHandles = null; //handles simulteneous blind conferences by adding both calls to this dictionary
         private bool IsStarted = false;
+        private Thread evenqueueThread = null;
+        private Thread keepAliveThread = null;
         private string Recorder_Ext_StartsWith = null;
 
         /// <summary>
@@ -422,7 +424,8 @@ namespace VoiceLibrary
         /// <summary>
         /// Runs on its own thread after a successful SecurityLogin. When AESKeepAliveEnabled is "1"
         /// and AESKeepAliveTime is a positive number of seconds, it calls GetPBXVersion every
-        /// interval until IsStarted is false. For example, "30" gives one call every 30 seconds. A
+        /// interval until IsStarted is false or a later login has started another keep-alive
+        /// thread. For example, "30" gives one call every 30 seconds. A
         /// non-numeric time throws in Convert.ToInt32 and is logged, and no keep-alive runs.
         /// </summary>
         private void sendKeepAlive()
@@ -440,7 +443,7 @@ namespace VoiceLibrary
                     {
                         log.Debug("Valid timer for AES Keep alive");
                         string version = "";
-                        while (IsStarted)
+                        while (IsStarted && keepAliveThread == Thread.CurrentThread)
                         {
                             if (this.server.GetPBXVersion(out version) != 0)
                             {
@@ -477,13 +480,13 @@ namespace VoiceLibrary
         /// Runs on its own thread and drains ServerEventQueue one item at a time, sleeping 100 ms
         /// before each check. So at most about ten events per second are handled. Queued call
         /// events are processed strictly in arrival order on this one thread. The loop ends once
-        /// IsStarted is false.
+        /// IsStarted is false or a later login has started another queue thread.
         /// </summary>
         private void ProcessEventQueue()
         {
             log.Debug("ProcessEventQueue()");
             EventQueueItem eqi = null;
-            while (IsStarted)
+            while (IsStarted && evenqueueThread == Thread.CurrentThread)
             {
                 Thread.Sleep(100);
                 eqi = null;
@@ -1517,8 +1520,9 @@ namespace VoiceLibrary
         /// <summary>
         /// Records the station as myStation and appends it to myStationList, which server_OnConnect
         /// uses to accept connect events that arrive before the incoming event. A queue thread
-        /// starts here only once the list holds more than one station. Every Monitor method sets
-        /// myStation, so the last one called wins.
+        /// starts here only once the list holds more than one station and no queue thread runs
+        /// yet; the other Monitor methods likewise start one only when none runs. Every Monitor
+        /// method sets myStation, so the last one called wins.
         /// </summary>
         public int MonitorStation(string station)
         {
@@ -1531,10 +1535,10 @@ namespace VoiceLibrary
             // A handle of -1 or 0 is treated as failure, whatever MonitorDevice returned.
             if (handle > 0)
             {
-                if (myStationList.Count > 1)
+                if (myStationList.Count > 1 && !IsStarted)
                 {
                     IsStarted = true;
-                    Thread evenqueueThread = new Thread(ProcessEventQueue);
+                    evenqueueThread = new Thread(ProcessEventQueue);
                     evenqueueThread.Start();
                 }
             }
@@ -1548,10 +1552,10 @@ namespace VoiceLibrary
             int handle = -1;
             int ret = server.MonitorDevice(vdn, AXCIS_DEVICE_TYPE.VDN, out handle);
             log.Debug("MonitorVDN() returned:" + ret);
-            if (handle > 0)
+            if (handle > 0 && !IsStarted)
             {
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
             }
             return handle;
@@ -1564,10 +1568,10 @@ namespace VoiceLibrary
             int handle = -1;
             int ret = server.MonitorDevice(vdn, AXCIS_DEVICE_TYPE.ANNOUNCEMENT, out handle);
             log.Debug("MonitorAnnouncement() returned:" + ret);
-            if (handle > 0)
+            if (handle > 0 && !IsStarted)
             {
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
             }
             return handle;
@@ -1580,10 +1584,10 @@ namespace VoiceLibrary
             int handle = -1;
             int ret = server.MonitorDevice(agent, AXCIS_DEVICE_TYPE.AGENT, out handle);
             log.Debug("MonitorAgent() returned:" + ret);
-            if (handle > 0)
+            if (handle > 0 && !IsStarted)
             {
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
             }
             return handle;
@@ -1596,10 +1600,10 @@ namespace VoiceLibrary
             int handle = -1;
             int ret = server.MonitorDevice(queue, AXCIS_DEVICE_TYPE.QUEUE, out handle);
             log.Debug("MonitorQueue() returned:" + ret);
-            if (handle > 0)
+            if (handle > 0 && !IsStarted)
             {
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
             }
             return handle;
@@ -1612,10 +1616,10 @@ namespace VoiceLibrary
             int handle = -1;
             int ret = server.MonitorDevice(trunk, AXCIS_DEVICE_TYPE.TRUNK, out handle);
             log.Debug("MonitorTrunk() returned:" + ret);
-            if (handle > 0)
+            if (handle > 0 && !IsStarted)
             {
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
             }
             return handle;
@@ -1635,8 +1639,8 @@ namespace VoiceLibrary
         /// <summary>
         /// Optionally lists the available servers first, logs out any existing session, logs in,
         /// and on success starts a new event-queue thread and a keep-alive thread. The logout sets
-        /// IsStarted to false. Any older threads end on their next loop check, and the new ones are
-        /// started after IsStarted is set true again.
+        /// IsStarted to false. Any older threads end on their next loop check, as they are no
+        /// longer the current ones, and the new ones are started after IsStarted is set true again.
         /// </summary>
         public int SecurityLogin(string user, string pwd, string link)
         {
@@ -1684,14 +1688,13 @@ namespace VoiceLibrary
                 {
 
                 }
-                // Monitor methods also start queue threads, so several ProcessEventQueue loops can
-                // drain the same queue at once. Only outCallCreateLock orders their work, and only
-                // for initiated and originated events.
+                // The new threads replace any earlier ones, so one ProcessEventQueue loop drains
+                // the queue.
                 IsStarted = true;
-                Thread evenqueueThread = new Thread(ProcessEventQueue);
+                evenqueueThread = new Thread(ProcessEventQueue);
                 evenqueueThread.Start();
 
-                Thread keepAliveThread = new Thread(sendKeepAlive);
+                keepAliveThread = new Thread(sendKeepAlive);
                 keepAliveThread.Start();
             }
             return retv;

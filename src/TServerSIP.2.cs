@@ -79,7 +79,7 @@ namespace VoiceLibrary
                     dev.UCID = getUCID(callid);
                     dev.ConnectionHanlde = ConnectionHandle;
                     dev.CalledDevice = Dest;
-                    dev.CallingDevice = userName;
+                    dev.CallingDevice = Orig;
                     dev.SourceCti = dev.DeviceName;
                     // The call details are stored on the device before dialling, and
                     // OriginatedEventSent is reset so the events for this new call can be raised
@@ -123,9 +123,7 @@ namespace VoiceLibrary
                         if (res > 0)
                         {
                             _mainSessionId = res;
-                            // The initiated event is raised for the device stored under userName,
-                            // which is the last device monitored, not necessarily Orig.
-                            sendInitiatedEvent(deviceList[userName]);
+                            sendInitiatedEvent(dev);
                             dev.PortSIPSessionID = res;
                             return 0;
                         }
@@ -159,8 +157,10 @@ namespace VoiceLibrary
             }
 
             // The entry is always replaced with a new object, even when the device was already
-            // monitored, so any earlier call state and UAC reference for this key are dropped and
-            // a new handle is issued.
+            // monitored, so any earlier call state is dropped and a new handle is issued. The
+            // earlier UAC is disposed, so that the new one can take the device's port.
+            if (deviceList[DeviceNum].UAC != null)
+                deviceList[DeviceNum].UAC.Dispose();
             deviceList[DeviceNum] = new MonitoredDeviceSIP()
             {
                 DeviceName = DeviceNum,
@@ -322,9 +322,9 @@ namespace VoiceLibrary
                 string callid = getCallID().ToString();
                 ConnectionHandle = getConnectionHanlde(callid, dev.DeviceName);
 
-                if (dev != null) {
-                    // In web-socket mode dev.UAC is only set if the device was monitored in SIP
-                    // mode.
+                // In web-socket mode dev.UAC is only set if the device was monitored in SIP mode;
+                // without it the tones cannot be sent.
+                if (dev != null && dev.UAC != null) {
                     int result = dev.UAC.SendDTMT(Tones);
                     return result;
                 }
@@ -375,7 +375,8 @@ namespace VoiceLibrary
                 string callid = getCallID().ToString();
                 NewConnectionHandle = getConnectionHanlde(callid, Dest);
 
-                if (dev != null) {
+                // As in SendDTMF, a device monitored in web-socket mode has no UAC.
+                if (dev != null && dev.UAC != null) {
                     // The result from the SIP library's TransferCall is returned as is.
                     // NewConnectionHandle is built from Dest and a new call id.
                     int res = dev.UAC.TransferCall(Dest);
@@ -391,7 +392,7 @@ namespace VoiceLibrary
             if (deviceList.Values.Count(x => x.ConnectionHanlde == ConnectionHandle) > 0)
             {
                 MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
-                if (dev != null) {
+                if (dev != null && dev.UAC != null) {
                     int ret = dev.UAC.TransferCancel();
                     return ret;
                 }
@@ -406,7 +407,7 @@ namespace VoiceLibrary
             {
                 MonitoredDeviceSIP dev = (from x in deviceList.Values where x.ConnectionHanlde == ConnectionHandle select x).First();
 
-                if (dev != null) {
+                if (dev != null && dev.UAC != null) {
                     // The transfer is completed toward the device's last CalledDevice.
                     // DestConnectionHandle is not used.
                     int ret = dev.UAC.TransferComplete(dev.CalledDevice);
@@ -500,7 +501,7 @@ namespace VoiceLibrary
         {
             DestConnectionHandle = "";
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
             {
                 DestConnectionHandle = getConnectionHanlde(getCallID().ToString(), Dest);
                 if (!Dest.Contains("@"))
@@ -520,7 +521,7 @@ namespace VoiceLibrary
         {
             NewConnectionHandle = "";
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
                 return dev.UAC.CreateConference(dev.CalledDevice, "");
             return -1;
         }
@@ -528,7 +529,7 @@ namespace VoiceLibrary
         public int ConferenceCancel(string ConnectionHandle, string DestConnectionHandle)
         {
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
                 return dev.UAC.TransferCancel();
             return -1;
         }
@@ -537,7 +538,7 @@ namespace VoiceLibrary
         {
             NewConnectionHandle = "";
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
             {
                 NewConnectionHandle = getConnectionHanlde(getCallID().ToString(), Dest);
                 return dev.UAC.CreateConference(Dest, "");
@@ -548,7 +549,7 @@ namespace VoiceLibrary
         public int DeflectCall(string ConnectionHandle, string Dest)
         {
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
                 return dev.UAC.TransferCall(Dest.Contains("@") ? Dest : Dest + "@" + userDomain) > 0 ? 0 : -1;
             return -1;
         }
@@ -556,7 +557,7 @@ namespace VoiceLibrary
         public int PickupCall(string ConnectionHandle, string DeviceNum)
         {
             MonitoredDeviceSIP dev = deviceList.Values.FirstOrDefault(x => x.ConnectionHanlde == ConnectionHandle);
-            if (dev != null)
+            if (dev != null && dev.UAC != null)
                 return dev.UAC.AnswerCall();
             return -1;
         }
@@ -577,7 +578,7 @@ namespace VoiceLibrary
         public int UnMonitorDevice(int MonitorHandle)
         {
             // Monitor handles are found by value. When several entries share a handle, the first
-            // one in dictionary order is disposed. The entry stays in deviceList.
+            // one in dictionary order is disposed and taken out of deviceList.
             if (deviceList.Values.Count(x => x.Handle == MonitorHandle) > 0)
             {
                 MonitoredDeviceSIP dev = (from x in deviceList.Values where x.Handle == MonitorHandle select x).First();
@@ -590,6 +591,7 @@ namespace VoiceLibrary
                     // lookup decides the return value.
                     if (dev.UAC != null)
                         dev.UAC.Dispose();
+                    deviceList.Remove(dev.DeviceName);
                     return 0;
                 }
             }

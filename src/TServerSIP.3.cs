@@ -548,10 +548,10 @@ namespace VoiceLibrary
         private void UAC_OnInviteSessionProgress(string userName,  int sessionid)
         {
             
-            // The lookup tests the trimmed user name, but the indexer below uses the untrimmed
-            // one. A name with surrounding spaces passes the check and then throws
-            // KeyNotFoundException. The same mismatch appears in each UAC handler.
-            if (deviceList.ContainsKey(userName.Trim()))
+            // The user name is trimmed once, so the lookup and the indexers below use the same
+            // key. Each UAC handler does the same.
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
                 // Progress and ringing can both arrive for one call. The OriginatedEventSent flag
                 // makes sure only the first of them raises the originated event.
@@ -570,7 +570,8 @@ namespace VoiceLibrary
 
         private void UAC_OnInviteConnected(string userName,  int sessionid)
         {
-            if (deviceList.ContainsKey(userName.Trim()))
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
                 // On connect, the device's CallingDevice is reported as the remote party. The
                 // answered callback reports calleeDisplayName instead.
@@ -589,9 +590,10 @@ namespace VoiceLibrary
                 }
 
 
-            // This conference step sits outside the device-list check. When the setting is "1" and
-            // userName is not in deviceList, the indexer throws KeyNotFoundException.
-            if (System.Configuration.ConfigurationManager.AppSettings["Sip_ConferenceToAgentId"] == "1")
+            // The conference to the agent needs the device and its UAC, which a device monitored
+            // in web-socket mode does not have.
+            if (System.Configuration.ConfigurationManager.AppSettings["Sip_ConferenceToAgentId"] == "1"
+                && deviceList.ContainsKey(userName) && deviceList[userName].UAC != null)
                 deviceList[userName].UAC.CreateConference(_agentId, "");
  
         }
@@ -609,7 +611,8 @@ namespace VoiceLibrary
             bool existsAudio,
             bool existsVideo)
         {
-            if (deviceList.ContainsKey(userName.Trim()))
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
                 sendConnectedEvent(deviceList[userName], calleeDisplayName);
             }
@@ -622,7 +625,8 @@ namespace VoiceLibrary
         /// </summary>
         private void UAC_OnInviteRinging(string userName,  int sessionid)
         {
-            if (deviceList.ContainsKey(userName.Trim()))
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
                 if (!deviceList[userName].OriginatedEventSent)
                 {
@@ -635,7 +639,8 @@ namespace VoiceLibrary
 
         private void UAC_OnInviteTrying(string userName,  int sessionid)
         {
-            if (deviceList.ContainsKey(userName.Trim()))
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
             }
         }
@@ -647,7 +652,8 @@ namespace VoiceLibrary
         /// </summary>
         private void UAC_OnInviteClosed(string userName,  int sessionid)
         {
-            if (deviceList.ContainsKey(userName.Trim()))
+            userName = userName.Trim();
+            if (deviceList.ContainsKey(userName))
             {
                 sendDisconnectedEvent(deviceList[userName]);
             }
@@ -665,7 +671,8 @@ namespace VoiceLibrary
             if (_mainSessionId == sessionid)
             {
                 log.Debug("Main session disconnected");
-                if (deviceList.ContainsKey(userName.Trim()))
+                userName = userName.Trim();
+                if (deviceList.ContainsKey(userName))
                 {
                         sendDisconnectedEvent(deviceList[userName]);
                 }

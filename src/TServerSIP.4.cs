@@ -45,6 +45,7 @@ namespace VoiceLibrary
             nextIncomingCallData = "";
             #region 设置设备状态
             log.Debug("UAC_OnInviteIncoming:" + caller);
+            userName = userName.Trim();
             var device = deviceList[userName];
 
             // A fresh call id is drawn for every invite. The connection handle, CallID and the
@@ -56,7 +57,7 @@ namespace VoiceLibrary
             device.SourceCti = device.DeviceName;
             if (caller.ToLower().Contains("sip:"))
             {
-                caller = caller.Replace("sip:", "");
+                caller = System.Text.RegularExpressions.Regex.Replace(caller, "sip:", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 try
                 {
                     if (caller.Contains("@"))
@@ -118,7 +119,7 @@ namespace VoiceLibrary
 
             // The incoming-call event is raised only after all device fields are set, so listeners
             // see the final UCID and caller.
-            if (deviceList.ContainsKey(userName.Trim()))
+            if (deviceList.ContainsKey(userName))
                 sendIncomingCallEvent(deviceList[userName]);
         }
 
@@ -145,6 +146,7 @@ namespace VoiceLibrary
         {
             #region 设置设备状态
             log.Debug("UAC_OnInviteIncoming:" + caller);
+            userName = userName.Trim();
             var device = deviceList[userName];
 
             string callID = getCallID().ToString();
@@ -154,7 +156,7 @@ namespace VoiceLibrary
             device.SourceCti = device.DeviceName;
             if (caller.ToLower().Contains("sip:"))
             {
-                caller = caller.Replace("sip:", "");
+                caller = System.Text.RegularExpressions.Regex.Replace(caller, "sip:", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 try
                 {
                     if (caller.Contains("@"))
@@ -174,7 +176,7 @@ namespace VoiceLibrary
             #endregion
 
 
-            if (deviceList.ContainsKey(userName.Trim()))
+            if (deviceList.ContainsKey(userName))
                 sendIncomingCallEvent(deviceList[userName]);
         }
 
@@ -188,14 +190,15 @@ namespace VoiceLibrary
         {
             // The out parameter must be set on every path, including the -1 return.
             ConnectionDestHandle = "";
-            if (deviceList.Values.Count(t =>
+            // A monitored device that has had no call yet has no handle and is passed over.
+            if (deviceList.Values.Count(t => t.ConnectionHanlde != null &&
              t.ConnectionHanlde.Trim() == ConnectionHandle.Trim()) > 0)
             {
                 // First is used, so if several devices share a handle, only the earliest in
                 // enumeration order is used.
-                var device = deviceList.Values.First(t =>
+                var device = deviceList.Values.First(t => t.ConnectionHanlde != null &&
                     t.ConnectionHanlde.Trim() == ConnectionHandle.Trim());
-                if (device != null)
+                if (device != null && device.UAC != null)
                 {
                     var n = device.UAC.CreateConference(DeviceNum, "");
                     return n;

@@ -63,7 +63,7 @@ namespace VoiceLibrary
             }
             catch (Exception e)
             {
-
+                log.Error("Exception in RecordSIPCall", e);
             }
             return -1;
         }

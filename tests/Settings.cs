@@ -47,6 +47,32 @@ namespace VoiceLibrary.Tests
             Assert.Contains("Exception in sendKeepAlive", RunWith(LoginWaitLogout, "AESKeepAliveEnabled", "1", "AESKeepAliveTime", "often"));
         }
 
+        static void LoginMonitorAndLoginAgain()
+        {
+            var m = VoiceCommandManager.CreateInstance();
+            m.SecurityLogin("user", "pwd", "link");
+            m.MonitorStation("5302");
+            m.MonitorStation("5303");
+            m.MonitorTrunk("t1");
+            m.MonitorQueue("q1");
+            m.SecurityLogin("user", "pwd", "link");
+            Marker.Log("logged in again");
+            Thread.Sleep(2500);
+            m.SecurityLogout("link");
+        }
+
+        /// <summary>
+        /// Monitoring starts no second queue thread, and a second login replaces the first one's
+        /// queue and keep-alive threads.
+        /// </summary>
+        [Fact]
+        public void OneQueueAndKeepAliveThreadAtATime()
+        {
+            string log = RunWith(LoginMonitorAndLoginAgain, "AESKeepAliveEnabled", "1", "AESKeepAliveTime", "1");
+            Assert.Equal(2, Count(log, "ProcessEventQueue()"));
+            Assert.InRange(Count(log.Substring(log.IndexOf("logged in again")), "Keep alive message success"), 2, 3);
+        }
+
         static void Login()
         {
             VoiceCommandManager.CreateInstance().SecurityLogin("user", "pwd", "link");

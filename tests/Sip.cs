@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Xunit;
 
 namespace VoiceLibrary.Tests
@@ -52,8 +53,12 @@ namespace VoiceLibrary.Tests
                 Assert.Equal(0, s.Manager.ChangeStateToAUX("agent20", "5401", "q1", 3));
                 Assert.Equal("S_AG_AUX_WORK - 3", s.Manager.GetAgentState("agent20", "5401", "q1"));
 
+                // The call is made from 5401, though 5405 was monitored after it.
+                Assert.True(s.Manager.MonitorStation("5405") > 0);
                 Assert.Equal(0, s.Manager.MakeCall("6401", "5401", ""));
-                string line = s.Next(EventType.Initiated).Item1;
+                var initiated = s.Next(EventType.Initiated);
+                string line = initiated.Item1;
+                Assert.Contains("!5401!", initiated.Item3.ConnectionHandle);
                 s.Next(EventType.Originated);
                 Assert.Equal(line, s.Next(EventType.Connected).Item1);
                 Assert.Equal(0, s.Manager.Hold(line));
@@ -68,6 +73,8 @@ namespace VoiceLibrary.Tests
                 Assert.True(s.Manager.TransferBlind(line, "7403", "") > 0);
                 Assert.Equal(0, s.Manager.Disconnect(line));
                 Assert.Equal(line, s.Next(EventType.Disconnected).Item1);
+                // A connect callback for a user name that is not monitored is ignored.
+                typeof(TServerSIP).GetMethod("UAC_OnInviteConnected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s.Server, new object[] { "5499", 1 });
                 return "done";
             });
         }
@@ -104,9 +111,14 @@ namespace VoiceLibrary.Tests
                 Assert.True(s.Manager.MonitorStation(device) > 0);
                 Assert.Equal("S_AGENT_STATE_NULL_STATE - S_TALK_STATE_NULL_STATE", s.Manager.GetAgentState("agent21", device, ""));
                 Assert.Equal(0, s.Manager.MakeCall("6402", device, ""));
-                string line = s.Next(EventType.Initiated).Item1;
+                var initiated = s.Next(EventType.Initiated);
+                string line = initiated.Item1;
                 s.Next(EventType.Originated);
                 Assert.Equal(line, s.Next(EventType.Connected).Item1);
+                // Without a SIP user agent, tones and transfers are refused.
+                var server = (TServerSIP)s.Server;
+                Assert.Equal(-1, server.SendDTMF(initiated.Item3.ConnectionHandle, "1"));
+                Assert.Equal(-1, server.TransferBlind(initiated.Item3.ConnectionHandle, "7405", out string handle, ""));
                 Assert.Equal(0, s.Manager.Disconnect(line));
                 s.Next(EventType.Disconnected);
 

@@ -43,6 +43,19 @@ namespace VoiceLibrary.Tests
             return e;
         }
 
+        object ServerManager
+        {
+            get { return typeof(VoiceCommandManager).GetField("serverManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager); }
+        }
+
+        /// <summary>
+        /// The switch that TServerManager drives.
+        /// </summary>
+        public object Server
+        {
+            get { return ServerManager.GetType().GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ServerManager); }
+        }
+
         /// <summary>
         /// Hands a switch event straight to one of TServerManager's handlers.
         /// </summary>
@@ -51,7 +64,7 @@ namespace VoiceLibrary.Tests
             Array data = Array.CreateInstance(typeof(string), namesAndValues.Length / 2, 2);
             for (int i = 0; i < namesAndValues.Length; i++)
                 data.SetValue(namesAndValues[i], i / 2, i % 2);
-            object manager = typeof(VoiceCommandManager).GetField("serverManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager);
+            object manager = ServerManager;
             MethodInfo method = manager.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
             method.Invoke(manager, method.GetParameters().Length == 1 ? new object[] { data } : new object[] { data, false });
         }
@@ -94,6 +107,11 @@ namespace VoiceLibrary.Tests
             Assert.Equal(-10, s.Manager.ConferenceComplete(line));
             Assert.Equal(0, s.Manager.DeflectCall(line, "7105"));
             Assert.Equal(line, s.Next(EventType.Disconnected).Item1);
+
+            // The simulated switch itself refuses a handle or a device that it does not hold.
+            var server = (TServerDummy)s.Server;
+            Assert.Equal(-1, server.Answer("1!7104!0"));
+            Assert.Equal(-1, server.MakeCall("in7106", out string handle, "", "5999"));
         }
 
         /// <summary>
