@@ -72,13 +72,21 @@ namespace VoiceLibrary
                         {
                             int processId = Convert.ToInt32(parentpid);
 
-                            System.Diagnostics.Process parentProcess = System.Diagnostics.Process.GetProcessById(processId);
+                            // A parent that has already exited is not found, and counts as gone.
+                            System.Diagnostics.Process parentProcess = null;
+                            try
+                            {
+                                parentProcess = System.Diagnostics.Process.GetProcessById(processId);
+                            }
+                            catch (ArgumentException e)
+                            {
+                            }
 
                             while (true)
                             {
                                 try
                                 {
-                                    if (checkParentProcessStatus && parentProcess.HasExited)
+                                    if (checkParentProcessStatus && (parentProcess == null || parentProcess.HasExited))
                                     {
                                         log.Debug("Parent process is not running. exit now1:" + processId);
                                         Environment.Exit(0);

@@ -284,8 +284,8 @@ namespace VoiceLibrary
                                 // PID column is checked exactly.
                                 if (processValue == process)
                                 {
-                                    // This is a substring test, so port 50 also matches 5073.
-                                    if (destinationConnectionString.Contains(":" + destinationPort))
+                                    // The port ends the address, so port 50 does not match 5073.
+                                    if (destinationConnectionString.EndsWith(":" + destinationPort))
                                     {
                                         // Splitting on ':' breaks for IPv6 addresses; those rows
                                         // can throw here, are logged and are skipped.
@@ -311,6 +311,7 @@ namespace VoiceLibrary
                                         
                                         };
                                         socketInfoList.Add(scd);
+                                        proc.Dispose();
                                     }
                                 }
                             }

@@ -256,22 +256,30 @@ namespace VoiceLibrary
                     Dictionary<string, VoiceCommandManager_Remote> localCMList = new Dictionary<string, VoiceCommandManager_Remote>(_cmList);
                     foreach (KeyValuePair<string, VoiceCommandManager_Remote> pair in localCMList)
                     {
-                        Log.Debug("Redo TSAPI create for:" + pair.Key);
-
-                        _cmList.Remove(pair.Key);
-
-                        pair.Value.ReloadInstance();
-
-                        if (pair.Value.ReSecurityLogin() == 0)
+                        // One login that fails is logged and the others are still reloaded.
+                        try
                         {
-                            pair.Value.ReMonitorStation();
-                            pair.Value.ReAgentLogin();
+                            Log.Debug("Redo TSAPI create for:" + pair.Key);
 
-                            Log.Debug("Redo TSAPI create success for:" + pair.Key);
+                            _cmList.Remove(pair.Key);
+
+                            pair.Value.ReloadInstance();
+
+                            if (pair.Value.ReSecurityLogin() == 0)
+                            {
+                                pair.Value.ReMonitorStation();
+                                pair.Value.ReAgentLogin();
+
+                                Log.Debug("Redo TSAPI create success for:" + pair.Key);
+                            }
+                            else
+                            {
+                                Log.Debug("Redo TSAPI create. ReSecurityLogin failed for :" + pair.Key);
+                            }
                         }
-                        else
+                        catch (Exception e)
                         {
-                            Log.Debug("Redo TSAPI create. ReSecurityLogin failed for :" + pair.Key);
+                            Log.Error("Exception in ReloadAgentLogins:" + pair.Key, e);
                         }
                     }
                 }

@@ -245,12 +245,13 @@ namespace VoiceLibrary
             Log.Debug("ReloadInstance:" + CMID);
             try
             {
-                // Events are registered under the instance id. The event manager is taken out
-                // under the old CMID and put back under the new one, so subscribers keep getting
-                // events after the instance is re-created.
+                // Events are registered under the instance id. Once the instance is re-created, the
+                // event manager is taken out under the old CMID and put back under the new one, so
+                // subscribers keep getting events; if it cannot be re-created, it stays.
                 var em = VoiceClient.GetInstance().GetEventManager(CMID);
+                var newCMID = _client.CreateInstance();
                 VoiceClient.GetInstance().RemoveEventManager(CMID);
-                CMID = _client.CreateInstance();
+                CMID = newCMID;
                 VoiceClient.GetInstance().AddEventManager(CMID, em);
                 Log.Debug("ReloadInstance:VoiceCommandManager_Remote created:" + CMID);
             }
@@ -548,6 +549,7 @@ namespace VoiceLibrary
                 }
             });
 
+            monitorProcThread.IsBackground = true;
             monitorProcThread.Start();
         }
 
@@ -559,8 +561,8 @@ namespace VoiceLibrary
             try
             {
                 var em = VoiceClient.GetInstance().GetEventManager(CMID);
-                VoiceClient.GetInstance().RemoveEventManager(CMID);
                 var retCMID = _client.CreateInstance();
+                VoiceClient.GetInstance().RemoveEventManager(CMID);
                 // An empty or blank id from the new process is not accepted. The old CMID stays in
                 // use and the event manager is registered under it again.
                 if (!String.IsNullOrWhiteSpace(retCMID))

@@ -12,7 +12,8 @@ namespace VoiceLibrary
     public class VoiceCommandService : IVoiceCommandService
     {
         private readonly static Logger.Logger Log = new Logger.Logger(typeof(VoiceCommandService));
-        readonly Dictionary<string, VoiceCommandManager> _instanceList = new Dictionary<string, VoiceCommandManager>();
+        // Several clients call this single instance at once, so the list is a concurrent one.
+        readonly IDictionary<string, VoiceCommandManager> _instanceList = new System.Collections.Concurrent.ConcurrentDictionary<string, VoiceCommandManager>();
 
         public string CreateInstance()
         {
@@ -62,8 +63,9 @@ namespace VoiceLibrary
             {
                 return _instanceList[cmid].Answer(lineID);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Log.Error("Exception in Answer:" + cmid, e);
             }
             return -1;
         }
@@ -403,8 +405,9 @@ namespace VoiceLibrary
             {
                 return _instanceList[cmid].MakeCall(number, from, uui);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Log.Error("Exception in MakeCall:" + cmid, e);
             }
             return -1;
         }

@@ -30,11 +30,23 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// One service client is shared by all callers for the life of the process.
+        /// One service client is shared by all callers; a call that leaves it faulted replaces it.
         /// </summary>
         private VoiceEventListenerServiceClient _client = new VoiceEventListenerServiceClient();
         private VoiceEventListenerClientProxy()
         {
+        }
+
+        /// <summary>
+        /// A faulted channel fails every later call, so it is aborted and a new client is built.
+        /// </summary>
+        private void RenewFaultedClient()
+        {
+            if (_client.State == System.ServiceModel.CommunicationState.Faulted)
+            {
+                _client.Abort();
+                _client = new VoiceEventListenerServiceClient();
+            }
         }
 
         public void EventManager_TSEvent(string eventName, Array eventData, string cmid)
@@ -48,6 +60,7 @@ namespace VoiceLibrary
             catch (Exception ex)
             {
                 Log.Error("Exception in EventManager_TSEvent", ex);
+                RenewFaultedClient();
             }
         }
 
@@ -83,6 +96,7 @@ namespace VoiceLibrary
             catch (Exception ex)
             {
                 Log.Error("Exception in EventManager_OnCallLineEvent", ex);
+                RenewFaultedClient();
             }
         }
 
@@ -98,6 +112,7 @@ namespace VoiceLibrary
             catch (Exception ex)
             {
                 Log.Error("Exception in EventManager_OnAgentEvent", ex);
+                RenewFaultedClient();
             }
         }
 
@@ -110,6 +125,7 @@ namespace VoiceLibrary
             catch (Exception ex)
             {
                 Log.Error("Exception IsAgentSessionAvailable", ex);
+                RenewFaultedClient();
                 // A failed service call is reported as no session available.
                 return false;
             }

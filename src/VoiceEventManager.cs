@@ -532,7 +532,7 @@ namespace VoiceLibrary
         {
             try
             {
-                // Any exception, including from subscribers, is discarded without logging.
+                // Any exception, including from subscribers, is logged.
                 if (CallLineiny != null)
                     CallLineiny("", EventType.RecorderConferenced,
                         new EventData()
@@ -542,8 +542,9 @@ namespace VoiceLibrary
                             UCID = Utils.GetEventDataValue(eventData, "UCID")
                         });
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                log.Error("", e);
             }
         }
     }

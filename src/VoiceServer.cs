@@ -54,21 +54,24 @@ namespace VoiceLibrary
         {
             Log.Debug("RealoadVoiceSessionsFromTMAC()");
             // Runs on a separate thread so Start does not wait for the listener service. Failures
-            // are swallowed and not logged.
+            // are logged.
             ThreadStart tsTest = new ThreadStart(() =>
             {
+                voiceEventListenerServiceClient.VoiceEventListenerServiceClient testClient = null;
                 try
                 {
 
-                    voiceEventListenerServiceClient.VoiceEventListenerServiceClient testClient = new voiceEventListenerServiceClient.VoiceEventListenerServiceClient();
+                    testClient = new voiceEventListenerServiceClient.VoiceEventListenerServiceClient();
 
                     testClient.ReloadAgentLogins();
-
+                    testClient.Close();
                    
                 }
                 catch (Exception te)
                 {
-
+                    Log.Error("Exception in RealoadVoiceSessionsFromTMAC", te);
+                    if (testClient != null)
+                        testClient.Abort();
                 }
             });
             Thread tTest = new Thread(tsTest);

@@ -107,6 +107,29 @@ namespace VoiceLibrary.Tests
             Assert.DoesNotContain(VoiceClient.GetInstance().GetAgentLogins(), l => l.AgentID == "agent9");
         }
 
+        static void ReloadPastABrokenLogin()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            VoiceClient.GetInstance().AddAgentLogin("broken", "5097", "agent97", "link", "user", "pwd", null);
+            var m = new VoiceCommandManager_Remote("agent17", "5017");
+            m.SecurityLogin("user", "pwd", "link");
+            m.MonitorStation("5017");
+            m.AgentLogin("agent17", "pwd", "5017", "q1");
+            string cmid = m.CMID;
+            VoiceClient.GetInstance().ReloadAgentLogins();
+            AppDomain.CurrentDomain.SetData("result", (m.CMID != cmid).ToString());
+            m.DeleteInstance();
+        }
+
+        /// <summary>
+        /// A login whose reload fails (here one without a manager) does not stop the others.
+        /// </summary>
+        [Fact]
+        public void ReloadGoesPastABrokenLogin()
+        {
+            Assert.Equal("True", Domain.Run(ReloadPastABrokenLogin, AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, new string[0]).GetData("result"));
+        }
+
         [Fact]
         public void ReloadAgentLoginsRecreatesTheInstance()
         {
@@ -142,6 +165,11 @@ namespace VoiceLibrary.Tests
                 Assert.True(Exits(pid, 20));
                 System.Threading.Thread.Sleep(6000);
                 Assert.Equal(0, VoiceProcess(a.Manager).ExitCode);
+
+                // An instance that cannot be re-created keeps its events.
+                var em = VoiceClient.GetInstance().GetEventManager(a.Manager.CMID);
+                a.Manager.ReloadInstance();
+                Assert.Same(em, VoiceClient.GetInstance().GetEventManager(a.Manager.CMID));
             }
         }
 
@@ -155,6 +183,11 @@ namespace VoiceLibrary.Tests
             var parent = Process.Start("sleep", "2");
             var voice = Process.Start(new ProcessStartInfo("./VoiceLibrary.exe", "agent12 5012 http http://127.0.0.1:8112/VoiceCommandService " + parent.Id) { UseShellExecute = false });
             Assert.True(voice.WaitForExit(25000));
+            Assert.Equal(0, voice.ExitCode);
+
+            // A parent already gone when the process starts (its console input stays open).
+            voice = Process.Start(new ProcessStartInfo("./VoiceLibrary.exe", "agent12 5012 http http://127.0.0.1:8112/VoiceCommandService " + parent.Id) { UseShellExecute = false, RedirectStandardInput = true });
+            Assert.True(voice.WaitForExit(10000));
             Assert.Equal(0, voice.ExitCode);
         }
 
