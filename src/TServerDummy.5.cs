@@ -15,11 +15,11 @@ namespace VoiceLibrary
         {
             add
             {
-                // Take a snapshot of ja once. Later passes through the loop reuse what
+                // Take a snapshot of onMonitorDeviceConf once. Later passes through the loop reuse what
                 // CompareExchange returned, so there is no second read.
                 _ITServerEvents_OnMonitorDeviceConfEventHandler handler = onMonitorDeviceConf;
                 _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
-                // The loop repeats when another thread changed ja between the read and the swap.
+                // The loop repeats when another thread changed onMonitorDeviceConf between the read and the swap.
                 // The next pass rebuilds newValue from that newer list, so no concurrent
                 // subscription is lost. With no contention it runs once.
                 do
@@ -29,8 +29,8 @@ namespace VoiceLibrary
                     // list is empty (null), the result is just value. If value is null, the result
                     // is the list unchanged.
                     _ITServerEvents_OnMonitorDeviceConfEventHandler newValue = (_ITServerEvents_OnMonitorDeviceConfEventHandler)Delegate.Combine(testValue, value);
-                    // The swap succeeds only if ja still holds the snapshot. It always returns
-                    // what ja held just before the call, so a result equal to testValue means
+                    // The swap succeeds only if onMonitorDeviceConf still holds the snapshot. It always returns
+                    // what onMonitorDeviceConf held just before the call, so a result equal to testValue means
                     // newValue was stored.
                     handler = System.Threading.Interlocked.CompareExchange(ref onMonitorDeviceConf, newValue, testValue);
                 } while (handler != testValue);
@@ -38,7 +38,7 @@ namespace VoiceLibrary
             remove
             {
                 // Removal uses the same snapshot-and-swap pattern as add, so an add and a remove
-                // racing on ja cannot overwrite each other.
+                // racing on onMonitorDeviceConf cannot overwrite each other.
                 _ITServerEvents_OnMonitorDeviceConfEventHandler handler = onMonitorDeviceConf;
                 _ITServerEvents_OnMonitorDeviceConfEventHandler testValue;
                 do
@@ -58,14 +58,14 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Same atomic pattern as OnMonitorDeviceConf, applied to jb. Any change to the loop must
+        /// Same atomic pattern as OnMonitorDeviceConf, applied to onNetworkReached. Any change to the loop must
         /// be mirrored in every accessor pair in this file.
         /// </summary>
         public event _ITServerEvents_OnNetworkReachedEventHandler OnNetworkReached
         {
             add
             {
-                // Snapshot of jb. The loop below retries until jb is replaced without
+                // Snapshot of onNetworkReached. The loop below retries until onNetworkReached is replaced without
                 // interference.
                 _ITServerEvents_OnNetworkReachedEventHandler handler = onNetworkReached;
                 _ITServerEvents_OnNetworkReachedEventHandler testValue;
@@ -78,7 +78,7 @@ namespace VoiceLibrary
             }
             remove
             {
-                // Removal counterpart for jb. An unknown handler leaves jb unchanged.
+                // Removal counterpart for onNetworkReached. An unknown handler leaves onNetworkReached unchanged.
                 _ITServerEvents_OnNetworkReachedEventHandler handler = onNetworkReached;
                 _ITServerEvents_OnNetworkReachedEventHandler testValue;
                 do
@@ -91,7 +91,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnOriginated, backed by jc.
+        /// Atomic subscribe and unsubscribe for OnOriginated, backed by onOriginated.
         /// </summary>
         public event _ITServerEvents_OnOriginatedEventHandler OnOriginated
         {
@@ -108,7 +108,7 @@ namespace VoiceLibrary
             }
             remove
             {
-                // Delegate.Remove leaves jc null once the last handler is gone.
+                // Delegate.Remove leaves onOriginated null once the last handler is gone.
                 _ITServerEvents_OnOriginatedEventHandler handler = onOriginated;
                 _ITServerEvents_OnOriginatedEventHandler testValue;
                 do
@@ -121,7 +121,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnPickupCallConf, backed by jd.
+        /// Atomic subscribe and unsubscribe for OnPickupCallConf, backed by onPickupCallConf.
         /// </summary>
         public event _ITServerEvents_OnPickupCallConfEventHandler OnPickupCallConf
         {
@@ -138,7 +138,7 @@ namespace VoiceLibrary
             }
             remove
             {
-                // Same retry rule as above. A concurrent add to jd forces a rebuild from the newer
+                // Same retry rule as above. A concurrent add to onPickupCallConf forces a rebuild from the newer
                 // list.
                 _ITServerEvents_OnPickupCallConfEventHandler handler = onPickupCallConf;
                 _ITServerEvents_OnPickupCallConfEventHandler testValue;
@@ -152,7 +152,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnQueue, backed by je.
+        /// Atomic subscribe and unsubscribe for OnQueue, backed by onQueue.
         /// </summary>
         public event _ITServerEvents_OnQueueEventHandler OnQueue
         {
@@ -183,7 +183,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRegisterRouteConf, backed by jf.
+        /// Atomic subscribe and unsubscribe for OnRegisterRouteConf, backed by onRegisterRouteConf.
         /// </summary>
         public event _ITServerEvents_OnRegisterRouteConfEventHandler OnRegisterRouteConf
         {
@@ -212,7 +212,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRinging, backed by jg.
+        /// Atomic subscribe and unsubscribe for OnRinging, backed by onRinging.
         /// </summary>
         public event _ITServerEvents_OnRingingEventHandler OnRinging
         {
@@ -243,7 +243,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRouteAbort, backed by jh.
+        /// Atomic subscribe and unsubscribe for OnRouteAbort, backed by onRouteAbort.
         /// </summary>
         public event _ITServerEvents_OnRouteAbortEventHandler OnRouteAbort
         {
@@ -272,8 +272,8 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRouteEnd, backed by ji. This is distinct from
-        /// OnRouteEndConf, which uses jj, so the two lists never mix.
+        /// Atomic subscribe and unsubscribe for OnRouteEnd, backed by onRouteEnd. This is distinct from
+        /// OnRouteEndConf, which uses onRouteEndConf, so the two lists never mix.
         /// </summary>
         public event _ITServerEvents_OnRouteEndEventHandler OnRouteEnd
         {
@@ -302,7 +302,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRouteEndConf, backed by jj.
+        /// Atomic subscribe and unsubscribe for OnRouteEndConf, backed by onRouteEndConf.
         /// </summary>
         public event _ITServerEvents_OnRouteEndConfEventHandler OnRouteEndConf
         {
@@ -331,7 +331,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnRouteRequest, backed by jk.
+        /// Atomic subscribe and unsubscribe for OnRouteRequest, backed by onRouteRequest.
         /// </summary>
         public event _ITServerEvents_OnRouteRequestEventHandler OnRouteRequest
         {
@@ -360,7 +360,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSecurityLoginConf, backed by jl.
+        /// Atomic subscribe and unsubscribe for OnSecurityLoginConf, backed by onSecurityLoginConf.
         /// </summary>
         public event _ITServerEvents_OnSecurityLoginConfEventHandler OnSecurityLoginConf
         {
@@ -389,8 +389,8 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSecurityLogoutConf, backed by jm. It is kept
-        /// separate from the login list in jl.
+        /// Atomic subscribe and unsubscribe for OnSecurityLogoutConf, backed by onSecurityLogoutConf. It is kept
+        /// separate from the login list in onSecurityLoginConf.
         /// </summary>
         public event _ITServerEvents_OnSecurityLogoutConfEventHandler OnSecurityLogoutConf
         {
@@ -419,7 +419,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSelectiveListeningHoldConf, backed by jn.
+        /// Atomic subscribe and unsubscribe for OnSelectiveListeningHoldConf, backed by onSelectiveListeningHoldConf.
         /// </summary>
         public event _ITServerEvents_OnSelectiveListeningHoldConfEventHandler OnSelectiveListeningHoldConf
         {
@@ -448,7 +448,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSelectiveListeningReconnectConf, backed by jo.
+        /// Atomic subscribe and unsubscribe for OnSelectiveListeningReconnectConf, backed by onSelectiveListeningReconnectConf.
         /// </summary>
         public event _ITServerEvents_OnSelectiveListeningReconnectConfEventHandler OnSelectiveListeningReconnectConf
         {
@@ -477,7 +477,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSendDTMFConf, backed by jp.
+        /// Atomic subscribe and unsubscribe for OnSendDTMFConf, backed by onSendDTMFConf.
         /// </summary>
         public event _ITServerEvents_OnSendDTMFConfEventHandler OnSendDTMFConf
         {
@@ -506,7 +506,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnServerFailed, backed by jq.
+        /// Atomic subscribe and unsubscribe for OnServerFailed, backed by onServerFailed.
         /// </summary>
         public event _ITServerEvents_OnServerFailedEventHandler OnServerFailed
         {
@@ -535,7 +535,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSessionFailed, backed by jr.
+        /// Atomic subscribe and unsubscribe for OnSessionFailed, backed by onSessionFailed.
         /// </summary>
         public event _ITServerEvents_OnSessionFailedEventHandler OnSessionFailed
         {
@@ -564,7 +564,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSetActiveServerConf, backed by js.
+        /// Atomic subscribe and unsubscribe for OnSetActiveServerConf, backed by onSetActiveServerConf.
         /// </summary>
         public event _ITServerEvents_OnSetActiveServerConfEventHandler OnSetActiveServerConf
         {
@@ -593,7 +593,7 @@ namespace VoiceLibrary
         }
 
         /// <summary>
-        /// Atomic subscribe and unsubscribe for OnSetAdviceOfChargeConf, backed by jt. Each event
+        /// Atomic subscribe and unsubscribe for OnSetAdviceOfChargeConf, backed by onSetAdviceOfChargeConf. Each event
         /// owns its own field, so a swap on one never retries because of activity on another.
         /// </summary>
         public event _ITServerEvents_OnSetAdviceOfChargeConfEventHandler OnSetAdviceOfChargeConf
@@ -605,7 +605,7 @@ namespace VoiceLibrary
                 do
                 {
                     testValue = handler;
-                    // Example: with handlers A and B stored in jt, adding C yields a new list A,
+                    // Example: with handlers A and B stored in onSetAdviceOfChargeConf, adding C yields a new list A,
                     // B, C. The old A, B list stays intact for any thread already invoking it.
                     _ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (_ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(testValue, value);
                     handler = System.Threading.Interlocked.CompareExchange(ref onSetAdviceOfChargeConf, newValue, testValue);
