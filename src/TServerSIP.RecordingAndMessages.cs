@@ -24,25 +24,24 @@ namespace VoiceLibrary
     public partial class TServerSIP : TServer, ITServer
     {
         /// <summary>
-        /// The "new" modifier hides the inherited member of the same name. Handlers attached
-        /// through a TServer reference go to the base member, not to these.
+        /// The delegate type of OnCallFailed, which AXS_INPROCLib does not declare.
         /// </summary>
-        public new delegate void _ITServerEvents_OnCallFailedEventHandler(ref Array EventData);
+        public delegate void _ITServerEvents_OnCallFailedEventHandler(ref Array EventData);
         /// <summary>
-        /// Each of these events hides the TServer event of the same name. Code that raises the base
-        /// event does not reach subscribers of these.
+        /// The TServer events that are declared as plain fields here, like those in
+        /// TServerSIP.EventDeclarations.cs.
         /// </summary>
-        public new event _ITServerEvents_OnSingleStepConferenceConfEventHandler OnSingleStepConferenceConf;
-        public new event _ITServerEvents_OnSnapShotCallConfEventHandler OnSnapShotCallConf;
-        public new event _ITServerEvents_OnSnapShotDeviceConfEventHandler OnSnapShotDeviceConf;
-        public new event _ITServerEvents_OnTransferBlindConfEventHandler OnTransferBlindConf;
-        public new event _ITServerEvents_OnTransferCancelConfEventHandler OnTransferCancelConf;
-        public new event _ITServerEvents_OnTransferCompleteConfEventHandler OnTransferCompleteConf;
-        public new event _ITServerEvents_OnTransferInitConfEventHandler OnTransferInitConf;
-        public new event _ITServerEvents_OnUnMonitorDeviceConfEventHandler OnUnMonitorDeviceConf;
-        public new event _ITServerEvents_OnUnMonitorForCallConfEventHandler OnUnMonitorForCallConf;
-        public new event _ITServerEvents_OnUnRegisterRouteConfEventHandler OnUnRegisterRouteConf;
-        public new event _ITServerEvents_PChallengeEventHandler PChallenge;
+        public event _ITServerEvents_OnSingleStepConferenceConfEventHandler OnSingleStepConferenceConf;
+        public event _ITServerEvents_OnSnapShotCallConfEventHandler OnSnapShotCallConf;
+        public event _ITServerEvents_OnSnapShotDeviceConfEventHandler OnSnapShotDeviceConf;
+        public event _ITServerEvents_OnTransferBlindConfEventHandler OnTransferBlindConf;
+        public event _ITServerEvents_OnTransferCancelConfEventHandler OnTransferCancelConf;
+        public event _ITServerEvents_OnTransferCompleteConfEventHandler OnTransferCompleteConf;
+        public event _ITServerEvents_OnTransferInitConfEventHandler OnTransferInitConf;
+        public event _ITServerEvents_OnUnMonitorDeviceConfEventHandler OnUnMonitorDeviceConf;
+        public event _ITServerEvents_OnUnMonitorForCallConfEventHandler OnUnMonitorForCallConf;
+        public event _ITServerEvents_OnUnRegisterRouteConfEventHandler OnUnRegisterRouteConf;
+        public event _ITServerEvents_PChallengeEventHandler PChallenge;
 
         #region SIP methods
         /// <summary>
