@@ -28,14 +28,14 @@ namespace VoiceLibrary
                     // Combine returns a new list with value appended, so the same handler added
                     // twice runs twice. If value is null, the result equals snapshot and the swap
                     // leaves the list as it was.
-                    _ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler value2 = (_ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler newValue = (_ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     // The copy must be taken before the exchange below, because that call's return
                     // value replaces snapshot.
                     comparand = snapshot;
                     // The new list is stored only if the field still holds comparand. The call
                     // returns whatever the field held, so a mismatch means another thread got in
                     // first and this pass must start again.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -54,12 +54,12 @@ namespace VoiceLibrary
                     // twice, one copy stays subscribed. If value is not in the list, or is null,
                     // the list comes back unchanged. Removing the only handler leaves null, so
                     // anything raising the event must allow for an empty field.
-                    _ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler value2 = (_ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler newValue = (_ITServerEvents_OnGetMessageWaitingLampStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
                     // On a failed swap nothing is written, so retrying costs only the rebuilt
                     // list. No lock is held, so a subscriber can never block here, though heavy
                     // contention can make it loop.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetMessageWaitingLampStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -80,10 +80,10 @@ namespace VoiceLibrary
                     // changed.
                     snapshot = onGetPBXTimeConf;
                     // A null value leaves the list as it was. A duplicate value is appended again.
-                    _ITServerEvents_OnGetPBXTimeConfEventHandler value2 = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetPBXTimeConfEventHandler newValue = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Success is when the returned value matches what this pass read.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -98,9 +98,9 @@ namespace VoiceLibrary
                     snapshot = onGetPBXTimeConf;
                     // A handler that is not subscribed gives back an unchanged list, and
                     // unsubscribing twice is harmless.
-                    _ITServerEvents_OnGetPBXTimeConfEventHandler value2 = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetPBXTimeConfEventHandler newValue = (_ITServerEvents_OnGetPBXTimeConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXTimeConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -118,10 +118,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetPBXVersionConf;
-                    _ITServerEvents_OnGetPBXVersionConfEventHandler value2 = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetPBXVersionConfEventHandler newValue = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Losing the race simply repeats the loop with the newer list.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -133,9 +133,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetPBXVersionConf;
                     // Removing the last handler sets the field to null.
-                    _ITServerEvents_OnGetPBXVersionConfEventHandler value2 = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetPBXVersionConfEventHandler newValue = (_ITServerEvents_OnGetPBXVersionConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetPBXVersionConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -152,11 +152,11 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetQueueStatusConf;
-                    _ITServerEvents_OnGetQueueStatusConfEventHandler value2 = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetQueueStatusConfEventHandler newValue = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write happens only if no other thread changed the field since the read
                     // above.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -168,9 +168,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetQueueStatusConf;
                     // Only the last matching entry is removed, so the earlier duplicates remain.
-                    _ITServerEvents_OnGetQueueStatusConfEventHandler value2 = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetQueueStatusConfEventHandler newValue = (_ITServerEvents_OnGetQueueStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetQueueStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -188,10 +188,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetSendAllCallsStatusConf;
-                    _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler value2 = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler newValue = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The returned value decides whether the loop ends or re-reads.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -203,9 +203,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetSendAllCallsStatusConf;
                     // If value is absent, the swap still runs but stores an equal list.
-                    _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler value2 = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetSendAllCallsStatusConfEventHandler newValue = (_ITServerEvents_OnGetSendAllCallsStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetSendAllCallsStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -222,10 +222,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetStationStateConf;
-                    _ITServerEvents_OnGetStationStateConfEventHandler value2 = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetStationStateConfEventHandler newValue = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The field holds this event's list and no other.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -237,9 +237,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetStationStateConf;
                     // This can leave null when the last handler goes.
-                    _ITServerEvents_OnGetStationStateConfEventHandler value2 = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetStationStateConfEventHandler newValue = (_ITServerEvents_OnGetStationStateConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetStationStateConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -256,11 +256,11 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetTrunkStatusConf;
-                    _ITServerEvents_OnGetTrunkStatusConfEventHandler value2 = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetTrunkStatusConfEventHandler newValue = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The compare and the write happen as one step, so no other add or remove can
                     // slip in between them.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -272,9 +272,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetTrunkStatusConf;
                     // Removing a handler that was never added does nothing.
-                    _ITServerEvents_OnGetTrunkStatusConfEventHandler value2 = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetTrunkStatusConfEventHandler newValue = (_ITServerEvents_OnGetTrunkStatusConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetTrunkStatusConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -291,10 +291,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onGetUCIDConf;
-                    _ITServerEvents_OnGetUCIDConfEventHandler value2 = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnGetUCIDConfEventHandler newValue = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A mismatch means a concurrent change, so the loop tries again.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -306,9 +306,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onGetUCIDConf;
                     // Duplicates are removed one per call, starting from the last one added.
-                    _ITServerEvents_OnGetUCIDConfEventHandler value2 = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnGetUCIDConfEventHandler newValue = (_ITServerEvents_OnGetUCIDConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onGetUCIDConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -325,10 +325,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onHold;
-                    _ITServerEvents_OnHoldEventHandler value2 = (_ITServerEvents_OnHoldEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnHoldEventHandler newValue = (_ITServerEvents_OnHoldEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A swap succeeds only against the exact value read this pass.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -340,9 +340,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onHold;
                     // This may produce null, so whatever raises the event must check for it.
-                    _ITServerEvents_OnHoldEventHandler value2 = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnHoldEventHandler newValue = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHold, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -359,10 +359,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onHoldAndConnectConf;
-                    _ITServerEvents_OnHoldAndConnectConfEventHandler value2 = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnHoldAndConnectConfEventHandler newValue = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry until no other thread has changed the field in between.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -374,9 +374,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onHoldAndConnectConf;
                     // The last occurrence only.
-                    _ITServerEvents_OnHoldAndConnectConfEventHandler value2 = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnHoldAndConnectConfEventHandler newValue = (_ITServerEvents_OnHoldAndConnectConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldAndConnectConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -393,10 +393,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onHoldConf;
-                    _ITServerEvents_OnHoldConfEventHandler value2 = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnHoldConfEventHandler newValue = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is atomic with the compare.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -408,9 +408,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onHoldConf;
                     // An absent handler leaves the list unchanged.
-                    _ITServerEvents_OnHoldConfEventHandler value2 = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnHoldConfEventHandler newValue = (_ITServerEvents_OnHoldConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -427,10 +427,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onHoldReconnect;
-                    _ITServerEvents_OnHoldReconnectEventHandler value2 = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnHoldReconnectEventHandler newValue = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A failed exchange re-reads and rebuilds the list.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -442,9 +442,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onHoldReconnect;
                     // This can leave null.
-                    _ITServerEvents_OnHoldReconnectEventHandler value2 = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnHoldReconnectEventHandler newValue = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnect, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -461,10 +461,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onHoldReconnectConf;
-                    _ITServerEvents_OnHoldReconnectConfEventHandler value2 = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnHoldReconnectConfEventHandler newValue = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is conditional on the field still holding comparand.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -476,9 +476,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onHoldReconnectConf;
                     // Duplicates are removed one at a time.
-                    _ITServerEvents_OnHoldReconnectConfEventHandler value2 = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnHoldReconnectConfEventHandler newValue = (_ITServerEvents_OnHoldReconnectConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onHoldReconnectConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -495,10 +495,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onIncomingCall;
-                    _ITServerEvents_OnIncomingCallEventHandler value2 = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnIncomingCallEventHandler newValue = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry when another thread got in first.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -510,9 +510,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onIncomingCall;
                     // This removes only one copy of value.
-                    _ITServerEvents_OnIncomingCallEventHandler value2 = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnIncomingCallEventHandler newValue = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onIncomingCall, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -529,10 +529,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMakeAgentCallConf;
-                    _ITServerEvents_OnMakeAgentCallConfEventHandler value2 = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMakeAgentCallConfEventHandler newValue = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is atomic and conditional.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -544,9 +544,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onMakeAgentCallConf;
                     // If value is absent, nothing changes.
-                    _ITServerEvents_OnMakeAgentCallConfEventHandler value2 = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMakeAgentCallConfEventHandler newValue = (_ITServerEvents_OnMakeAgentCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeAgentCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -563,10 +563,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMakeCallConf;
-                    _ITServerEvents_OnMakeCallConfEventHandler value2 = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMakeCallConfEventHandler newValue = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The loop ends only when this thread's list was the one stored.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -578,9 +578,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onMakeCallConf;
                     // Removing the last handler leaves the field null.
-                    _ITServerEvents_OnMakeCallConfEventHandler value2 = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMakeCallConfEventHandler newValue = (_ITServerEvents_OnMakeCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -597,10 +597,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMakeCallWithDataConf;
-                    _ITServerEvents_OnMakeCallWithDataConfEventHandler value2 = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMakeCallWithDataConfEventHandler newValue = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // A lost race leads to a re-read.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -612,9 +612,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onMakeCallWithDataConf;
                     // This removes the last match only.
-                    _ITServerEvents_OnMakeCallWithDataConfEventHandler value2 = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMakeCallWithDataConfEventHandler newValue = (_ITServerEvents_OnMakeCallWithDataConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeCallWithDataConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -631,10 +631,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMakePredictiveCallConf;
-                    _ITServerEvents_OnMakePredictiveCallConfEventHandler value2 = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMakePredictiveCallConfEventHandler newValue = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The write is conditional on the field being unchanged.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -646,9 +646,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onMakePredictiveCallConf;
                     // Removing an absent or null handler changes nothing.
-                    _ITServerEvents_OnMakePredictiveCallConfEventHandler value2 = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMakePredictiveCallConfEventHandler newValue = (_ITServerEvents_OnMakePredictiveCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakePredictiveCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -665,10 +665,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMakeSupervisorCallConf;
-                    _ITServerEvents_OnMakeSupervisorCallConfEventHandler value2 = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMakeSupervisorCallConfEventHandler newValue = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // The compare and the write happen as one step.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -680,9 +680,9 @@ namespace VoiceLibrary
                 {
                     snapshot = onMakeSupervisorCallConf;
                     // This can leave null.
-                    _ITServerEvents_OnMakeSupervisorCallConfEventHandler value2 = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMakeSupervisorCallConfEventHandler newValue = (_ITServerEvents_OnMakeSupervisorCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMakeSupervisorCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -699,10 +699,10 @@ namespace VoiceLibrary
                 do
                 {
                     snapshot = onMonitorCallConf;
-                    _ITServerEvents_OnMonitorCallConfEventHandler value2 = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Combine(snapshot, value);
+                    _ITServerEvents_OnMonitorCallConfEventHandler newValue = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Combine(snapshot, value);
                     comparand = snapshot;
                     // Retry until the swap wins.
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }
@@ -715,9 +715,9 @@ namespace VoiceLibrary
                     snapshot = onMonitorCallConf;
                     // Only the last occurrence is removed, and if value is absent the list is
                     // unchanged.
-                    _ITServerEvents_OnMonitorCallConfEventHandler value2 = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Remove(snapshot, value);
+                    _ITServerEvents_OnMonitorCallConfEventHandler newValue = (_ITServerEvents_OnMonitorCallConfEventHandler)Delegate.Remove(snapshot, value);
                     comparand = snapshot;
-                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, value2, comparand);
+                    snapshot = System.Threading.Interlocked.CompareExchange(ref onMonitorCallConf, newValue, comparand);
                 }
                 while (snapshot != comparand);
             }

@@ -606,27 +606,27 @@ namespace VoiceLibrary
                 // copy, and publish it only if the field still holds the value that was read. If
                 // another thread changed it in between, CompareExchange returns the newer value
                 // and the loop retries, so concurrent subscribers are never lost.
-                _ITServerEvents_OnCallEndedEventHandler val = this.onCallEndedHandler;
-                _ITServerEvents_OnCallEndedEventHandler val2;
+                _ITServerEvents_OnCallEndedEventHandler handler = this.onCallEndedHandler;
+                _ITServerEvents_OnCallEndedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnCallEndedEventHandler value2 = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnCallEndedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnCallEndedEventHandler newValue = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
                 // Removal uses the same compare-and-swap retry loop as add, so a concurrent add or
                 // remove cannot overwrite this change.
-                _ITServerEvents_OnCallEndedEventHandler val = this.onCallEndedHandler;
-                _ITServerEvents_OnCallEndedEventHandler val2;
+                _ITServerEvents_OnCallEndedEventHandler handler = this.onCallEndedHandler;
+                _ITServerEvents_OnCallEndedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnCallEndedEventHandler value2 = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnCallEndedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnCallEndedEventHandler newValue = (_ITServerEvents_OnCallEndedEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnCallEndedEventHandler>(ref this.onCallEndedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -634,25 +634,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnCallInitiatedEventHandler val = this.onCallInitiatedHandler;
-                _ITServerEvents_OnCallInitiatedEventHandler val2;
+                _ITServerEvents_OnCallInitiatedEventHandler handler = this.onCallInitiatedHandler;
+                _ITServerEvents_OnCallInitiatedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnCallInitiatedEventHandler value2 = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnCallInitiatedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnCallInitiatedEventHandler newValue = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnCallInitiatedEventHandler val = this.onCallInitiatedHandler;
-                _ITServerEvents_OnCallInitiatedEventHandler val2;
+                _ITServerEvents_OnCallInitiatedEventHandler handler = this.onCallInitiatedHandler;
+                _ITServerEvents_OnCallInitiatedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnCallInitiatedEventHandler value2 = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnCallInitiatedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnCallInitiatedEventHandler newValue = (_ITServerEvents_OnCallInitiatedEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnCallInitiatedEventHandler>(ref this.onCallInitiatedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -660,25 +660,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnConferenceEventHandler val = this.onConferenceHandler;
-                _ITServerEvents_OnConferenceEventHandler val2;
+                _ITServerEvents_OnConferenceEventHandler handler = this.onConferenceHandler;
+                _ITServerEvents_OnConferenceEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnConferenceEventHandler value2 = (_ITServerEvents_OnConferenceEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnConferenceEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnConferenceEventHandler newValue = (_ITServerEvents_OnConferenceEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnConferenceEventHandler val = this.onConferenceHandler;
-                _ITServerEvents_OnConferenceEventHandler val2;
+                _ITServerEvents_OnConferenceEventHandler handler = this.onConferenceHandler;
+                _ITServerEvents_OnConferenceEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnConferenceEventHandler value2 = (_ITServerEvents_OnConferenceEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnConferenceEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnConferenceEventHandler newValue = (_ITServerEvents_OnConferenceEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnConferenceEventHandler>(ref this.onConferenceHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -686,25 +686,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnConnectEventHandler val = this.onConnectHandler;
-                _ITServerEvents_OnConnectEventHandler val2;
+                _ITServerEvents_OnConnectEventHandler handler = this.onConnectHandler;
+                _ITServerEvents_OnConnectEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnConnectEventHandler value2 = (_ITServerEvents_OnConnectEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnConnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnConnectEventHandler newValue = (_ITServerEvents_OnConnectEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnConnectEventHandler val = this.onConnectHandler;
-                _ITServerEvents_OnConnectEventHandler val2;
+                _ITServerEvents_OnConnectEventHandler handler = this.onConnectHandler;
+                _ITServerEvents_OnConnectEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnConnectEventHandler value2 = (_ITServerEvents_OnConnectEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnConnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnConnectEventHandler newValue = (_ITServerEvents_OnConnectEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnConnectEventHandler>(ref this.onConnectHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -712,25 +712,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDeliveredEventHandler val = this.onDeliveredHandler;
-                _ITServerEvents_OnDeliveredEventHandler val2;
+                _ITServerEvents_OnDeliveredEventHandler handler = this.onDeliveredHandler;
+                _ITServerEvents_OnDeliveredEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDeliveredEventHandler value2 = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDeliveredEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDeliveredEventHandler newValue = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnDeliveredEventHandler val = this.onDeliveredHandler;
-                _ITServerEvents_OnDeliveredEventHandler val2;
+                _ITServerEvents_OnDeliveredEventHandler handler = this.onDeliveredHandler;
+                _ITServerEvents_OnDeliveredEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDeliveredEventHandler value2 = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDeliveredEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDeliveredEventHandler newValue = (_ITServerEvents_OnDeliveredEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDeliveredEventHandler>(ref this.onDeliveredHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -738,25 +738,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDisconnectEventHandler val = this.onDisconnectHandler;
-                _ITServerEvents_OnDisconnectEventHandler val2;
+                _ITServerEvents_OnDisconnectEventHandler handler = this.onDisconnectHandler;
+                _ITServerEvents_OnDisconnectEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDisconnectEventHandler value2 = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDisconnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDisconnectEventHandler newValue = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnDisconnectEventHandler val = this.onDisconnectHandler;
-                _ITServerEvents_OnDisconnectEventHandler val2;
+                _ITServerEvents_OnDisconnectEventHandler handler = this.onDisconnectHandler;
+                _ITServerEvents_OnDisconnectEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDisconnectEventHandler value2 = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDisconnectEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDisconnectEventHandler newValue = (_ITServerEvents_OnDisconnectEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDisconnectEventHandler>(ref this.onDisconnectHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -764,25 +764,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDivertedEventHandler val = this.onDivertedHandler;
-                _ITServerEvents_OnDivertedEventHandler val2;
+                _ITServerEvents_OnDivertedEventHandler handler = this.onDivertedHandler;
+                _ITServerEvents_OnDivertedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDivertedEventHandler value2 = (_ITServerEvents_OnDivertedEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDivertedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDivertedEventHandler newValue = (_ITServerEvents_OnDivertedEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnDivertedEventHandler val = this.onDivertedHandler;
-                _ITServerEvents_OnDivertedEventHandler val2;
+                _ITServerEvents_OnDivertedEventHandler handler = this.onDivertedHandler;
+                _ITServerEvents_OnDivertedEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDivertedEventHandler value2 = (_ITServerEvents_OnDivertedEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDivertedEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDivertedEventHandler newValue = (_ITServerEvents_OnDivertedEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDivertedEventHandler>(ref this.onDivertedHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -790,25 +790,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnDropEventHandler val = this.onDropHandler;
-                _ITServerEvents_OnDropEventHandler val2;
+                _ITServerEvents_OnDropEventHandler handler = this.onDropHandler;
+                _ITServerEvents_OnDropEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDropEventHandler value2 = (_ITServerEvents_OnDropEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnDropEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDropEventHandler newValue = (_ITServerEvents_OnDropEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnDropEventHandler val = this.onDropHandler;
-                _ITServerEvents_OnDropEventHandler val2;
+                _ITServerEvents_OnDropEventHandler handler = this.onDropHandler;
+                _ITServerEvents_OnDropEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnDropEventHandler value2 = (_ITServerEvents_OnDropEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnDropEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnDropEventHandler newValue = (_ITServerEvents_OnDropEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnDropEventHandler>(ref this.onDropHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
 
@@ -816,25 +816,25 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnEnteredDigitsEventHandler val = this.onEnteredDigitsHandler;
-                _ITServerEvents_OnEnteredDigitsEventHandler val2;
+                _ITServerEvents_OnEnteredDigitsEventHandler handler = this.onEnteredDigitsHandler;
+                _ITServerEvents_OnEnteredDigitsEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnEnteredDigitsEventHandler value2 = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Combine(val2, (_ITServerEvents_OnEnteredDigitsEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnEnteredDigitsEventHandler newValue = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, newValue, testValue);
+                }while(handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnEnteredDigitsEventHandler val = this.onEnteredDigitsHandler;
-                _ITServerEvents_OnEnteredDigitsEventHandler val2;
+                _ITServerEvents_OnEnteredDigitsEventHandler handler = this.onEnteredDigitsHandler;
+                _ITServerEvents_OnEnteredDigitsEventHandler testValue;
                 do
                 {
-                    val2 = val;
-                    _ITServerEvents_OnEnteredDigitsEventHandler value2 = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Remove(val2, (_ITServerEvents_OnEnteredDigitsEventHandler)value);
-                    val = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, value2, val2);
-                }while(val != val2);
+                    testValue = handler;
+                    _ITServerEvents_OnEnteredDigitsEventHandler newValue = (_ITServerEvents_OnEnteredDigitsEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnEnteredDigitsEventHandler>(ref this.onEnteredDigitsHandler, newValue, testValue);
+                }while(handler != testValue);
             }
         }
     }

@@ -22,21 +22,21 @@ namespace VoiceLibrary
                 // This is a snapshot of the current invocation list. It may be null when nobody
                 // has subscribed yet, and Delegate.Combine accepts that.
                 AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.onNetworkReachedHandler;
-                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
+                    testValue = handler;
                     // Combine(null, value) returns value itself, and Combine(list, null) returns
                     // list. Adding a null handler therefore leaves the field as it was, and the
                     // exchange still succeeds.
-                    AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler)Delegate.Combine(handler2, value);
-                    // CompareExchange writes value2 only if the field still equals handler2. It
+                    AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler)Delegate.Combine(testValue, value);
+                    // CompareExchange writes newValue only if the field still equals testValue. It
                     // always returns what it found. For example, two threads add A and B to an
                     // empty list at once. Both snapshot null, and the first exchange stores A. The
                     // second exchange finds A, not null, so it fails, returns A, and that thread
                     // loops and stores Combine(A, B). Without the loop, B would be silently lost.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             // Removal uses the same snapshot, rebuild and exchange sequence. Without it, a
             // concurrent add could be undone: a remover that read the list before the add would
@@ -44,20 +44,20 @@ namespace VoiceLibrary
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler = this.onNetworkReachedHandler;
-                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
+                    testValue = handler;
                     // Delegate.Remove drops the last occurrence of value's invocation list. A
                     // handler subscribed twice stays subscribed once until it is removed again.
                     // Removing a handler that is not present returns the list unchanged, and
                     // removing the only handler returns null.
-                    AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler)Delegate.Remove(handler2, value);
+                    AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnNetworkReachedEventHandler)Delegate.Remove(testValue, value);
                     // If another thread changed the field after the snapshot, the exchange writes
                     // nothing. The returned value becomes the next snapshot, so the removal is
                     // retried against the latest list.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onNetworkReachedHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -71,30 +71,30 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.onPickupCallConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
+                    testValue = handler;
                     // The cast is needed because Delegate.Combine is typed as returning Delegate.
                     // Combining two handlers of this delegate type yields this same type, so the
                     // cast cannot fail here.
-                    AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler)Delegate.Combine(handler2, value);
+                    AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler)Delegate.Combine(testValue, value);
                     // The loop has no upper bound on retries. Under heavy concurrent subscription
                     // a thread may spin several times, but each failed attempt means some other
                     // thread's change was published.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler = this.onPickupCallConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnPickupCallConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onPickupCallConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -108,26 +108,26 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.onRegisterRouteConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Combine(handler2, value);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Combine(testValue, value);
                     // The ref argument must be the field itself, not a local copy. Only then does
                     // the exchange act on the shared storage that raisers read.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler = this.onRegisterRouteConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRegisterRouteConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRegisterRouteConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -141,26 +141,26 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.onRouteAbortHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
+                    testValue = handler;
                     // Appending keeps earlier subscribers first. Code that raises this event
                     // through the field therefore sees the older handlers run before newer ones.
-                    AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, value2, handler2);
-                } while (handler != handler2);
+                    AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler = this.onRouteAbortHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteAbortEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteAbortHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -174,24 +174,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.onRouteEndHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler = this.onRouteEndHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteEndEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -205,27 +205,27 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.onRouteEndConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler = this.onRouteEndConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    // When value is the only remaining handler, value2 becomes null. The field
+                    testValue = handler;
+                    // When value is the only remaining handler, newValue becomes null. The field
                     // returns to the no-subscriber state, and callers must check it for null
                     // before invoking.
-                    AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteEndConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteEndConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -238,27 +238,27 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.onRouteRequestHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler)Delegate.Combine(handler2, value);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler)Delegate.Combine(testValue, value);
                     // The exchange result is written back into handler for the while test. If the
-                    // swap succeeded, that result equals handler2 and the loop ends after one
+                    // swap succeeded, that result equals testValue and the loop ends after one
                     // pass.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler = this.onRouteRequestHandler;
-                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnRouteRequestEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onRouteRequestHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -272,26 +272,26 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.onSecurityLoginConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Combine(handler2, value);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Combine(testValue, value);
                     // Only the successful exchange makes value visible to raisers. Every earlier
-                    // value2 built in a failed pass is discarded, and nothing is half-published.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    // newValue built in a failed pass is discarded, and nothing is half-published.
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler = this.onSecurityLoginConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSecurityLoginConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLoginConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -304,27 +304,27 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.onSecurityLogoutConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler = this.onSecurityLogoutConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
+                    testValue = handler;
                     // Delegate equality is by target and method. A different delegate instance
                     // wrapping the same method on the same object therefore removes the
                     // subscription.
-                    AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSecurityLogoutConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSecurityLogoutConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -337,24 +337,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.onSelectiveListeningHoldConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler = this.onSelectiveListeningHoldConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningHoldConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningHoldConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -368,24 +368,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.onSelectiveListeningReconnectConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler = this.onSelectiveListeningReconnectConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSelectiveListeningReconnectConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSelectiveListeningReconnectConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -401,24 +401,24 @@ namespace VoiceLibrary
                 // The initial read may observe a slightly stale value. That is acceptable, because
                 // a stale snapshot only causes one failed exchange and a retry.
                 AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.onSendDTMFConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler = this.onSendDTMFConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSendDTMFConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSendDTMFConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -431,24 +431,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.onSetActiveServerConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler = this.onSetActiveServerConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetActiveServerConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetActiveServerConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -461,24 +461,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.onSetAdviceOfChargeConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler = this.onSetAdviceOfChargeConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAdviceOfChargeConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAdviceOfChargeConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -491,24 +491,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.onSetAgentStateConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler = this.onSetAgentStateConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAgentStateConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStateConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -521,24 +521,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.onSetAgentStatePendingConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler = this.onSetAgentStatePendingConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetAgentStatePendingConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetAgentStatePendingConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -551,24 +551,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.onSetBillRateConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler = this.onSetBillRateConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetBillRateConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetBillRateConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -581,24 +581,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.onSetForwardingConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler = this.onSetForwardingConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetForwardingConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetForwardingConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -611,24 +611,24 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.onSetMessageWaitingLampConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler = this.onSetMessageWaitingLampConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetMessageWaitingLampConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetMessageWaitingLampConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 
@@ -641,27 +641,27 @@ namespace VoiceLibrary
             add
             {
                 AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.onSetSendAllCallsConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
             remove
             {
                 AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler = this.onSetSendAllCallsConfHandler;
-                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler handler2;
+                AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler testValue;
                 do
                 {
-                    handler2 = handler;
-                    AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler value2 = (AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler)Delegate.Remove(handler2, value);
+                    testValue = handler;
+                    AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler newValue = (AXS_INPROCLib._ITServerEvents_OnSetSendAllCallsConfEventHandler)Delegate.Remove(testValue, value);
                     // After this exchange succeeds, the field holds a list without value. A raise
                     // already in progress on another thread may still call value once, because
                     // that raise holds the older list.
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, value2, handler2);
-                } while (handler != handler2);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.onSetSendAllCallsConfHandler, newValue, testValue);
+                } while (handler != testValue);
             }
         }
 

@@ -217,32 +217,32 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.onAgentLoginHandler;
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler2;
+                _ITServerEvents_OnAgentLoginEventHandler handler = this.onAgentLoginHandler;
+                _ITServerEvents_OnAgentLoginEventHandler testValue;
                 do
                 {
-                    onAgentLoginEventHandler2 = onAgentLoginEventHandler;
-                    _ITServerEvents_OnAgentLoginEventHandler value2 = (_ITServerEvents_OnAgentLoginEventHandler)Delegate.Combine(onAgentLoginEventHandler2, value);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLoginEventHandler newValue = (_ITServerEvents_OnAgentLoginEventHandler)Delegate.Combine(testValue, value);
                     // Lock-free subscribe: the swap only happens if the field still holds the
                     // value read. If another thread changed it meanwhile, the loop retries with
                     // the new value, so no concurrent add or remove is lost.
-                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, value2, onAgentLoginEventHandler2);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, newValue, testValue);
                 }
-                while (onAgentLoginEventHandler != onAgentLoginEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler = this.onAgentLoginHandler;
-                _ITServerEvents_OnAgentLoginEventHandler onAgentLoginEventHandler2;
+                _ITServerEvents_OnAgentLoginEventHandler handler = this.onAgentLoginHandler;
+                _ITServerEvents_OnAgentLoginEventHandler testValue;
                 do
                 {
-                    onAgentLoginEventHandler2 = onAgentLoginEventHandler;
+                    testValue = handler;
                     // Same retry pattern for unsubscribe. Removing a handler that was never added
                     // leaves the list as it was.
-                    _ITServerEvents_OnAgentLoginEventHandler value2 = (_ITServerEvents_OnAgentLoginEventHandler)Delegate.Remove(onAgentLoginEventHandler2, value);
-                    onAgentLoginEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, value2, onAgentLoginEventHandler2);
+                    _ITServerEvents_OnAgentLoginEventHandler newValue = (_ITServerEvents_OnAgentLoginEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginEventHandler>(ref this.onAgentLoginHandler, newValue, testValue);
                 }
-                while (onAgentLoginEventHandler != onAgentLoginEventHandler2);
+                while (handler != testValue);
             }
         }
 
@@ -250,27 +250,27 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.onAgentLoginConfHandler;
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler2;
+                _ITServerEvents_OnAgentLoginConfEventHandler handler = this.onAgentLoginConfHandler;
+                _ITServerEvents_OnAgentLoginConfEventHandler testValue;
                 do
                 {
-                    onAgentLoginConfEventHandler2 = onAgentLoginConfEventHandler;
-                    _ITServerEvents_OnAgentLoginConfEventHandler value2 = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Combine(onAgentLoginConfEventHandler2, value);
-                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, value2, onAgentLoginConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLoginConfEventHandler newValue = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, newValue, testValue);
                 }
-                while (onAgentLoginConfEventHandler != onAgentLoginConfEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler = this.onAgentLoginConfHandler;
-                _ITServerEvents_OnAgentLoginConfEventHandler onAgentLoginConfEventHandler2;
+                _ITServerEvents_OnAgentLoginConfEventHandler handler = this.onAgentLoginConfHandler;
+                _ITServerEvents_OnAgentLoginConfEventHandler testValue;
                 do
                 {
-                    onAgentLoginConfEventHandler2 = onAgentLoginConfEventHandler;
-                    _ITServerEvents_OnAgentLoginConfEventHandler value2 = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Remove(onAgentLoginConfEventHandler2, value);
-                    onAgentLoginConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, value2, onAgentLoginConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLoginConfEventHandler newValue = (_ITServerEvents_OnAgentLoginConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLoginConfEventHandler>(ref this.onAgentLoginConfHandler, newValue, testValue);
                 }
-                while (onAgentLoginConfEventHandler != onAgentLoginConfEventHandler2);
+                while (handler != testValue);
             }
         }
 
@@ -278,27 +278,27 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.onAgentLogoutHandler;
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler2;
+                _ITServerEvents_OnAgentLogoutEventHandler handler = this.onAgentLogoutHandler;
+                _ITServerEvents_OnAgentLogoutEventHandler testValue;
                 do
                 {
-                    onAgentLogoutEventHandler2 = onAgentLogoutEventHandler;
-                    _ITServerEvents_OnAgentLogoutEventHandler value2 = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Combine(onAgentLogoutEventHandler2, value);
-                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, value2, onAgentLogoutEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLogoutEventHandler newValue = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, newValue, testValue);
                 }
-                while (onAgentLogoutEventHandler != onAgentLogoutEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler = this.onAgentLogoutHandler;
-                _ITServerEvents_OnAgentLogoutEventHandler onAgentLogoutEventHandler2;
+                _ITServerEvents_OnAgentLogoutEventHandler handler = this.onAgentLogoutHandler;
+                _ITServerEvents_OnAgentLogoutEventHandler testValue;
                 do
                 {
-                    onAgentLogoutEventHandler2 = onAgentLogoutEventHandler;
-                    _ITServerEvents_OnAgentLogoutEventHandler value2 = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Remove(onAgentLogoutEventHandler2, value);
-                    onAgentLogoutEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, value2, onAgentLogoutEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLogoutEventHandler newValue = (_ITServerEvents_OnAgentLogoutEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutEventHandler>(ref this.onAgentLogoutHandler, newValue, testValue);
                 }
-                while (onAgentLogoutEventHandler != onAgentLogoutEventHandler2);
+                while (handler != testValue);
             }
         }
 
@@ -306,27 +306,27 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.onAgentLogoutConfHandler;
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler2;
+                _ITServerEvents_OnAgentLogoutConfEventHandler handler = this.onAgentLogoutConfHandler;
+                _ITServerEvents_OnAgentLogoutConfEventHandler testValue;
                 do
                 {
-                    onAgentLogoutConfEventHandler2 = onAgentLogoutConfEventHandler;
-                    _ITServerEvents_OnAgentLogoutConfEventHandler value2 = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Combine(onAgentLogoutConfEventHandler2, value);
-                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, value2, onAgentLogoutConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLogoutConfEventHandler newValue = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, newValue, testValue);
                 }
-                while (onAgentLogoutConfEventHandler != onAgentLogoutConfEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler = this.onAgentLogoutConfHandler;
-                _ITServerEvents_OnAgentLogoutConfEventHandler onAgentLogoutConfEventHandler2;
+                _ITServerEvents_OnAgentLogoutConfEventHandler handler = this.onAgentLogoutConfHandler;
+                _ITServerEvents_OnAgentLogoutConfEventHandler testValue;
                 do
                 {
-                    onAgentLogoutConfEventHandler2 = onAgentLogoutConfEventHandler;
-                    _ITServerEvents_OnAgentLogoutConfEventHandler value2 = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Remove(onAgentLogoutConfEventHandler2, value);
-                    onAgentLogoutConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, value2, onAgentLogoutConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentLogoutConfEventHandler newValue = (_ITServerEvents_OnAgentLogoutConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentLogoutConfEventHandler>(ref this.onAgentLogoutConfHandler, newValue, testValue);
                 }
-                while (onAgentLogoutConfEventHandler != onAgentLogoutConfEventHandler2);
+                while (handler != testValue);
             }
         }
 
@@ -334,27 +334,27 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.onAgentStateChangeHandler;
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler2;
+                _ITServerEvents_OnAgentStateChangeEventHandler handler = this.onAgentStateChangeHandler;
+                _ITServerEvents_OnAgentStateChangeEventHandler testValue;
                 do
                 {
-                    onAgentStateChangeEventHandler2 = onAgentStateChangeEventHandler;
-                    _ITServerEvents_OnAgentStateChangeEventHandler value2 = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Combine(onAgentStateChangeEventHandler2, value);
-                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, value2, onAgentStateChangeEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentStateChangeEventHandler newValue = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, newValue, testValue);
                 }
-                while (onAgentStateChangeEventHandler != onAgentStateChangeEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler = this.onAgentStateChangeHandler;
-                _ITServerEvents_OnAgentStateChangeEventHandler onAgentStateChangeEventHandler2;
+                _ITServerEvents_OnAgentStateChangeEventHandler handler = this.onAgentStateChangeHandler;
+                _ITServerEvents_OnAgentStateChangeEventHandler testValue;
                 do
                 {
-                    onAgentStateChangeEventHandler2 = onAgentStateChangeEventHandler;
-                    _ITServerEvents_OnAgentStateChangeEventHandler value2 = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Remove(onAgentStateChangeEventHandler2, value);
-                    onAgentStateChangeEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, value2, onAgentStateChangeEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAgentStateChangeEventHandler newValue = (_ITServerEvents_OnAgentStateChangeEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAgentStateChangeEventHandler>(ref this.onAgentStateChangeHandler, newValue, testValue);
                 }
-                while (onAgentStateChangeEventHandler != onAgentStateChangeEventHandler2);
+                while (handler != testValue);
             }
         }
 
@@ -364,27 +364,27 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.onAlternateCallConfHandler;
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler2;
+                _ITServerEvents_OnAlternateCallConfEventHandler handler = this.onAlternateCallConfHandler;
+                _ITServerEvents_OnAlternateCallConfEventHandler testValue;
                 do
                 {
-                    onAlternateCallConfEventHandler2 = onAlternateCallConfEventHandler;
-                    _ITServerEvents_OnAlternateCallConfEventHandler value2 = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Combine(onAlternateCallConfEventHandler2, value);
-                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, value2, onAlternateCallConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAlternateCallConfEventHandler newValue = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Combine(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, newValue, testValue);
                 }
-                while (onAlternateCallConfEventHandler != onAlternateCallConfEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler = this.onAlternateCallConfHandler;
-                _ITServerEvents_OnAlternateCallConfEventHandler onAlternateCallConfEventHandler2;
+                _ITServerEvents_OnAlternateCallConfEventHandler handler = this.onAlternateCallConfHandler;
+                _ITServerEvents_OnAlternateCallConfEventHandler testValue;
                 do
                 {
-                    onAlternateCallConfEventHandler2 = onAlternateCallConfEventHandler;
-                    _ITServerEvents_OnAlternateCallConfEventHandler value2 = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Remove(onAlternateCallConfEventHandler2, value);
-                    onAlternateCallConfEventHandler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, value2, onAlternateCallConfEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnAlternateCallConfEventHandler newValue = (_ITServerEvents_OnAlternateCallConfEventHandler)Delegate.Remove(testValue, value);
+                    handler = Interlocked.CompareExchange<_ITServerEvents_OnAlternateCallConfEventHandler>(ref this.onAlternateCallConfHandler, newValue, testValue);
                 }
-                while (onAlternateCallConfEventHandler != onAlternateCallConfEventHandler2);
+                while (handler != testValue);
             }
         }
 

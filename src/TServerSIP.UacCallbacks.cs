@@ -19,248 +19,248 @@ namespace VoiceLibrary
         {
             add
             {
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.onHoldHandler;
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler2;
+                _ITServerEvents_OnHoldEventHandler handler = this.onHoldHandler;
+                _ITServerEvents_OnHoldEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnHoldEventHandler2 = _ITServerEvents_OnHoldEventHandler;
-                    _ITServerEvents_OnHoldEventHandler _value = (_ITServerEvents_OnHoldEventHandler)Delegate.Combine(_ITServerEvents_OnHoldEventHandler2, value);
+                    testValue = handler;
+                    _ITServerEvents_OnHoldEventHandler newValue = (_ITServerEvents_OnHoldEventHandler)Delegate.Combine(testValue, value);
                     // CompareExchange returns the value the field held. If that differs from the
                     // snapshot, another thread changed the list in between, and the loop retries
                     // with the fresh value.
-                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, _value, _ITServerEvents_OnHoldEventHandler2);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnHoldEventHandler != _ITServerEvents_OnHoldEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler = this.onHoldHandler;
-                _ITServerEvents_OnHoldEventHandler _ITServerEvents_OnHoldEventHandler2;
+                _ITServerEvents_OnHoldEventHandler handler = this.onHoldHandler;
+                _ITServerEvents_OnHoldEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnHoldEventHandler2 = _ITServerEvents_OnHoldEventHandler;
+                    testValue = handler;
                     // Delegate.Remove returns the list unchanged when the handler was never added.
                     // The exchange then succeeds with the same value and the loop ends.
-                    _ITServerEvents_OnHoldEventHandler _value = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(_ITServerEvents_OnHoldEventHandler2, value);
-                    _ITServerEvents_OnHoldEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, _value, _ITServerEvents_OnHoldEventHandler2);
+                    _ITServerEvents_OnHoldEventHandler newValue = (_ITServerEvents_OnHoldEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldEventHandler>(ref this.onHoldHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnHoldEventHandler != _ITServerEvents_OnHoldEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnHoldReconnectEventHandler OnHoldReconnect
         {
             add
             {
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.onHoldReconnectHandler;
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler2;
+                _ITServerEvents_OnHoldReconnectEventHandler handler = this.onHoldReconnectHandler;
+                _ITServerEvents_OnHoldReconnectEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnHoldReconnectEventHandler2 = _ITServerEvents_OnHoldReconnectEventHandler;
-                    _ITServerEvents_OnHoldReconnectEventHandler _value = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(_ITServerEvents_OnHoldReconnectEventHandler2, value);
-                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnHoldReconnectEventHandler newValue = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnHoldReconnectEventHandler != _ITServerEvents_OnHoldReconnectEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler = this.onHoldReconnectHandler;
-                _ITServerEvents_OnHoldReconnectEventHandler _ITServerEvents_OnHoldReconnectEventHandler2;
+                _ITServerEvents_OnHoldReconnectEventHandler handler = this.onHoldReconnectHandler;
+                _ITServerEvents_OnHoldReconnectEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnHoldReconnectEventHandler2 = _ITServerEvents_OnHoldReconnectEventHandler;
-                    _ITServerEvents_OnHoldReconnectEventHandler _value = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(_ITServerEvents_OnHoldReconnectEventHandler2, value);
-                    _ITServerEvents_OnHoldReconnectEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, _value, _ITServerEvents_OnHoldReconnectEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnHoldReconnectEventHandler newValue = (_ITServerEvents_OnHoldReconnectEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnHoldReconnectEventHandler>(ref this.onHoldReconnectHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnHoldReconnectEventHandler != _ITServerEvents_OnHoldReconnectEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnIncomingCallEventHandler OnIncomingCall
         {
             add
             {
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.onIncomingCallHandler;
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler2;
+                _ITServerEvents_OnIncomingCallEventHandler handler = this.onIncomingCallHandler;
+                _ITServerEvents_OnIncomingCallEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnIncomingCallEventHandler2 = _ITServerEvents_OnIncomingCallEventHandler;
-                    _ITServerEvents_OnIncomingCallEventHandler _value = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(_ITServerEvents_OnIncomingCallEventHandler2, value);
-                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, _value, _ITServerEvents_OnIncomingCallEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnIncomingCallEventHandler newValue = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnIncomingCallEventHandler != _ITServerEvents_OnIncomingCallEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler = this.onIncomingCallHandler;
-                _ITServerEvents_OnIncomingCallEventHandler _ITServerEvents_OnIncomingCallEventHandler2;
+                _ITServerEvents_OnIncomingCallEventHandler handler = this.onIncomingCallHandler;
+                _ITServerEvents_OnIncomingCallEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnIncomingCallEventHandler2 = _ITServerEvents_OnIncomingCallEventHandler;
-                    _ITServerEvents_OnIncomingCallEventHandler _value = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(_ITServerEvents_OnIncomingCallEventHandler2, value);
-                    _ITServerEvents_OnIncomingCallEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, _value, _ITServerEvents_OnIncomingCallEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnIncomingCallEventHandler newValue = (_ITServerEvents_OnIncomingCallEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnIncomingCallEventHandler>(ref this.onIncomingCallHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnIncomingCallEventHandler != _ITServerEvents_OnIncomingCallEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnOriginatedEventHandler OnOriginated
         {
             add
             {
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.onOriginatedHandler;
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler2;
+                _ITServerEvents_OnOriginatedEventHandler handler = this.onOriginatedHandler;
+                _ITServerEvents_OnOriginatedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnOriginatedEventHandler2 = _ITServerEvents_OnOriginatedEventHandler;
-                    _ITServerEvents_OnOriginatedEventHandler _value = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Combine(_ITServerEvents_OnOriginatedEventHandler2, value);
-                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, _value, _ITServerEvents_OnOriginatedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnOriginatedEventHandler != _ITServerEvents_OnOriginatedEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler = this.onOriginatedHandler;
-                _ITServerEvents_OnOriginatedEventHandler _ITServerEvents_OnOriginatedEventHandler2;
+                _ITServerEvents_OnOriginatedEventHandler handler = this.onOriginatedHandler;
+                _ITServerEvents_OnOriginatedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnOriginatedEventHandler2 = _ITServerEvents_OnOriginatedEventHandler;
-                    _ITServerEvents_OnOriginatedEventHandler _value = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Remove(_ITServerEvents_OnOriginatedEventHandler2, value);
-                    _ITServerEvents_OnOriginatedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, _value, _ITServerEvents_OnOriginatedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnOriginatedEventHandler newValue = (_ITServerEvents_OnOriginatedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnOriginatedEventHandler>(ref this.onOriginatedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnOriginatedEventHandler != _ITServerEvents_OnOriginatedEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnQueueEventHandler OnQueue
         {
             add
             {
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.onQueueHandler;
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler2;
+                _ITServerEvents_OnQueueEventHandler handler = this.onQueueHandler;
+                _ITServerEvents_OnQueueEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnQueueEventHandler2 = _ITServerEvents_OnQueueEventHandler;
-                    _ITServerEvents_OnQueueEventHandler _value = (_ITServerEvents_OnQueueEventHandler)Delegate.Combine(_ITServerEvents_OnQueueEventHandler2, value);
-                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, _value, _ITServerEvents_OnQueueEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnQueueEventHandler != _ITServerEvents_OnQueueEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler = this.onQueueHandler;
-                _ITServerEvents_OnQueueEventHandler _ITServerEvents_OnQueueEventHandler2;
+                _ITServerEvents_OnQueueEventHandler handler = this.onQueueHandler;
+                _ITServerEvents_OnQueueEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnQueueEventHandler2 = _ITServerEvents_OnQueueEventHandler;
-                    _ITServerEvents_OnQueueEventHandler _value = (_ITServerEvents_OnQueueEventHandler)Delegate.Remove(_ITServerEvents_OnQueueEventHandler2, value);
-                    _ITServerEvents_OnQueueEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, _value, _ITServerEvents_OnQueueEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnQueueEventHandler newValue = (_ITServerEvents_OnQueueEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnQueueEventHandler>(ref this.onQueueHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnQueueEventHandler != _ITServerEvents_OnQueueEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnRingingEventHandler OnRinging
         {
             add
             {
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.onRingingHandler;
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler2;
+                _ITServerEvents_OnRingingEventHandler handler = this.onRingingHandler;
+                _ITServerEvents_OnRingingEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnRingingEventHandler2 = _ITServerEvents_OnRingingEventHandler;
-                    _ITServerEvents_OnRingingEventHandler _value = (_ITServerEvents_OnRingingEventHandler)Delegate.Combine(_ITServerEvents_OnRingingEventHandler2, value);
-                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, _value, _ITServerEvents_OnRingingEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnRingingEventHandler != _ITServerEvents_OnRingingEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler = this.onRingingHandler;
-                _ITServerEvents_OnRingingEventHandler _ITServerEvents_OnRingingEventHandler2;
+                _ITServerEvents_OnRingingEventHandler handler = this.onRingingHandler;
+                _ITServerEvents_OnRingingEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnRingingEventHandler2 = _ITServerEvents_OnRingingEventHandler;
-                    _ITServerEvents_OnRingingEventHandler _value = (_ITServerEvents_OnRingingEventHandler)Delegate.Remove(_ITServerEvents_OnRingingEventHandler2, value);
-                    _ITServerEvents_OnRingingEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, _value, _ITServerEvents_OnRingingEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnRingingEventHandler newValue = (_ITServerEvents_OnRingingEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnRingingEventHandler>(ref this.onRingingHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnRingingEventHandler != _ITServerEvents_OnRingingEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnServerFailedEventHandler OnServerFailed
         {
             add
             {
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.onServerFailedHandler;
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler2;
+                _ITServerEvents_OnServerFailedEventHandler handler = this.onServerFailedHandler;
+                _ITServerEvents_OnServerFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnServerFailedEventHandler2 = _ITServerEvents_OnServerFailedEventHandler;
-                    _ITServerEvents_OnServerFailedEventHandler _value = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Combine(_ITServerEvents_OnServerFailedEventHandler2, value);
-                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, _value, _ITServerEvents_OnServerFailedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnServerFailedEventHandler != _ITServerEvents_OnServerFailedEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler = this.onServerFailedHandler;
-                _ITServerEvents_OnServerFailedEventHandler _ITServerEvents_OnServerFailedEventHandler2;
+                _ITServerEvents_OnServerFailedEventHandler handler = this.onServerFailedHandler;
+                _ITServerEvents_OnServerFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnServerFailedEventHandler2 = _ITServerEvents_OnServerFailedEventHandler;
-                    _ITServerEvents_OnServerFailedEventHandler _value = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Remove(_ITServerEvents_OnServerFailedEventHandler2, value);
-                    _ITServerEvents_OnServerFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, _value, _ITServerEvents_OnServerFailedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnServerFailedEventHandler newValue = (_ITServerEvents_OnServerFailedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnServerFailedEventHandler>(ref this.onServerFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnServerFailedEventHandler != _ITServerEvents_OnServerFailedEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnSessionFailedEventHandler OnSessionFailed
         {
             add
             {
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.onSessionFailedHandler;
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler2;
+                _ITServerEvents_OnSessionFailedEventHandler handler = this.onSessionFailedHandler;
+                _ITServerEvents_OnSessionFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnSessionFailedEventHandler2 = _ITServerEvents_OnSessionFailedEventHandler;
-                    _ITServerEvents_OnSessionFailedEventHandler _value = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Combine(_ITServerEvents_OnSessionFailedEventHandler2, value);
-                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, _value, _ITServerEvents_OnSessionFailedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnSessionFailedEventHandler != _ITServerEvents_OnSessionFailedEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler = this.onSessionFailedHandler;
-                _ITServerEvents_OnSessionFailedEventHandler _ITServerEvents_OnSessionFailedEventHandler2;
+                _ITServerEvents_OnSessionFailedEventHandler handler = this.onSessionFailedHandler;
+                _ITServerEvents_OnSessionFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnSessionFailedEventHandler2 = _ITServerEvents_OnSessionFailedEventHandler;
-                    _ITServerEvents_OnSessionFailedEventHandler _value = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Remove(_ITServerEvents_OnSessionFailedEventHandler2, value);
-                    _ITServerEvents_OnSessionFailedEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, _value, _ITServerEvents_OnSessionFailedEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnSessionFailedEventHandler newValue = (_ITServerEvents_OnSessionFailedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnSessionFailedEventHandler>(ref this.onSessionFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnSessionFailedEventHandler != _ITServerEvents_OnSessionFailedEventHandler2);
+                while (handler != testValue);
             }
         }
         public event _ITServerEvents_OnTransferEventHandler OnTransfer
         {
             add
             {
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.onTransferHandler;
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler2;
+                _ITServerEvents_OnTransferEventHandler handler = this.onTransferHandler;
+                _ITServerEvents_OnTransferEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnTransferEventHandler2 = _ITServerEvents_OnTransferEventHandler;
-                    _ITServerEvents_OnTransferEventHandler _value = (_ITServerEvents_OnTransferEventHandler)Delegate.Combine(_ITServerEvents_OnTransferEventHandler2, value);
-                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, _value, _ITServerEvents_OnTransferEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnTransferEventHandler newValue = (_ITServerEvents_OnTransferEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnTransferEventHandler != _ITServerEvents_OnTransferEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler = this.onTransferHandler;
-                _ITServerEvents_OnTransferEventHandler _ITServerEvents_OnTransferEventHandler2;
+                _ITServerEvents_OnTransferEventHandler handler = this.onTransferHandler;
+                _ITServerEvents_OnTransferEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnTransferEventHandler2 = _ITServerEvents_OnTransferEventHandler;
-                    _ITServerEvents_OnTransferEventHandler _value = (_ITServerEvents_OnTransferEventHandler)Delegate.Remove(_ITServerEvents_OnTransferEventHandler2, value);
-                    _ITServerEvents_OnTransferEventHandler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, _value, _ITServerEvents_OnTransferEventHandler2);
+                    testValue = handler;
+                    _ITServerEvents_OnTransferEventHandler newValue = (_ITServerEvents_OnTransferEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<_ITServerEvents_OnTransferEventHandler>(ref this.onTransferHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnTransferEventHandler != _ITServerEvents_OnTransferEventHandler2);
+                while (handler != testValue);
             }
         }
         /// <summary>
@@ -271,27 +271,27 @@ namespace VoiceLibrary
         {
             add
             {
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.onCallFailedHandler;
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler2;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler handler = this.onCallFailedHandler;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnCallFailedEventHandler2 = _ITServerEvents_OnCallFailedEventHandler;
-                    TServerSIP._ITServerEvents_OnCallFailedEventHandler _value = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Combine(_ITServerEvents_OnCallFailedEventHandler2, value);
-                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, _value, _ITServerEvents_OnCallFailedEventHandler2);
+                    testValue = handler;
+                    TServerSIP._ITServerEvents_OnCallFailedEventHandler newValue = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Combine(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnCallFailedEventHandler != _ITServerEvents_OnCallFailedEventHandler2);
+                while (handler != testValue);
             }
             remove
             {
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler = this.onCallFailedHandler;
-                TServerSIP._ITServerEvents_OnCallFailedEventHandler _ITServerEvents_OnCallFailedEventHandler2;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler handler = this.onCallFailedHandler;
+                TServerSIP._ITServerEvents_OnCallFailedEventHandler testValue;
                 do
                 {
-                    _ITServerEvents_OnCallFailedEventHandler2 = _ITServerEvents_OnCallFailedEventHandler;
-                    TServerSIP._ITServerEvents_OnCallFailedEventHandler _value = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Remove(_ITServerEvents_OnCallFailedEventHandler2, value);
-                    _ITServerEvents_OnCallFailedEventHandler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, _value, _ITServerEvents_OnCallFailedEventHandler2);
+                    testValue = handler;
+                    TServerSIP._ITServerEvents_OnCallFailedEventHandler newValue = (TServerSIP._ITServerEvents_OnCallFailedEventHandler)Delegate.Remove(testValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange<TServerSIP._ITServerEvents_OnCallFailedEventHandler>(ref this.onCallFailedHandler, newValue, testValue);
                 }
-                while (_ITServerEvents_OnCallFailedEventHandler != _ITServerEvents_OnCallFailedEventHandler2);
+                while (handler != testValue);
             }
         }
 
