@@ -402,8 +402,8 @@ namespace VoiceLibrary
                         string crossRefID = eventData.GetValue(0, 1).ToString();
                         char[] delimiterChars = {'!'};
                         string[] crossRefIDarr = crossRefID.Trim().Split(delimiterChars);
-                        string ext4 = crossRefIDarr[1].Trim();
-                        if (ext4.StartsWith(this.Recorder_Ext_StartsWith.Trim()))
+                        string extension = crossRefIDarr[1].Trim();
+                        if (extension.StartsWith(this.Recorder_Ext_StartsWith.Trim()))
                         {
                             log.Debug("Recorder event received():" + eventName);
                             // A recorder joining a conference is still reported to
@@ -829,14 +829,13 @@ namespace VoiceLibrary
                     string crossRefID = EventData.GetValue(0, 1).ToString();
                     char[] delimiterChars = { '!' };
                     string[] crossRefIDarr = crossRefID.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
-                    string ext4 = crossRefIDarr.ElementAt(0);
+                    string callID = crossRefIDarr.ElementAt(0);
                     CallLine linetouse = null;
                     foreach (string lineIDtosearch in lineManager.CallLines.Keys)
                     {
-                        string cralinesplit = lineIDtosearch;
                         char[] delimiterChars1 = { '!' };
-                        string cralinesplit1 = cralinesplit.Split(delimiterChars1, StringSplitOptions.RemoveEmptyEntries).ElementAt(0);
-                        if (cralinesplit1 == ext4.Trim().ToLower())
+                        string lineCallID = lineIDtosearch.Split(delimiterChars1, StringSplitOptions.RemoveEmptyEntries).ElementAt(0);
+                        if (lineCallID == callID.Trim().ToLower())
                         {
                             linetouse=lineManager.GetCallLine(lineIDtosearch);
                             break;
@@ -1219,14 +1218,13 @@ namespace VoiceLibrary
                     string crossRefID = EventData.GetValue(0, 1).ToString();
                     char[] delimiterChars = {'!' };
                     string[] crossRefIDarr = crossRefID.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
-                    string ext4 = crossRefIDarr.ElementAt(0);
+                    string callID = crossRefIDarr.ElementAt(0);
                     CallLine conLine1 = null;
                     foreach (string lineIDtosearch in lineManager.CallLines.Keys)
                     {
-                        string cralinesplit = lineIDtosearch;
                         char[] delimiterChars1 = { '!' };
-                        string cralinesplit1 = cralinesplit.Split(delimiterChars1, StringSplitOptions.RemoveEmptyEntries).ElementAt(0);
-                        if (cralinesplit1 == ext4.Trim().ToLower())
+                        string lineCallID = lineIDtosearch.Split(delimiterChars1, StringSplitOptions.RemoveEmptyEntries).ElementAt(0);
+                        if (lineCallID == callID.Trim().ToLower())
                         {
                             conLine1 = lineManager.GetCallLine(lineIDtosearch);
                             break;
