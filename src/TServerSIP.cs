@@ -129,7 +129,7 @@ namespace VoiceLibrary
             {
                 _connectedSocket = new WebSocketSharp.WebSocket(hostName);
                 _connectedSocket.OnOpen += (ss,ee) => OnOpen(hostName);
-                _connectedSocket.OnError += (ss,ee) => OError(ee, hostName);
+                _connectedSocket.OnError += (ss,ee) => OnError(ee, hostName);
                 _connectedSocket.OnMessage += (ss, ee) => OnMessage(ee);
                 _connectedSocket.OnClose += (ss,ee) => OnClose(hostName);
 
@@ -145,9 +145,9 @@ namespace VoiceLibrary
 
             }
         }
-        private void OError(WebSocketSharp.ErrorEventArgs ee, string hostName)
+        private void OnError(WebSocketSharp.ErrorEventArgs ee, string hostName)
         {
-            log.Debug("OError");
+            log.Debug("OnError");
         }
 
         private void OnOpen(string hostName)
