@@ -26,8 +26,8 @@ namespace VoiceLibrary.Managers
 
         public delegate void delegateOnRinging();
 
-        public event delegateOnRinging onConnectedEvent;
-        public event delegateOnRinging onDisconnectedEvent;
+        public event delegateOnConnected onConnectedEvent;
+        public event delegateOnDisconnected onDisconnectedEvent;
 
     }
 }
