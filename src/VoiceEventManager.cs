@@ -127,7 +127,7 @@ namespace VoiceLibrary
         /// <param name="type"> Type of call line event, such incoming call, connected etc </param>
         /// <param name="data"> event data, refer to EventData class for detail </param>
         public delegate void CallLineEvent(string lineID, EventType type, EventData data);
-        private CallLineEvent CallLineiny;
+        private CallLineEvent callLineEvent;
         /// <summary>
         /// Same lock-free add and remove pattern as TSEvent, applied to the call line handler list.
         /// </summary>
@@ -139,11 +139,11 @@ namespace VoiceLibrary
                 CallLineEvent configureEventHandler;
                     do
                     {
-                        startCopy = CallLineiny;
+                        startCopy = callLineEvent;
                         CallLineEvent newConfigureEventHandler;
                         newConfigureEventHandler = (CallLineEvent)Delegate.Combine(startCopy, value);
                         configureEventHandler = System.Threading.Interlocked.CompareExchange<CallLineEvent>(
-                                                 ref CallLineiny, newConfigureEventHandler, startCopy);
+                                                 ref callLineEvent, newConfigureEventHandler, startCopy);
                     } while (startCopy != configureEventHandler);
                 }
               remove
@@ -152,11 +152,11 @@ namespace VoiceLibrary
                   CallLineEvent configureEventHandler;
                   do
                   {
-                      startCopy = CallLineiny;
+                      startCopy = callLineEvent;
                       CallLineEvent newConfigureEventHandler;
                       newConfigureEventHandler = (CallLineEvent)Delegate.Remove(startCopy, value);
                       configureEventHandler = System.Threading.Interlocked.CompareExchange<CallLineEvent>(
-                                               ref CallLineiny, newConfigureEventHandler, startCopy);
+                                               ref callLineEvent, newConfigureEventHandler, startCopy);
                   } while (startCopy != configureEventHandler);
               }
        }
@@ -169,8 +169,8 @@ namespace VoiceLibrary
         {
             try
             {
-                if (CallLineiny != null)
-                    CallLineiny(lineID, type, data);
+                if (callLineEvent != null)
+                    callLineEvent(lineID, type, data);
             }
             catch (Exception e)
             {
@@ -178,7 +178,7 @@ namespace VoiceLibrary
             }
         }
         public delegate void AgentEvent(EventType type, Array eventData);
-        private AgentEvent agentiny;
+        private AgentEvent agentEvent;
         /// <summary>
         /// Same lock-free add and remove pattern as TSEvent, applied to the agent handler list.
         /// </summary>
@@ -190,11 +190,11 @@ namespace VoiceLibrary
                 AgentEvent configureEventHandler;
                 do
                 {
-                    startCopy = this.agentiny;
+                    startCopy = this.agentEvent;
                     AgentEvent newConfigureEventHandler;
                     newConfigureEventHandler = (AgentEvent)Delegate.Combine(startCopy, value);
                     configureEventHandler = System.Threading.Interlocked.CompareExchange<AgentEvent>(
-                                             ref this.agentiny, newConfigureEventHandler, startCopy);
+                                             ref this.agentEvent, newConfigureEventHandler, startCopy);
                 } while (startCopy != configureEventHandler);
             }
             remove
@@ -203,11 +203,11 @@ namespace VoiceLibrary
                 AgentEvent configureEventHandler;
                 do
                 {
-                    startCopy = this.agentiny;
+                    startCopy = this.agentEvent;
                     AgentEvent newConfigureEventHandler;
                     newConfigureEventHandler = (AgentEvent)Delegate.Remove(startCopy, value);
                     configureEventHandler = System.Threading.Interlocked.CompareExchange<AgentEvent>(
-                                             ref this.agentiny, newConfigureEventHandler, startCopy);
+                                             ref this.agentEvent, newConfigureEventHandler, startCopy);
                 } while (startCopy != configureEventHandler);
             }
         }
@@ -219,8 +219,8 @@ namespace VoiceLibrary
         {
             try
             {
-                if (agentiny != null)
-                    agentiny(type, eventData);
+                if (agentEvent != null)
+                    agentEvent(type, eventData);
             }
             catch (Exception e)
             {
@@ -234,8 +234,8 @@ namespace VoiceLibrary
         /// </summary>
         public void OnIncomingCall(string lineID, EventData data)
         {
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.IncomingCall, data);
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.IncomingCall, data);
         }
 
         public void OnConnected(string lineID, Array eventData)
@@ -243,8 +243,8 @@ namespace VoiceLibrary
             // Only the monitor handle is forwarded; other fields of the raw event data are dropped
             // for this event type.
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Connected, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Connected, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -252,8 +252,8 @@ namespace VoiceLibrary
         public void OnHoldReconnect(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.HoldReconnect, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.HoldReconnect, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -261,8 +261,8 @@ namespace VoiceLibrary
         public void OnDisconnected(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Disconnected, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Disconnected, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -277,8 +277,8 @@ namespace VoiceLibrary
             data.MonitorHandle = monitorHandle;
             data.UCID = ucid;
             data.ConnectionHandle = Utils.GetEventDataValue(eventData, "ConnectionHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Initiated, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Initiated, 
                     data
                 );
         }
@@ -290,8 +290,8 @@ namespace VoiceLibrary
             data.MonitorHandle = monitorHandle;
             data.UCID = ucid;
             data.ConnectionHandle = Utils.GetEventDataValue(eventData, "ConnectionHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Originated, data);
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Originated, data);
         }
 
         public void OnRinging(string lineID, string Device, string UCID, string Cause, Array eventData)
@@ -301,8 +301,8 @@ namespace VoiceLibrary
             data.Device = Device;
             data.UCID = UCID;
             data.MonitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Ringing,
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Ringing,
                     data
                 );
         }
@@ -323,16 +323,16 @@ namespace VoiceLibrary
             // PhoneNumber is taken from the CallingDevice key, not a key named PhoneNumber.
             data.PhoneNumber = Utils.GetEventDataValue(eventData, "CallingDevice");
             data.UUI = Utils.GetEventDataValue(eventData, "UUI");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.RemotePartyConnected,
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.RemotePartyConnected,
                     data);
         }
 
         public void OnHold(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.Hold, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.Hold, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -340,8 +340,8 @@ namespace VoiceLibrary
         public void OnTransferInit(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.TransferInit, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.TransferInit, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -353,8 +353,8 @@ namespace VoiceLibrary
         public void OnTransferOrig(string lineID, string phone, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.TransferOrig, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.TransferOrig, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -362,8 +362,8 @@ namespace VoiceLibrary
         public void OnTransferRemoteConnected(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.TransferRemoteConnected, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.TransferRemoteConnected, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -372,8 +372,8 @@ namespace VoiceLibrary
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
             string cause = Utils.GetEventDataValue(eventData, "Cause");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.RemotePartyTransfered,
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.RemotePartyTransfered,
                     new EventData() { MonitorHandle = monitorHandle, Cause = cause }
                 );
         }
@@ -384,8 +384,8 @@ namespace VoiceLibrary
         public void OnTransferAsDiconnect(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.TransferCompleted, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.TransferCompleted, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -393,8 +393,8 @@ namespace VoiceLibrary
         public void OnConferenceInit(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceInit, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceInit, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -404,15 +404,15 @@ namespace VoiceLibrary
             EventData data = new EventData();
             data.PhoneNumber = phone;
             data.MonitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceOrig, data);
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceOrig, data);
         }
 
         public void OnConferenceRemoteConnected(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceRemoteConnected, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceRemoteConnected, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -424,8 +424,8 @@ namespace VoiceLibrary
         public void OnConferenceCompleted(string lineID, Array eventData, List<string> partiesInConference)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceCompleted, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceCompleted, 
                     new EventData() { MonitorHandle = monitorHandle, PartiesInConference=partiesInConference }
                 );
         }
@@ -433,8 +433,8 @@ namespace VoiceLibrary
         public void OnRemoteConferenceCompleted(string lineID, Array eventData, List<string> partiesInConference)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.RemoteConferenceCompleted, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.RemoteConferenceCompleted, 
                     new EventData() { MonitorHandle = monitorHandle, PartiesInConference=partiesInConference }
                 );
         } 
@@ -442,8 +442,8 @@ namespace VoiceLibrary
         public void OnConferenceHold(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceHold, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceHold, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -451,8 +451,8 @@ namespace VoiceLibrary
         public void OnConferenceHoldReconnect(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceHoldReconnect, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceHoldReconnect, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -460,8 +460,8 @@ namespace VoiceLibrary
         public void OnRemoteConnectBlindConference(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.RemoteConnectBlindConference, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.RemoteConnectBlindConference, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -469,8 +469,8 @@ namespace VoiceLibrary
         public void OnConferenceToConnected(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceToConnected, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceToConnected, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -478,8 +478,8 @@ namespace VoiceLibrary
         public void OnConferencePartyDropped(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferencePartyDropped, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferencePartyDropped, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -487,8 +487,8 @@ namespace VoiceLibrary
         public void OnConferenceHoldPartyDropped(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceHoldPartyDropped, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceHoldPartyDropped, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -496,8 +496,8 @@ namespace VoiceLibrary
         public void OnConferenceHoldToHold(string lineID, Array eventData)
         {
             string monitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle");
-            if (CallLineiny != null)
-                CallLineiny(lineID, EventType.ConferenceHoldToHold, 
+            if (callLineEvent != null)
+                callLineEvent(lineID, EventType.ConferenceHoldToHold, 
                     new EventData() { MonitorHandle = monitorHandle }
                 );
         }
@@ -508,20 +508,20 @@ namespace VoiceLibrary
         /// </summary>
         public void OnAgentLogin(Array eventData)
         {
-            if (agentiny != null)
-                agentiny(EventType.AgentLogin, eventData);
+            if (agentEvent != null)
+                agentEvent(EventType.AgentLogin, eventData);
         }
 
         public void OnAgentLogout(Array eventData)
         {
-            if (agentiny != null)
-                agentiny(EventType.AgentLogout, eventData);
+            if (agentEvent != null)
+                agentEvent(EventType.AgentLogout, eventData);
         }
 
         public void OnAgentStateChange(Array eventData)
         {
-            if (agentiny != null)
-                agentiny(EventType.AgentStateChange, eventData);
+            if (agentEvent != null)
+                agentEvent(EventType.AgentStateChange, eventData);
         }
 
         /// <summary>
@@ -533,8 +533,8 @@ namespace VoiceLibrary
             try
             {
                 // Any exception, including from subscribers, is logged.
-                if (CallLineiny != null)
-                    CallLineiny("", EventType.RecorderConferenced,
+                if (callLineEvent != null)
+                    callLineEvent("", EventType.RecorderConferenced,
                         new EventData()
                         {
                             MonitorHandle = Utils.GetEventDataValue(eventData, "MonitorHandle"),
